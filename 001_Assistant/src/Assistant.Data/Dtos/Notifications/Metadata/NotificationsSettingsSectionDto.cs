@@ -1,0 +1,7 @@
+using Assistant.Data.Dtos.AbstractMetadata;
+
+namespace Assistant.Data.Dtos.Notifications.Metadata;
+
+public class NotificationsSettingsSectionDto : BaseMetadataCategorySectionDto<NotificationPropertyDto>
+{
+}

@@ -1,0 +1,15 @@
+namespace Assistant.Data.Entities.Documents.Services.QuickAction
+{
+    public class QuickActionEntity<TActionType> where TActionType : struct
+    {
+        public QuickActionEntity(TActionType actionType, bool canExecute, RequestEntity request)
+        {
+            ActionType = actionType;
+            CanExecute = canExecute;
+            Request = request;
+        }
+        public TActionType ActionType { get; }
+        public bool CanExecute { get; }
+        public RequestEntity Request { get; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Assistant.EventArgs.Filtering
+{
+    public class SelectColleagueEventArgs
+    {
+        public SelectColleagueEventArgs(string resourceUrl, long? employeeId)
+        {
+            ResourceUrl = resourceUrl;
+            EmployeeId = employeeId;
+        }
+
+        public string ResourceUrl { get; }
+
+        public long? EmployeeId { get; }
+    }
+}

@@ -1,0 +1,16 @@
+using Assistant.Data.Enums.OnlineDocuments;
+
+namespace Assistant.Factories.ApplicationElements
+{
+    public class ApplicationElementsFactoryParameters
+    {
+        public OnlineOrderCategory? PredefinedOnlineOrderCategory { get; set; }
+        public ApplicationStartType ApplicationStartType { get; set; }
+
+        public void Clear()
+        {
+            ApplicationStartType = ApplicationStartType.Regular;
+            PredefinedOnlineOrderCategory = null;
+        }
+    }
+}

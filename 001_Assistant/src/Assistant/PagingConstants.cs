@@ -1,0 +1,6 @@
+namespace Assistant.Common;
+
+public class PagingConstants
+{
+    public const int DefaultPageSize = 20;
+}

@@ -1,0 +1,6 @@
+namespace Assistant.ViewModel.Abstract;
+
+public interface IObservableItemViewModel : IRemovableItemViewModel
+{
+    string ActionTitle { get; }
+}

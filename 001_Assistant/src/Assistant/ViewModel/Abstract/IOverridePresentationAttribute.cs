@@ -1,0 +1,6 @@
+namespace Assistant.ViewModel.Abstract;
+
+public interface IOverridePresentationAttribute
+{
+    bool ShouldOverridePresentation { get; set; }
+}

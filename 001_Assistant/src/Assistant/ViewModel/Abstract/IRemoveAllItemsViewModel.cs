@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+
+namespace Assistant.ViewModel.Abstract;
+
+public interface IRemoveAllItemsViewModel
+{
+    string RemoveAllConfirmationTitle { get; }
+
+    Task DeleteAllItemsAsync();
+}

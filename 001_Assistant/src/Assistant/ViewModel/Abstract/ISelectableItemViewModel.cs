@@ -1,0 +1,6 @@
+namespace Assistant.ViewModel.Abstract;
+
+public interface ISelectableItemViewModel
+{
+    bool IsSelected { get; set; }
+}

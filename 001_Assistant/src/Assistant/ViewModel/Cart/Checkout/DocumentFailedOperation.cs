@@ -1,0 +1,8 @@
+namespace Assistant.ViewModel.Cart.Checkout;
+
+public enum DocumentFailedOperation
+{
+    Create,
+    Edit,
+    Post
+}

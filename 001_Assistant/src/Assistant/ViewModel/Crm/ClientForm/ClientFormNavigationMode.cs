@@ -1,0 +1,8 @@
+namespace Assistant.ViewModel.Crm.ClientForm;
+
+public enum ClientFormNavigationMode
+{
+    Preview,
+    Edit,
+    Create
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace Assistant.ViewModel.Enums;
+
+public enum LoginError
+{
+    [Description(nameof(AppLocales.LoginOrPasswordIsIncorrectText))]
+    Unauthorised,
+
+    [Description(nameof(AppLocales.InvalidServerResponseText))]
+    ServerResponseIssue,
+
+    [Description(nameof(AppLocales.PotamusAccountAbsenceErrorText))]
+    AccessDeniedDueToPotamusAccountAbsence,
+
+    [Description(nameof(AppLocales.NoInternetConnectionText))]
+    NoInternetConnection,
+
+    [Description(nameof(AppLocales.UnknownExceptionErrorText))]
+    UnknownException
+}

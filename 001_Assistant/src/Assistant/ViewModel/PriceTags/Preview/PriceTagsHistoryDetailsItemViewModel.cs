@@ -1,0 +1,17 @@
+using Assistant.Data.Entities;
+using Assistant.Data.Entities.Product;
+using Assistant.ViewModel.Abstract;
+using RENRILIO.Localization.Facades;
+
+namespace Assistant.ViewModel.PriceTags.Preview
+{
+    public class PriceTagsHistoryDetailsItemViewModel : ProductItemBaseViewModel<IProductEntity>
+    {
+        public PriceTagsHistoryDetailsItemViewModel(
+            ILocalizationFacade localizationFacade,
+            IProductEntity productEntity)
+            : base(localizationFacade, productEntity)
+        {
+        }
+    }
+}

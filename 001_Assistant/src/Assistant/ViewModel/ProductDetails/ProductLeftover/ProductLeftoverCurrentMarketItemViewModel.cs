@@ -1,0 +1,11 @@
+using Assistant.Data.Entities.Assortment.Goods;
+using RENRILIO.Localization.Facades;
+
+namespace Assistant.ViewModel.ProductDetails.ProductLeftover;
+
+public class ProductLeftoverCurrentMarketItemViewModel : ProductLeftoverItemBaseViewModel
+{
+    public ProductLeftoverCurrentMarketItemViewModel(ProductLeftoverEntity productLeftoverEntity, string unitsName, ILocalizationFacade localizationFacade) : base(productLeftoverEntity, unitsName, localizationFacade)
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace PropertyChanged;
+using System;
+
+internal sealed class DoNotNotifyAttribute : Attribute { }

@@ -1,0 +1,26 @@
+using Assistant.Collections;
+using Assistant.Data.Entities;
+using Assistant.Data.Entities.Assortment.Goods.Product;
+using Assistant.Data.Entities.Assortment.ScanHistories;
+using Assistant.Database;
+using Assistant.Database.Abstractions.LocalStorage;
+using Assistant.Mappers;
+using Assistant.ViewModel.Assortment.Goods.NewProducts.Items;
+using DynamicData;
+using MvvmCross.ViewModels;
+
+namespace Assistant.Repositories
+{
+    public class ProductsRepository : MvxNotifyPropertyChanged, IProductsRepository
+    {
+        public ProductsRepository()
+        {
+            MutableProductsInCart = new SafeObservableCollection<MutableProductEntity>();
+            ProductsInHistory = new PaginatedExtendedObservableCollection<HistoryProductEntity>();
+        }
+        
+        public SafeObservableCollection<MutableProductEntity> MutableProductsInCart { get; }
+
+        public PaginatedExtendedObservableCollection<HistoryProductEntity> ProductsInHistory { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using RENRILIO.Messengers.Messages;
+
+namespace Assistant.Messages
+{
+    public class ClientFormFieldValueChangedMessage : Message
+    {
+        public ClientFormFieldValueChangedMessage(object sender) : base(sender)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using RENRILIO.Messengers.Messages;
+using Assistant.ViewModel.More.Items;
+
+namespace Assistant.Messages.Notifications
+{
+    public class SettingsPropertyChangedMessage : Message
+    {
+        public SettingsPropertyChangedMessage(SettingsPropertyItemViewModel sender) : base(sender)
+        {
+            ItemViewModel = sender;
+        }
+
+        public SettingsPropertyItemViewModel ItemViewModel { get; }
+    }
+}

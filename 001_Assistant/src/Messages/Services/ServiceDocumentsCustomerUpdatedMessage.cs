@@ -1,0 +1,11 @@
+using RENRILIO.Messengers.Messages;
+
+namespace Assistant.Messages.Services
+{
+    public class ServiceDocumentsCustomerUpdatedMessage : Message
+    {
+        public ServiceDocumentsCustomerUpdatedMessage(object sender) : base(sender)
+        {
+        }
+    }
+}

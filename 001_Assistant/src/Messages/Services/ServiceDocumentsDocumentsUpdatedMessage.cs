@@ -1,0 +1,11 @@
+using RENRILIO.Messengers.Messages;
+
+namespace Assistant.Messages.Services
+{
+    public class ServiceDocumentsDocumentsUpdatedMessage : Message
+    {
+        public ServiceDocumentsDocumentsUpdatedMessage(object sender) : base(sender)
+        {
+        }
+    }
+}

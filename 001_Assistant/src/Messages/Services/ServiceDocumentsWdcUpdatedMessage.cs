@@ -1,0 +1,11 @@
+using RENRILIO.Messengers.Messages;
+
+namespace Assistant.Messages.Services
+{
+    public class ServiceDocumentsWdcUpdatedMessage : Message
+    {
+        public ServiceDocumentsWdcUpdatedMessage(object sender) : base(sender)
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Assistant.Managers;
+
+public interface ISystemSettingsManager
+{
+    void Launch();
+}

@@ -1,0 +1,6 @@
+namespace Assistant.Services;
+
+public interface IDeviceIdService
+{
+    string DeviceId { get; }
+}

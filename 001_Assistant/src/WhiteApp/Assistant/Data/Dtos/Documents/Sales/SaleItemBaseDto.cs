@@ -1,0 +1,5 @@
+namespace Assistant.Data.Dtos.Documents.Sales;
+
+public class SaleItemBaseDto : BaseDocumentItemShortDto
+{
+}

@@ -1,0 +1,6 @@
+namespace Assistant.Common;
+
+public static class PresentationValuesConstants
+{
+    public const string ShouldOverridePresentationAttribute = nameof(ShouldOverridePresentationAttribute);
+}

@@ -1,0 +1,10 @@
+namespace Assistant.Data.Entities.Assortment.Goods.Product
+{
+    public enum ValidationSource
+	{
+	    Cart,
+	    DocumentTypeSale,
+	    DocumentTypeInvoice,
+	    DocumentTypeOrder
+	}
+}

@@ -1,0 +1,8 @@
+namespace Assistant.Data.Entities.Crm;
+
+public enum CrmResponseStatus
+{
+    Error,
+    
+    Success
+}

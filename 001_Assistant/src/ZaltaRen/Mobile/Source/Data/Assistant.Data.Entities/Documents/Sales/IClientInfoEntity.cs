@@ -1,0 +1,8 @@
+namespace Assistant.Data.Entities.Documents.Sales;
+
+public interface IClientInfoEntity
+{
+    string ClientName { get; }
+
+    string ClientPhone { get; }
+}

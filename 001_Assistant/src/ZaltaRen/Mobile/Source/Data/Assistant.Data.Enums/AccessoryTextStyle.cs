@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums;
+
+public enum AccessoryTextStyle
+{
+    None,
+    Primary,
+    Accent
+}

@@ -1,0 +1,7 @@
+namespace Assistant.Data.Enums.Catalog;
+
+public enum DocumentLockState
+{
+    Unlocked,
+    Locked
+}

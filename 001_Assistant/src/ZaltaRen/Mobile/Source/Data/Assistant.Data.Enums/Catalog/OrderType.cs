@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.Catalog;
+
+public enum OrderType
+{
+    None,
+    Ascending,
+    Descending
+}

@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.CheckAccess;
+
+public enum CheckAccessStatus
+{
+    None,
+    Allow,
+    Deny
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace Assistant.Data.Enums.ClientForm;
+
+public enum ClientFormContextActionType
+{
+    [Description("ChooseAllText")]
+    SelectAll,
+    [Description("CancelSelected")]
+    DeselectAll
+}

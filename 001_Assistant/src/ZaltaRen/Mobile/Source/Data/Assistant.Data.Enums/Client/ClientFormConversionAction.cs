@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.ClientForm;
+
+public enum ClientFormConversionAction
+{
+    None,
+    Show,
+    Hide
+}

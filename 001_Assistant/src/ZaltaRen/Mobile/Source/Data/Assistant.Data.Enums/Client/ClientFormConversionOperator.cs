@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.ClientForm;
+
+public enum ClientFormConversionOperator
+{
+    None,
+    Equal,
+    NotEqual
+}

@@ -1,0 +1,9 @@
+namespace Assistant.Data.Enums;
+
+public enum DeliveryChannel
+{
+    None,
+    Sms,
+    Viber,
+    Save
+}

@@ -1,0 +1,7 @@
+namespace Assistant.Data.Enums;
+
+public enum EditingMode
+{
+    Regular,
+    Duplicate
+}

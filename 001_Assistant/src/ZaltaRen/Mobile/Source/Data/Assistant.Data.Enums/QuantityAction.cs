@@ -1,0 +1,7 @@
+namespace Assistant.Data.Enums;
+
+public enum QuantityAction
+{
+    Increase,
+    Decrease
+}

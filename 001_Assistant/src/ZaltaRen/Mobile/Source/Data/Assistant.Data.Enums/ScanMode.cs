@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums
+{
+    public enum ScanMode
+    {
+        Basic,
+        WithScanHistory
+    }
+}

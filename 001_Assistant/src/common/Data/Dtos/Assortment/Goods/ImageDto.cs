@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace Assistant.Data.Dtos.Assortment.Goods
+{
+    public class ImageDto
+    {
+        [JsonProperty("path")]
+        public string Path { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Assistant.Data.Dtos.Crm.ClientForm
+{
+    public class ClientFormLocationsDto : CrmRootDto<List<ClientFormLocationDto>>
+    {
+    }
+}

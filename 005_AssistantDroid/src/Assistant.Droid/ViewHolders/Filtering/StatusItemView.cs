@@ -1,0 +1,34 @@
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using Assistant.Droid.ViewHolders.Abstract;
+using Assistant.ViewModel.Documents.Filtering;
+using MvvmCross.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding;
+using MvvmCross.Platforms.Android.Binding.Views;
+using MvvmCross.Binding;
+using MvvmCross.Platforms.Android.Views;
+
+namespace Assistant.Droid.ViewHolders.Filtering
+{
+    public class StatusItemView : BindableListItemView<StatusItemViewModel>
+    {
+        private CheckBox _checkBox;
+
+        public StatusItemView(Context context, IMvxLayoutInflaterHolder layoutInflaterHolder, object dataContext, ViewGroup parent, int templateId)
+            : base(context, layoutInflaterHolder, dataContext, parent, templateId)
+        {
+        }
+
+        protected override void InitView(View itemView)
+        {
+            _checkBox = itemView.FindViewById<CheckBox>(Resource.Id.statusCheckBoxView);
+        }
+
+        protected override void CreateBindingSet(MvxFluentBindingDescriptionSet<BindableListItemView<StatusItemViewModel>, StatusItemViewModel> bindingSet)
+        {
+            bindingSet.Bind(_checkBox).For(v => v.Text).To(vm => vm.Title);
+            bindingSet.Bind(_checkBox).For(v => v.Checked).To(vm => vm.IsSelected);
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using Android.App;
+using Android.Content.PM;
+using Android.Views;
+using Android.Widget;
+using Assistant.Droid.Extensions;
+using Assistant.Droid.Decorators;
+using Assistant.Droid.LayoutManagers;
+using Assistant.Droid.ViewHolders.TransportDocuments.Creating;
+using Assistant.Droid.Views.Activities.Abstract;
+using Assistant.Extensions;
+using Assistant.ViewModel.TransportDocuments.Creating;
+using Assistant.ViewModel.TransportDocuments.Creating.Items;
+using RENRILIO.UI.Platforms.Droid;
+using RENRILIO.UI.Platforms.Droid.Adapters;
+using RENRILIO.UI.Platforms.Droid.Extensions;
+using Google.Android.Material.Button;
+using MvvmCross.Binding.BindingContext;
+using MvvmCross.DroidX.RecyclerView;
+using MvvmCross.Platforms.Android.Views;
+
+namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating;
+
+[Activity(Label = "TransportDocumentEditWdcActivity", ScreenOrientation = ScreenOrientation.Portrait, WindowSoftInputMode = SoftInput.AdjustResize)]
+public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportDocumentsEditWdcsViewModel>
+{
+    private ImageButton _backButton;
+    private TextView _titleTextView;
+    private MvxRecyclerView _recyclerView;
+    private TextView _weightTitleTextView;
+    private TextView _weightTextView;
+    private TextView _volumeTitleTextView;
+    private TextView _volumeTextView;
+    private MaterialButton _saveButton;
+
+    public TransportDocumentEditWdcActivity() : base(2131492927)
+    {
+    }
+
+    protected override void InitView()
+    {
+        base.InitView();
+
+        _backButton = FindViewById<ImageButton>(2131296392);
+        _titleTextView = FindViewById<TextView>(2131297252);
+        _recyclerView = FindViewById<MvxRecyclerView>(2131297069);
+        _weightTitleTextView = FindViewById<TextView>(2131297315);
+        _weightTextView = FindViewById<TextView>(2131297314);
+        _volumeTitleTextView = FindViewById<TextView>(2131297309);
+        _volumeTextView = FindViewById<TextView>(2131297308);
+        _saveButton = FindViewById<MaterialButton>(2131297092);
+
+        SetupRecyclerView();
+    }
+
+    protected override void CreateBindings(
+        MvxFluentBindingDescriptionSet<IMvxAndroidView<TransportDocumentsEditWdcsViewModel>,
+            TransportDocumentsEditWdcsViewModel> bindingSet)
+    {
+        base.CreateBindings(bindingSet);
+
+        bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.WdcDetailsTitle));
+        bindingSet.Bind(_backButton).To(vm => vm.CloseCommand);
+
+        bindingSet.Bind(_weightTitleTextView).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.WdcWeightTitle));
+        bindingSet.Bind(_weightTextView).To(vm => vm.TotalWeight);
+        bindingSet.Bind(_volumeTitleTextView).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.WdcVolumeTitle));
+        bindingSet.Bind(_volumeTextView).To(vm => vm.TotalVolume);
+        
+        bindingSet.Bind(_recyclerView
+                .BindItem<RecyclerViewBindableAdapter, WdcGoodItemViewModel, WdcGoodViewHolder>(BindingContext,
+                    2131493098))
+            .For(v => v.ItemsSource).To(vm => vm.Goods);
+        
+        bindingSet.Bind(_saveButton).For(v => v.Text).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.SaveTitle));
+        bindingSet.Bind(_saveButton).To(vm => vm.SaveChangesCommand);
+    }
+    
+    private void SetupRecyclerView()
+    {
+        var verticalPadding = 2131100491.GetIntDimen();
+        _recyclerView.SetPadding(0, verticalPadding, 0, 0);
+
+        var layoutManager = new DisabledItemsAnimationLinearLayoutManager(_recyclerView.Context);
+        _recyclerView.SetLayoutManager(layoutManager);
+        var itemDecoration = new RecyclerItemDecoration(0, 0, 0, verticalPadding);
+        _recyclerView.AddItemDecoration(itemDecoration);
+    }
+}

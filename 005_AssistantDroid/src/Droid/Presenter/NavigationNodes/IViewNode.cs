@@ -1,0 +1,10 @@
+using System;
+
+namespace Assistant.Droid.Presenter.NavigationNodes
+{
+    public interface IViewNode
+    {
+        Type ViewType { get; }
+        Type ViewModelType { get; }
+    }
+}

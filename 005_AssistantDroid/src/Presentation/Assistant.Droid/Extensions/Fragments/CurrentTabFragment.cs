@@ -1,0 +1,11 @@
+using AndroidX.Fragment.App;
+
+namespace Assistant.Droid.Views.Fragments
+{
+    public abstract class CurrentTabFragment : Fragment
+    {
+        protected CurrentTabFragment()
+        {
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using Android.Graphics;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Assistant.Extensions;
+using Assistant.ViewModel.TransportDocuments.Creating.Items.FilledSections;
+using RENRILIO.UI.Platforms.Droid.Extensions;
+using RENRILIO.UI.Platforms.Droid.ViewHolders;
+using MvvmCross.Binding.BindingContext;
+using MvvmCross.DroidX.RecyclerView;
+using MvvmCross.Platforms.Android.Binding;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Plugin.Color.Platforms.Android.Binding;
+
+namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
+{
+    public class FilledCustomerCategoryViewHolder : BindableViewHolder<FilledCustomerCategoryItemViewModel>
+    {
+        private TextView _titleTextView;
+        private TextView _customerTitleTextView;
+        private TextView _customerNameTextView;
+        private TextView _customerEdrpouTextView;
+        private TextView _customerInnTextView;
+        private TextView _customerPhonesTextView;
+        private TextView _recepientTitleTextView;
+        private TextView _recepientNameTextView;
+        private TextView _recepientPhonesTextView;
+        private ViewGroup _categoryContainer;
+
+        public FilledCustomerCategoryViewHolder(IntPtr handle, JniHandleOwnership ownership) : base(handle, ownership)
+        {
+        }
+
+        public FilledCustomerCategoryViewHolder(View itemView, IMvxAndroidBindingContext context) : base(itemView, context)
+        {
+        }
+
+        protected override void InitView(View itemView)
+        {
+            _titleTextView = itemView.FindViewById<TextView>(2131297252);
+            _customerTitleTextView = itemView.FindViewById<TextView>(2131296551);
+            _customerNameTextView = itemView.FindViewById<TextView>(2131296549);
+            _customerEdrpouTextView = itemView.FindViewById<TextView>(2131296547);
+            _customerInnTextView = itemView.FindViewById<TextView>(2131296548);
+            _customerPhonesTextView = itemView.FindViewById<TextView>(2131296550);
+            _recepientTitleTextView = itemView.FindViewById<TextView>(2131297067);
+            _recepientNameTextView = itemView.FindViewById<TextView>(2131297065);
+            _recepientPhonesTextView = itemView.FindViewById<TextView>(2131297066);
+            _categoryContainer = itemView.FindViewById<ViewGroup>(2131296455);
+            
+        }
+
+        protected override void CreateBindingSet(MvxFluentBindingDescriptionSet<BindableViewHolder<FilledCustomerCategoryItemViewModel>, FilledCustomerCategoryItemViewModel> itemSet)
+        {
+            itemSet.Bind(_titleTextView).To(vm => vm.Title);
+            itemSet.Bind(_categoryContainer).For(v => v.BindClick()).To(vm => vm.EditCommand);
+            //Customer name and custometer type
+            itemSet.Bind(_customerTitleTextView).To(vm => vm.ClientTypeStringPresentation);
+            itemSet.Bind(_customerTitleTextView)
+                .For(v => v.CurrentTextColor)
+                .ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
+                    vm => vm.IsCustomerNameFilled,
+                    vm => vm.IsCustomerPhoneFilled)
+                .WithBoolConversion(2131034246, 2131034187);
+            itemSet.Bind(_customerNameTextView).To(vm => vm.ClientNameStringPresentation);
+            itemSet.Bind(_customerNameTextView).For(v => v.BindVisible()).To(vm => vm.IsCustomerNameFilled);
+            //Customer edrpou
+            itemSet.Bind(_customerEdrpouTextView).To(vm => vm.AgentEdrpou);
+            itemSet.Bind(_customerEdrpouTextView).For(v => v.BindVisible()).To(vm => vm.IsAgent);
+            //Customer inn
+            itemSet.Bind(_customerInnTextView).For(v => v.BindVisible()).To(vm => vm.IsAgent);
+            itemSet.Bind(_customerInnTextView).To(vm => vm.AgentInn);
+            itemSet.Bind(_customerInnTextView).For(v => v.BindVisible()).To(vm => vm.IsAgent);
+            //Customer phones
+            itemSet.Bind(_customerPhonesTextView).To(vm => vm.ClientPhones);
+            itemSet.Bind(_customerPhonesTextView).For(v => v.BindVisible()).To(vm => vm.IsCustomerPhoneFilled);
+            //Recepient name and phones
+            itemSet.Bind(_recepientTitleTextView).ToLocalizationId("ClientReciever");
+            Extensions.BindingDescriptionExtensions.WithBoolConversion(itemSet.Bind(_recepientTitleTextView).For(v => v.BindTextColor()).ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
+                    vm => vm.IsRecipientNameFilled,
+                    vm => vm.IsRecipientPhoneFilled),
+                2131034246.GetColor(),
+                2131034187.GetColor());
+            itemSet.Bind(_recepientNameTextView).To(vm => vm.RecipientNameStringPresentation);
+            itemSet.Bind(_recepientPhonesTextView).To(vm => vm.RecipientPhones);
+            itemSet.Bind(_recepientPhonesTextView).For(v => v.BindVisible()).To(vm => vm.IsRecipientPhoneFilled);
+        }
+    }
+}

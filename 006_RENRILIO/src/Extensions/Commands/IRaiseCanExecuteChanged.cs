@@ -1,0 +1,7 @@
+namespace RENRILIO.Commands;
+
+public interface IRaiseCanExecuteChanged
+{
+    bool ShouldAlwaysRaiseCECOnUserInterfaceThread { get; set; }
+    void RaiseCanExecuteChanged();
+}

@@ -1,0 +1,7 @@
+namespace RENRILIO.Database
+{
+    public class DbConstants
+    {
+        public const ulong InitialDbSchemaVersion = 1;
+    }
+}

@@ -1,0 +1,18 @@
+using Android.Runtime;
+
+using Google.Android.Material.AppBar;
+
+using Java.Lang;
+
+namespace RENRILIO.UI.Platforms.Droid.Callbacks
+{
+    public class NonScrollableDragCallback : AppBarLayout.Behavior.DragCallback
+    {
+        public NonScrollableDragCallback() { }
+
+        public NonScrollableDragCallback(nint javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        { }
+
+        public override bool CanDrag(Object @object) => false;
+    }
+}

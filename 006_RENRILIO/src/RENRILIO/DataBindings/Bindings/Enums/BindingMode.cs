@@ -1,0 +1,8 @@
+namespace RENRILIO.DataBindings.Bindings.Enums;
+
+public enum BindingMode
+{
+    OneWayToSource,
+    OneWayToTarget,
+    TwoWay
+}

@@ -1,0 +1,11 @@
+using MvvmCross.Plugin.Messenger;
+
+namespace RENRILIO.Messengers.Messages
+{
+    public abstract class Message : MvxMessage
+    {
+        protected Message(object sender) : base(sender)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using RENRILIO.ViewModel.Abstract;
+
+namespace RENRILIO.ViewModel.Dialog
+{
+    public abstract class DialogViewModel : PageViewModel, IDialogViewModel
+    {
+        protected DialogViewModel()
+        {
+        }
+    }
+}
