@@ -62,7 +62,7 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
 
         #region Private methods
 
-        protected override int SnackbarLayoutId => Resource.Layout.quantity_dimens_cart_snackbar_layout_swipe_to_delete;
+        protected override int SnackbarLayoutId => Resource.Id.quantity_dimens_cart_snackbar_layout_swipe_to_delete;
 
         /// <summary>
         /// Get <see cref="QuantityDimensCartItemBaseViewModel"/> swipe to delete method container

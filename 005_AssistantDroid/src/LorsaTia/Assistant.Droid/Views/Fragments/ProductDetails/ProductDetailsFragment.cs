@@ -70,7 +70,7 @@ public class ProductDetailsFragment : SnackbarContainingFragment<ProductDetailsV
     {
     }
 
-    protected override int SnackbarLayoutId => Resource.Layout.snackbar_view_warning;
+    protected override int SnackbarLayoutId => Resource.Id.snackbar_view_warning;
 
     public IMvxInteraction BarcodeCopiedInteraction
     {
