@@ -1,4 +1,3 @@
-using Assistant.Data.Dto.OnlineDocuments;
 
 namespace Assistant.Common;
 

@@ -29,15 +29,15 @@ namespace Assistant.Mappers
         public static InvoiceEntity Map(this InvoiceDto invoiceDto)
         {
             return new InvoiceEntity(
-                id: invoiceDto.Id,
-                fullName: invoiceDto.Name,
+                documentId: invoiceDto.Id,
+                name: invoiceDto.Name,
                 number: invoiceDto.Number,
                 basis: invoiceDto.Basis,
-                documentCode: invoiceDto.DocumentCode,
-                state: invoiceDto.DocumentState.Map<ActionType>(Enumerable.Empty<QuickActionDto>().ToList()),
+                barcode: invoiceDto.DocumentCode,
+                documentState: invoiceDto.DocumentState.Map<ActionType>(Enumerable.Empty<QuickActionDto>().ToList()),
                 amount: invoiceDto.Amount,
                 amountNds: invoiceDto.AmountNds,
-                discountAmount: invoiceDto.DiscountAmount,
+                totalDiscount: invoiceDto.DiscountAmount,
                 departmentId: invoiceDto.DepartmentId,
                 departmentName: invoiceDto.DepartmentFullname,
                 parentId: invoiceDto.ParentId,
@@ -46,14 +46,14 @@ namespace Assistant.Mappers
                 authorName: invoiceDto.AuthorName,
                 dateOfCreation: invoiceDto.DateOfCreation,
                 agentId: invoiceDto.Agent?.PotamusAgentId,
-                agentName: invoiceDto.Agent?.Title,
-                agentInn: invoiceDto.Agent?.Inn,
-                agentEdrpou: invoiceDto.Agent?.Edrpou,
-                agentPhones: invoiceDto.Agent?.Phones,
-                invoiceMarketId: invoiceDto.MarketId,
-                invoiceMarketName: invoiceDto.MarketName,
-                cardId: invoiceDto.CardId,
-                invoiceItems: invoiceDto.Items?.Map(invoiceDto.Id));
+                agentTitle: invoiceDto.Agent?.Title,
+                inn: invoiceDto.Agent?.Inn,
+                edrpou: invoiceDto.Agent?.Edrpou,
+                phones: invoiceDto.Agent?.Phones,
+                marketId: invoiceDto.MarketId,
+                marketName: invoiceDto.MarketName,
+                jallarixCardNumber: invoiceDto.CardId,
+                items: invoiceDto.Items?.Map(invoiceDto.Id));
         }
         
         private static IList<IMutableProductEntity> Map(this IEnumerable<InvoiceItemDto> invoiceItems, long orderId)
@@ -77,12 +77,12 @@ namespace Assistant.Mappers
                 name: invoiceItemDto.Good.Name,
                 previewPicture: imagePath,
                 rest: invoiceItemDto.Rest,
-                unit: unitEntity,
+                unitEntity: unitEntity,
                 doNotControlRests: invoiceItemDto.Good.DoNotControlRests,
-                badges: invoiceItemDto.Good.GetBadges(),
+                productBadges: invoiceItemDto.Good.GetBadges(),
                 isEkd: invoiceItemDto.Good.IsEkd,
                 isAut: invoiceItemDto.Good.IsAut,
-                brandImagePath: invoiceItemDto.Good.OnlineProperties?.BrandImage?.File?.Source,
+                brandImageUrl: invoiceItemDto.Good.OnlineProperties?.BrandImage?.File?.Source,
                 imagePaths: invoiceItemDto.Good.OnlineProperties?.Images?.Select(i => i.Path)?.ToList(),
                 properties: invoiceItemDto.Good.OnlineProperties?.Properties?.DisplayProperties?.Map()?.ToList(),
                 detailText: invoiceItemDto.Good.OnlineProperties?.DetailText

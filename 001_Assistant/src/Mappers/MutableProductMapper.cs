@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Assistant.Data.Domain;
 using Assistant.Data.Dtos.Assortment.Goods;
-using Assistant.Data.Dtos.Assortment.Goods.NewProducts;
 using Assistant.Data.Dtos.Assortment.Goods.Product;
 using Assistant.Data.Entities.Assortment.Goods;
 using Assistant.Data.Entities.Assortment.Goods.Product;
@@ -25,12 +24,12 @@ namespace Assistant.Mappers
                 name: productPropertiesDto.Product.OnlineProperties?.Name ?? productPropertiesDto.Product.Name, 
                 previewPicture: productPropertiesDto.Product.OnlineProperties?.PreviewPicture,
                 rest: productPropertiesDto.MarketProperties?.Rest,
-                unit: Mappers.UnitMapper.MapToUnitEntity(productPropertiesDto.Product),
+                unitEntity: Mappers.UnitMapper.MapToUnitEntity(productPropertiesDto.Product),
                 doNotControlRests: productPropertiesDto.Product.DoNotControlRests,
-                badges: productPropertiesDto.Product.GetBadges(),
+                productBadges: productPropertiesDto.Product.GetBadges(),
                 isEkd: productPropertiesDto.Product.IsEkd,
                 isAut: productPropertiesDto.Product.IsAut,
-                brandImagePath: productPropertiesDto.Product.OnlineProperties?.BrandImage?.File?.Source,
+                brandImageUrl: productPropertiesDto.Product.OnlineProperties?.BrandImage?.File?.Source,
                 imagePaths: productPropertiesDto.Product.OnlineProperties?.Images?.Select(i => i.Path)?.ToList(),
                 properties: productPropertiesDto.Product.OnlineProperties?.Properties?.DisplayProperties?.Map()?.ToList(),
                 detailText: productPropertiesDto.Product.OnlineProperties?.DetailText);

@@ -70,7 +70,7 @@ namespace Assistant.Mappers
                                           isEkd: mutablePriceTagEntity.IsEkd,
                                           isAut: mutablePriceTagEntity.IsAut,
                                           brandImageUrl: mutablePriceTagEntity.Product.BrandImageUrl,
-                                          images: mutablePriceTagEntity.Product.ImagePaths,
+                                          imagePaths: mutablePriceTagEntity.Product.ImagePaths,
                                           properties: mutablePriceTagEntity.Product.Properties,
                                           detailText: mutablePriceTagEntity.DetailText);
         }

@@ -23,19 +23,19 @@ namespace Assistant.Mappers
 
             foreach (MutableProductEntity item in saleEntity.Items)
             {
-                var purchasedProductEntity = new PurchasedProductEntity(item.Product, price: Decimal.Zero, discount: null, 
+                var purchasedProductEntity = new PurchasedProductEntity(item.Product, totalPositionPrice: Decimal.Zero, discount: null, 
                 item.NdsTypeId, item.NdsValue, item.IsForRequest, item.Quantity, item.DocumentId);
                 items.Add(purchasedProductEntity);
             }
 
         return new SaleEntity(
-                id: saleEntity.Id,
+                documentId: saleEntity.Id,
                 name: saleEntity.Name,
                 number: saleEntity.Number,
                 basis: saleEntity.Basis,
                 documentState: saleEntity.DocumentState,
-                totalPrice: saleEntity.TotalPrice,
-                totalPriceWithNds: saleEntity.TotalPriceWithNds,
+                amount: saleEntity.TotalPrice,
+                amountNds: saleEntity.TotalPriceWithNds,
                 totalDiscount: saleEntity.TotalDiscount,
                 departmentId: saleEntity.DepartmentId,
                 departmentName: saleEntity.DepartmentName,
@@ -48,7 +48,7 @@ namespace Assistant.Mappers
                 checkCode: saleEntity.CheckCode,
                 clientName: saleEntity.ClientName,
                 clientPhone: saleEntity.ClientPhone,
-                vygodaCardNumber: saleEntity.VygodaCardNumber,
+                jallarixCardNumber: saleEntity.JallarixCardNumber,
                 items: items);
         }
 
@@ -110,7 +110,7 @@ namespace Assistant.Mappers
                 isEkd: saleItemDto.Good.IsEkd,
                 isAut: saleItemDto.Good.IsAut,
                 brandImageUrl: saleItemDto.Good.OnlineProperties?.BrandImage?.File?.Source,
-                images: saleItemDto.Good.OnlineProperties?.Images?.Select(i => i.Path).ToList(),
+                imagePaths: saleItemDto.Good.OnlineProperties?.Images?.Select(i => i.Path).ToList(),
                 properties: saleItemDto.Good.OnlineProperties?.Properties?.DisplayProperties?.Map().ToList(),
                 detailText: saleItemDto.Good.OnlineProperties?.DetailText);
             return ToPurchasedProductEntity(saleItemDto, productEntity, saleId);
@@ -126,8 +126,8 @@ namespace Assistant.Mappers
             
             var purchasedProductEntity = new PurchasedProductEntity 
             (
-                baseProductEntity: productEntity,
-                price: saleItemDto.LineTotalNds,
+                productEntity: productEntity,
+                totalPositionPrice: saleItemDto.LineTotalNds,
                 discount: discount,
                 ndsTypeId: saleItemDto.NdsTypeId.GetValueOrDefault(),
                 ndsValue: saleItemDto.NdsValue,

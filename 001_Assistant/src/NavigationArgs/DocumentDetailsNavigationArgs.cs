@@ -1,12 +1,9 @@
 using System;
 using Assistant.Data.Enums.Catalog;
-using Assistant.Data.HandbookSelector;
 using MvvmCross.ViewModels;
-using Assistant.Documents.Search;
 using Assistant.Data.Entities.Documents;
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Entities;
-using ExpressionToODataLibrary.Expressions;
 
 namespace Assistant.NavigationArgs
 {

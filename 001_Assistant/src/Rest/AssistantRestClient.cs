@@ -47,7 +47,7 @@ public class AssistantRestClient : IRestClient
             .RetryAsync(RequestRetryAttempts, async (_, _) => await this.EnsureInitializedAsync(GetType()));
         _misdirectedRequestRetryPolicy = Policy
             .Handle<MisdirectedRequestException>()
-            .RetryAsync(RequestRetryAttempts, async (_, _) => await this.EnsureInitializedAsync(GetType(), force: true));
+            .RetryAsync(RequestRetryAttempts, async (_, _) => await this.EnsureInitializedAsync(GetType(), forceFetch: true));
 
         _requiredRequestHeaders = new ConcurrentDictionary<string, string>();
         _requiredRequestHeaders.TryAdd(

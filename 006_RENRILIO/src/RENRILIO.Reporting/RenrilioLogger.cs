@@ -110,6 +110,15 @@ public static class RenrilioLogger
 		Trace(typeof(TType), parameters, handledException, memberName);
 	}
 
+	public static void Trace<TType>((string, string) parameter, (string, string) secondParameter,
+		(string, string)? thirdParameter = null, [CallerMemberName] string memberName = "")
+	{
+		var parameters = thirdParameter.HasValue
+			? new[] { parameter, secondParameter, thirdParameter.Value }
+			: new[] { parameter, secondParameter };
+		Trace(typeof(TType), parameters, null, memberName);
+	}
+
 	public static void Trace(Type callerType, (string, string) parameter, HandledException handledException = null,
 		[CallerMemberName] string memberName = "")
 	{

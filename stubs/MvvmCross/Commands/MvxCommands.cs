@@ -8,6 +8,8 @@ namespace MvvmCross.Commands
     public interface IMvxCommand : ICommand
     {
         void RaiseCanExecuteChanged();
+
+        void Execute();
     }
 
     public class MvxCommandBase
@@ -62,6 +64,8 @@ namespace MvvmCross.Commands
         }
 
         public bool CanExecute(object? parameter) => canExecute == null || canExecute();
+
+        public void Execute() => Execute(null);
 
         public void Execute(object? parameter)
         {

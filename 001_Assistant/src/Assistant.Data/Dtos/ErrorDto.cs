@@ -29,11 +29,11 @@ namespace Assistant.Data.Dtos
                 return builder.ToString();
 
             var errorsStrings = ValidationErrors.Select(pair => $"{pair.Key}: {string.Join("; ", pair.Value)}");
-            var formattedErrors = string.Join(Environment.NewLine, errorsStrings);
+            var formattedErrors = string.Join(System.Environment.NewLine, errorsStrings);
 
             builder.Append(',');
             builder.AppendLine();
-            builder.AppendFormat("{0} - {1}{2}", nameof (ValidationErrors), Environment.NewLine, formattedErrors);
+            builder.AppendFormat("{0} - {1}{2}", nameof (ValidationErrors), System.Environment.NewLine, formattedErrors);
 
             return builder.ToString();
         }

@@ -2,7 +2,7 @@ namespace Assistant.EventArgs.Filtering
 {
     public class SelectColleagueEventArgs
     {
-        public SelectColleagueEventArgs(string resourceUrl, long? employeeId)
+        public SelectColleagueEventArgs(string resourceUrl, long? employeeId = null)
         {
             ResourceUrl = resourceUrl;
             EmployeeId = employeeId;

@@ -69,7 +69,7 @@ namespace Assistant.Collections
         /// <summary>
         /// This method was added because multiple inserts were causing LV and RV discrepancies.
         /// </summary>
-        protected virtual void Insert(int index, IEnumerable<T> items)
+        public virtual void Insert(int index, IEnumerable<T> items)
         {
             using (SuppressEvents())
             {

@@ -13,8 +13,6 @@ using Assistant.Common;
 using Realms;
 using Assistant.Facades.Pagination;
 using System.Collections;
-using RENRILIO.Logger;
-using Assistant.ViewModel.Base.Collection;
 using Assistant.Facades.Observable;
 using Assistant.Facades.Removable;
 

@@ -70,12 +70,12 @@ namespace Assistant.Mappers
                 priceLabelDto.AuthorId,
                 priceLabelDto.AuthorName,
                 priceLabelDto.DateOfCreation,
-                updateDate,
-                editDate,
+                null,
+                null,
                 expectedDate,
                 priceTagFormat,
                 document,
-                quantity,
+                (long)quantity,
                 mutablePriceTagEntities);
         }
 

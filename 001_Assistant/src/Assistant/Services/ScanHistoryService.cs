@@ -25,7 +25,7 @@ namespace Assistant.Services
 
         public async Task RemoveProductFromHistoryAsync(long itemHistoryId, CancellationToken cancellationToken)
         {
-            RenrilioLogger.Trace<ScanHistoryService>(("itemHistoryId", itemHistoryId.ToString()), methodName: nameof(RemoveProductFromHistoryAsync));
+            RenrilioLogger.Trace<ScanHistoryService>(("itemHistoryId", itemHistoryId.ToString()), memberName: nameof(RemoveProductFromHistoryAsync));
 
             var uri = RestResources.Assortments.ScanHistory.DeleteById(itemHistoryId);
             var resultResponse = await RestClient.SendAsync(HttpMethod.Delete, uri, cancellationToken: cancellationToken);

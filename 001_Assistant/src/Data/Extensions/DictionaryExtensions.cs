@@ -55,7 +55,7 @@ namespace Assistant.Extensions
             {
                 if (validationResult!.Values.Any(validationResults => validationResults.Any(result => result.ValidationType.HasFlag(ValidationType.PriceChanged))))
                 {
-                    sb.AppendLine($"{Resources.Strings.PriceWillBeChangedMessageText}{Environment.NewLine}");
+                    sb.AppendLine($"{Resources.Strings.PriceWillBeChangedMessageText}{System.Environment.NewLine}");
                 }
 
                 if (validationResult.Values.Any(validationResults => validationResults.Any(result => result.ValidationType.HasFlag(ValidationType.OutOfStock))))
@@ -68,7 +68,7 @@ namespace Assistant.Extensions
                         ValidationSource.DocumentTypeOrder => string.Empty,
                         _ => string.Empty,
                     };
-                    sb.AppendLine($"{outOfStockText}{Environment.NewLine}");
+                    sb.AppendLine($"{outOfStockText}{System.Environment.NewLine}");
                 }
 
                 if (validationResult.Values.Any(validationResults => validationResults.Any(result => result.ValidationType.HasFlag(ValidationType.IsEkd))))
@@ -81,7 +81,7 @@ namespace Assistant.Extensions
                         ValidationSource.DocumentTypeOrder => Resources.Strings.IsEkdProductsInDocumentMessageText,
                         _ => string.Empty,
                     };
-                    sb.AppendLine($"{isEkdText}{Environment.NewLine}");
+                    sb.AppendLine($"{isEkdText}{System.Environment.NewLine}");
                 }
 
                 if (hasDifferentVatGroups)
@@ -93,7 +93,7 @@ namespace Assistant.Extensions
                         _ => string.Empty,
                     };
                     
-                    sb.AppendLine($"{differentVatTypesForGoodsText}{Environment.NewLine}");
+                    sb.AppendLine($"{differentVatTypesForGoodsText}{System.Environment.NewLine}");
                 }
 
                 if (hasNotForRequestItems)
@@ -105,7 +105,7 @@ namespace Assistant.Extensions
                         _ => string.Empty,
                     };
                     
-                    sb.AppendLine($"{hasNotForRequestItemsText}{Environment.NewLine}");
+                    sb.AppendLine($"{hasNotForRequestItemsText}{System.Environment.NewLine}");
                 }
             }
 

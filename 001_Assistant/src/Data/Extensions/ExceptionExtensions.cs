@@ -1,3 +1,4 @@
+using CheckAccess = Assistant.Data.Enums.CheckAccess;
 using System;
 using System.Collections.Immutable;
 using System.Linq;
@@ -15,6 +16,7 @@ using RENRILIO.Dialog;
 using RENRILIO.MVVM.Navigation.Managers;
 using RENRILIO.ViewModel;
 using RENRILIO.ViewModel.Abstract;
+using RENRILIO.Extensions;
 using Microsoft.Maui.ApplicationModel;
 using ExceptionExtensions = RENRILIO.Extensions.ExceptionExtensions;
 
@@ -26,7 +28,7 @@ public static class ExceptionExtensions
     {
         switch (userAccessDeniedException.DenyReason)
         {
-            case CheckAccess.Reason.DeniedByPromiseWithoutVendorCode or CheckAccess.Reason.DeniedByCounterpartyNotHaveLicense:
+            case CheckAccess.Reason.PotamusAccountAbsence or CheckAccess.Reason.AppVersionOutDate:
                 await navigationManager.NavigateAsync<AccessDeniedViewModel, CheckAccess.Reason>(userAccessDeniedException.DenyReason);
                 break;
 

@@ -2,15 +2,11 @@ using System.Threading.Tasks;
 using Assistant.Data.Dtos.Documents;
 using Assistant.Data.Entities;
 using Assistant.Data.Entities.Documents.Catalog;
-using Assistant.Data.Entities.Visits;
 using Assistant.Data.Enums;
 using Assistant.Data.Enums.Catalog;
-using Assistant.Data.HandbookSelector;
-using Assistant.Database.Abstractions;
 using Assistant.Extensions;
 using Assistant.ViewModel.Dialog;
 using Assistant.ViewModel.Dialog.Abstract;
-using Assistant.ViewModel.Dialog.Handbooks;
 using RENRILIO.Dialog;
 using RENRILIO.MVVM.Navigation.Managers;
 

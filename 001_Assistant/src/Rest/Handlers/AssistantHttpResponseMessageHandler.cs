@@ -1,3 +1,5 @@
+using CheckAccess = Assistant.Data.Enums.CheckAccess;
+using ErrorDto = Assistant.Data.Dtos.ErrorDto;
 using System.Net;
 using System.Net.Http;
 using System.Text;

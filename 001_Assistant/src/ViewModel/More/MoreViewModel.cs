@@ -25,6 +25,7 @@ using Assistant.ViewModel.More.Language;
 using Assistant.ViewModel.PriceTags;
 using Assistant.ViewModel.TransportDocuments;
 using Assistant.ViewModel.TransportDocuments.Creating;
+using Assistant.ViewModel.More.Items;
 using RENRILIO.Collections;
 using RENRILIO.Commands;
 using RENRILIO.DeviceServices.Managers;
@@ -167,7 +168,7 @@ public class MoreViewModel : PageViewModel<ApplicationStartType>
 
     private async Task LoadOptionsAsync()
     {
-        _userEntity = await _userContext.GetCurrentUserAsync(includeEmployee: false);
+        _userEntity = await _userContext.GetCurrentUserAsync(ignoreStorageCache: false);
         ShowFullScreenBarcodeCommand.RaiseCanExecuteChanged();
         UserAccessPermissionEntity currentUserPermissions = _userContext.GetCurrentUserPermissions();
         IReadOnlyList<OptionTypeItem> optionTypesElements = _applicationElementsFactory.GetOptionTypesElements();
@@ -356,7 +357,7 @@ public class MoreViewModel : PageViewModel<ApplicationStartType>
 
     private async Task ChangeSelectedMarketAsync()
     {
-        _userEntity = await _userContext.GetCurrentUserAsync(includeEmployee: false);
+        _userEntity = await _userContext.GetCurrentUserAsync(ignoreStorageCache: false);
         SelectMarketEventArgs input = new SelectMarketEventArgs(_userEntity, _userEntity.MarketEntity);
         await NavigationManager.NavigateAsync<SelectMarketViewModel, SelectMarketEventArgs, MarketEntity>(input);
     }

@@ -73,7 +73,7 @@ public class SafeDebouncedCommand<TParameter> : MvxNotifyPropertyChanged, ISafeD
     public void RaiseCanExecuteChanged()
     {
         currentCommand.RaiseCanExecuteChanged();
-        CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        CanExecuteChanged?.Invoke(this, System.EventArgs.Empty);
     }
 
     public bool ShouldAlwaysRaiseCECOnUserInterfaceThread

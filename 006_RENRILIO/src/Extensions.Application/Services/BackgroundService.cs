@@ -16,13 +16,13 @@ public class BackgroundService : IBackgroundService
         RenrilioLogger.Trace<BackgroundService>();
         
         DidEnterBackgroundTimestamp = DateTimeOffset.Now;
-        DidEnterBackground?.Invoke(this, EventArgs.Empty);
+        DidEnterBackground?.Invoke(this, System.EventArgs.Empty);
     }
 
     public void RaiseWillEnterForeground()
     {
         RenrilioLogger.Trace<BackgroundService>();
         
-        WillEnterForeground?.Invoke(this, EventArgs.Empty);
+        WillEnterForeground?.Invoke(this, System.EventArgs.Empty);
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using RENRILIO.Application;
 using RENRILIO.Exceptions;
 using RENRILIO.Reporting;
+using RENRILIO.Extensions;
 using SQLite;
 
 namespace RENRILIO.Database.SqliteImpl

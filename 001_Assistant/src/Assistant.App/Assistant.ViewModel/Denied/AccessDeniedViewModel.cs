@@ -1,3 +1,4 @@
+using CheckAccess = Assistant.Data.Enums.CheckAccess;
 using Assistant.Data.Enums;
 using Assistant.Resources;
 using Assistant.Services;
@@ -41,13 +42,13 @@ public class AccessDeniedViewModel :
     public string ReasonText =>
         _reason switch
         {
-            CheckAccess.Reason.VelvovikAccountAbsence => Strings.VelvovikAccountAbsenceDescriptionText,
+            CheckAccess.Reason.PotamusAccountAbsence => Strings.PotamusAccountAbsenceDescriptionText,
             CheckAccess.Reason.AppVersionOutDate => Strings.AppVersionOutDateText,
         };
 
     public string RepeatActionText => _reason switch
     {
-        CheckAccess.Reason.VelvovikAccountAbsence => Strings.RepeatTitle,
+        CheckAccess.Reason.PotamusAccountAbsence => Strings.RepeatTitle,
         CheckAccess.Reason.AppVersionOutDate => Strings.UpdateAppTitle,
     };
 
@@ -60,7 +61,7 @@ public class AccessDeniedViewModel :
 
         switch (Reason)
         {
-            case CheckAccess.Reason.VelvovikAccountAbsence:
+            case CheckAccess.Reason.PotamusAccountAbsence:
 
                 var loginManager = BaseCompositionRoot.Container.Resolve<
                     ILoginManager>();

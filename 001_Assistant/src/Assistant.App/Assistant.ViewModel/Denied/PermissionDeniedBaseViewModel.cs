@@ -30,7 +30,7 @@ public abstract class PermissionDeniedBaseViewModel<TPermission> :
 
     protected override async void WillEnterForeground(
         object? sender,
-        EventArgs eventArgs)
+        System.EventArgs eventArgs)
     {
         base.WillEnterForeground(sender, eventArgs);
 

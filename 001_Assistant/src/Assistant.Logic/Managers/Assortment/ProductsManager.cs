@@ -33,7 +33,7 @@ public class ProductsManager: IProductsManager
     {
         RenrilioLogger.Trace<ProductsManager>((nameof(productCode), productCode));
 
-        FullHistoryProductDto fullHistoryProductDto = await _productsService.ScanProductAsync(productCode, false, false, _connectivityService.InternetConnectionCancellationToken);
+        var fullHistoryProductDto = await _productsService.ScanProductAsync(productCode, false, false, _connectivityService.InternetConnectionCancellationToken);
 
         return new HistoryProductEntity(fullHistoryProductDto);
     }
@@ -42,7 +42,7 @@ public class ProductsManager: IProductsManager
     {
         RenrilioLogger.Trace<ProductsManager>((nameof(productCode), productCode));
 
-        FullHistoryProductDto fullHistoryProductDto = await _productsService.ScanProductAsync(productCode, true, true, _connectivityService.InternetConnectionCancellationToken);
+        var fullHistoryProductDto = await _productsService.ScanProductAsync(productCode, true, true, _connectivityService.InternetConnectionCancellationToken);
 
         return new HistoryProductEntity(fullHistoryProductDto);
     }

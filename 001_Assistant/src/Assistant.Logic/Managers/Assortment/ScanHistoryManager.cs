@@ -1,6 +1,7 @@
 using Assistant.Data.Dtos.Assortment.ScanHistories;
 using Assistant.Data.Entities.Assortment.ScanHistories;
 using Assistant.Services;
+using RENRILIO.Data.Dtos.Paging;
 using RENRILIO.Data.Entities;
 using RENRILIO.Data.Mappers;
 using RENRILIO.Platform;

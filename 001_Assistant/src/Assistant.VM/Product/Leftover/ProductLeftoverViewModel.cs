@@ -17,6 +17,7 @@ using RENRILIO.Localization.ViewModels;
 using RENRILIO.Reporting;
 using RENRILIO.ViewModel;
 using RENRILIO.ViewModel.Abstract;
+using RENRILIO.Extensions;
 using MvvmCross.ViewModels;
 using System.Collections.Immutable;
 using System.Linq;

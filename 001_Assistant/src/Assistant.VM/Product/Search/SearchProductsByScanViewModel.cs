@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Assistant.Constants;
 using Assistant.Data.Application.ProductDetails;
 using Assistant.Data.Entities.Assortment.ScanHistories;
 using Assistant.Data.Entities.Scanner;
@@ -26,6 +25,7 @@ using RENRILIO.DeviceServices.Managers;
 using RENRILIO.Reporting;
 using RENRILIO.ViewModel;
 using RENRILIO.ViewModel.Abstract;
+using RENRILIO.Extensions;
 using Assistant.Facades;
 using Assistant.Handlers.DeepLinks;
 using Assistant.ViewModel.Documents.Editing;

@@ -4,7 +4,6 @@ using Assistant.Data.Domain;
 using Assistant.Data.Entities;
 using Assistant.Data.Entities.Assortment.Goods.Product;
 using Assistant.Data.Entities.Assortment.ScanHistories;
-using Assistant.Data.Entities.Documents.Offers;
 using Assistant.Data.Enums;
 using Assistant.Exceptions;
 using Assistant.Extensions;
@@ -15,13 +14,11 @@ using Assistant.Repositories;
 using RENRILIO.Database;
 using RENRILIO.IoC;
 using RENRILIO.Messengers;
-using RENRILIO.Plugins.MvvmCross.Messengers;
-using RENRILIO.Utils.Logging;
 using Assistant.Database.RealmImpl;
 using RENRILIO.Data.Entities;
 using Assistant.Data.Entities.Assortment.Goods;
 using RENRILIO.Extensions;
-using LogManager = RENRILIO.Utils.Logging.LogManager;
+using Realms;
 
 namespace Assistant.Facades;
 

@@ -7,7 +7,6 @@ using Assistant.Facades.Filtering;
 using Assistant.ViewModel.Documents.ContextActions;
 using Assistant.Managers.OnlineOrders;
 using RENRILIO.Data.Entities;
-using RENRILIO.Plugins.MvvmCross.Messengers;
 
 namespace Assistant.Facades;
 

@@ -8,7 +8,6 @@ using Assistant.Facades.Filtering;
 using Assistant.ViewModel.Documents.ContextActions;
 using Assistant.Managers;
 using RENRILIO.Data.Entities;
-using RENRILIO.Plugins.MvvmCross.Messengers;
 using PaginatedDataEntity = RENRILIO.Data.Entities.PaginatedDataEntity<Assistant.Data.Entities.Documents.Catalog.DocumentItemEntity<Assistant.ViewModel.Documents.ContextActions.ActionType>>;
 
 namespace Assistant.Facades;

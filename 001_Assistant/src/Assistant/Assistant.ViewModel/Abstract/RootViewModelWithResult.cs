@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using RENRILIO.ViewModel;
 using RENRILIO.ViewModel.Abstract;
-using RENRILIO.ViewModel.Abstract.Messages;
 
 namespace Assistant.ViewModel.Abstract
 {

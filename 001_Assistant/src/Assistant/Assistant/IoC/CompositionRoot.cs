@@ -21,7 +21,6 @@ using Assistant.Services.OnlineOrders.Filtering;
 using Assistant.Services.Portal;
 using Assistant.Services.Scanner;
 using RENRILIO.Database;
-using RENRILIO.Database.RealmImpl;
 using RENRILIO.IoC.Abstract;
 using RENRILIO.Localization.Facades;
 using Assistant.Database.RealmImpl;

@@ -4,7 +4,7 @@ namespace Assistant.Data.Domain
 {
 	public class RootViewModelLoadedParameter
 	{
-		public RootViewModelLoadedParameter(int initialTabIndex, Action onLoadedAction = null)
+		public RootViewModelLoadedParameter(int initialTabIndex = 0, Action onLoadedAction = null)
 		{
 			InitialTabIndex = initialTabIndex;
 			OnLoadedAction = onLoadedAction;

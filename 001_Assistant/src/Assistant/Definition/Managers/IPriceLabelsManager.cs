@@ -3,7 +3,6 @@ using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Entities.Documents.PriceLabels;
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Enums.Documents;
-using Assistant.Data.Exceptions;
 using RENRILIO.Data.Entities;
 
 namespace Assistant.Managers;

@@ -1,6 +1,5 @@
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Entities.Documents.PriceLabels;
-using Assistant.Data.Exceptions;
 
 namespace Assistant.Managers;
 

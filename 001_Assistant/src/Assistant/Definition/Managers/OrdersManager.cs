@@ -60,13 +60,13 @@ public class OrdersManager : IOrdersManager
     )
     {
         RenrilioLogger.Trace<OrdersManager>
-        (
+        (new[] {
             ("customerName", customerName),
             ("customerPhone", customerPhone),
             ("shipmentDate", shipmentDate.ToString()),
             ("firstPaymentPart", firstPaymentPart.ToString()),
             ("Count", items.Count.ToString())
-        );
+        });
 
         var toCreateDocument = new Data.Dtos.Documents.Sales.Create.TradeDocumentToCreateDto
         <Data.Dtos.Documents.Sales.Create.CreateOrderDocumentDto>

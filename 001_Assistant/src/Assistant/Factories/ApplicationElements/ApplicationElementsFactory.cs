@@ -12,7 +12,6 @@ using Assistant.Data.Enums;
 using Assistant.Data.Enums.OnlineDocuments;
 using Assistant.Data.Entities.User;
 using Assistant.Extensions;
-using Assistant.Interfaces;
 using Assistant.Managers;
 using Assistant.ViewModel;
 using Assistant.ViewModel.Cart;

@@ -1,4 +1,5 @@
 using Assistant.Data.Enums.OnlineDocuments;
+using Assistant.Data.Enums;
 
 namespace Assistant.Factories.ApplicationElements
 {

@@ -52,6 +52,23 @@ public abstract partial class ChildWithObservableItemsPaginatedViewModel<TEntity
     }
 
     /// <summary>
+    /// To get the <typeparamref name="TObservableItemViewModel"/> at the position, if there is one.
+    /// </summary>
+    /// <param name="index">The zero-based index of the element to get.</param>
+    /// <param name="observableItemViewModel">The found item or default.</param>
+    protected bool TryGetElementAtOrDefault(int index, out TObservableItemViewModel observableItemViewModel)
+    {
+        if (GetElementAtSafe(index) is TObservableItemViewModel item)
+        {
+            observableItemViewModel = item;
+            return true;
+        }
+
+        observableItemViewModel = default;
+        return false;
+    }
+
+    /// <summary>
     /// To add item to cart.
     /// </summary>
     /// <param name="observableItemViewModel">The corresponding <see cref="IObservableItemViewModel"/> to add to cart.</param>

@@ -7,7 +7,6 @@ using RENRILIO.Commands;
 using Data.Entities;
 using Facades.Removable;
 using InteractionRequests;
-using Dialogs.ViewModels;
 using RENRILIO.ViewModel;
 using Collections;
 using RENRILIO.Data.Entities;
@@ -139,6 +138,18 @@ public abstract partial class ChildWithRemovableItemsViewModel<TItemViewModel, T
     protected void OnItemDeleted() => this.RestoreDefaultValues();
 
     protected bool CanUndoDelete() => this.DeleteItemRequest?.ItemPosition.HasValue is true && this.DeleteItemRequest?.DeletedItem is not null;
+
+    private void DeleteItemAsync(int index)
+    {
+        if (this.GetElementAtSafe(index) is not TRemovableItemViewModel removableItemViewModel)
+            return;
+
+        var deleteCancellationTokenSource = new CancellationTokenSource();
+        this.DeleteItemRequest = new DeletedItemRequest<TRemovableItemViewModel>(index, removableItemViewModel, deleteCancellationTokenSource);
+        _itemDeletedInteraction.Raise(this.DeleteItemRequest);
+        this.UndoDeleteCommand.RaiseCanExecuteChanged();
+        this.OnDeleteAsync(removableItemViewModel, deleteCancellationTokenSource.Token);
+    }
 
     private void RestoreDefaultValues()
     {

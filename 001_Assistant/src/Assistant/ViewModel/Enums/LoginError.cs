@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using AppLocales = Assistant.Resources.Strings;
 
 namespace Assistant.ViewModel.Enums;
 

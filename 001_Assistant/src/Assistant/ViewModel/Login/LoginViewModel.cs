@@ -14,6 +14,7 @@ using RENRILIO.Exceptions;
 using RENRILIO.Extensions;
 using RENRILIO.Platform;
 using RENRILIO.Reporting;
+using RENRILIO.ViewModel;
 using Assistant.Exceptions;
 
 namespace Assistant.ViewModel.Login
@@ -99,7 +100,7 @@ namespace Assistant.ViewModel.Login
 
                 if (ex.StatusCode != (int) System.Net.HttpStatusCode.InternalServerError)
                 {
-                    await Dialog.ShowAsync(Resources.Strings.ErrorTitle, PhoneNumberErrorText + Environment.NewLine + ex.Message, "Ок");
+                    await Dialog.ShowAsync(Resources.Strings.ErrorTitle, PhoneNumberErrorText + System.Environment.NewLine + ex.Message, "Ок");
                 }
             }
             catch (NoInternetException)
@@ -115,7 +116,7 @@ namespace Assistant.ViewModel.Login
             {
                 ex.Handle(UnknownExceptionDescriptionText);
                 PhoneNumberErrorReason = LoginError.UnknownException;
-                await Dialog.ShowAsync(Resources.Strings.ErrorTitle, PhoneNumberErrorText + Environment.NewLine + ex.Message, "Ок");
+                await Dialog.ShowAsync(Resources.Strings.ErrorTitle, PhoneNumberErrorText + System.Environment.NewLine + ex.Message, "Ок");
             }
             finally
             {

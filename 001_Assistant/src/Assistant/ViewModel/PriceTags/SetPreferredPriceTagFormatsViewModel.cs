@@ -81,7 +81,7 @@ namespace Assistant.ViewModel.PriceTags
 
         private void FilterPriceTags(string priceTagsSearchQuery = null)
         {
-            var priceTagsEntities = _priceTagsSyncFacade.Entities;
+            IEnumerable<PriceTagFormatEntity> priceTagsEntities = _priceTagsSyncFacade.Entities;
 
             if (priceTagsSearchQuery.IsNotEmpty())
             {

@@ -2,7 +2,6 @@ using System.Collections.Immutable;
 using Assistant.Collections;
 using Assistant.Common;
 using Assistant.Data.Entities.Notifications.Metadata;
-using Assistant.Data.Extensions;
 using Assistant.Managers.Notifications;
 using Assistant.Messages.Notifications;
 using Assistant.Resources;
@@ -76,7 +75,7 @@ public class NotificationsSettingsViewModel : PageViewModel
             _messenger.Publish(new NotificationPropertyChangedMessage(this, _hasNotificationsEnabled, true)));
     }
 
-    protected override async void WillEnterForeground(object sender, EventArgs e)
+    protected override async void WillEnterForeground(object sender, System.EventArgs e)
     {
         base.WillEnterForeground(sender, e);
         ViewModelState = ViewModelState.FirstAppearing;

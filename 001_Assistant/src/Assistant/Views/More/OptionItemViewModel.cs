@@ -30,7 +30,7 @@ public class OptionItemViewModel : MvxLocalizableItemViewModel
     public OptionType OptionType { get; }
 
     public string OptionName => Subtitle.NotNullNorEmpty()
-        ? $"{OptionType.GetDescription()}{Environment.NewLine}{Subtitle!.WrapWithSeparator('%')}"
+        ? $"{OptionType.GetDescription()}{System.Environment.NewLine}{Subtitle!.WrapWithSeparator('%')}"
         : OptionType.GetDescription();
 
     public string Subtitle

@@ -1,15 +1,8 @@
 using Assistant.Collections;
 using Assistant.Database;
-using Assistant.Database.Abstractions;
-using Assistant.Database.Abstractions.LocalStorage;
-using Assistant.Database.Abstractions.WerpFileStorage;
 using Assistant.Data.Entities.Documents.PriceLabels;
 using Assistant.Data.Enums.Documents;
-using Assistant.Mappers.Documents.PriceLabels;
-using Assistant.Providers.Network;
-using Assistant.Providers.Network.Documents.PriceLabels;
 using Assistant.Utils;
-using Common.Extensions;
 
 namespace Assistant.Repositories
 {

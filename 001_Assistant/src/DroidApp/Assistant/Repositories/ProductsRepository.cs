@@ -3,9 +3,7 @@ using Assistant.Data.Entities;
 using Assistant.Data.Entities.Assortment.Goods.Product;
 using Assistant.Data.Entities.Assortment.ScanHistories;
 using Assistant.Database;
-using Assistant.Database.Abstractions.LocalStorage;
 using Assistant.Mappers;
-using Assistant.ViewModel.Assortment.Goods.NewProducts.Items;
 using DynamicData;
 using MvvmCross.ViewModels;
 

@@ -24,7 +24,7 @@ public class UserAccessPermissionEntity
 
     #region Constructor
 
-    public UserAccessPermissionEntity(UserAccessPermission? userAccessPermissions, bool isAtWork, EmployeeAccessDataWarnings[] accessDataWarnings)
+    public UserAccessPermissionEntity(UserAccessPermission? userAccessPermissions, bool isAtWork, EmployeeAccessDataWarnings[] accessDataWarnings = null)
     {
         UserAccessPermissions = userAccessPermissions;
         IsAtWork = isAtWork;

@@ -6,7 +6,7 @@ namespace Assistant.Exceptions;
 
 public class MarketNotSetException : HandledException
 {
-    public MarketNotSetException(String url, UserEntity userEntity, MarketEntity closestMarketEntity = null, Exception exception = null) :
+    public MarketNotSetException(String url, UserEntity userEntity = null, MarketEntity closestMarketEntity = null, Exception exception = null) :
         base(exception, $"Profile market is not set. Url: {url}")
     {
         ClosestMarketEntity = closestMarketEntity;

@@ -26,7 +26,7 @@ public static class StringExtensions
         return str.IsEmpty() ? str : Plus + str;
     }
 
-    public static string ValueOfDefault(this string str, string defaultValue)
+    public static string ValueOfDefault(this string str, string defaultValue = "-")
     {
         return str.IsNotEmpty() ? str : defaultValue;
     }

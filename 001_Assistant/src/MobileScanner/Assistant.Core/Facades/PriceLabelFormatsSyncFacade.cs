@@ -43,6 +43,16 @@ namespace Assistant.Facades
             get { return _priceTagFormatsRepository.PriceTagFormats; }
         }
 
+        public override void Insert(PriceTagFormatEntity entity)
+        {
+            Entities.Insert(0, entity);
+        }
+
+        public override Task RemoveItemAsync(long id, CancellationToken cancellationToken, Action onItemRemoved)
+        {
+            return Task.CompletedTask;
+        }
+
         public Task SavePreferredPriceTagFormatsAsync()
         {
             var preferredFormats = Entities

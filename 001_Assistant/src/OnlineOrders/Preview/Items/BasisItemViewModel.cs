@@ -14,7 +14,7 @@ namespace Assistant.ViewModel.OnlineOrders.Preview.Items
             Basis = basis;
 
             if (deliveryDate != null)
-                Basis = $"{Basis}{Environment.NewLine}{Environment.NewLine}{Strings.OnlineOrderAddressDelivery} {deliveryDate.Value.GetFormattedCreationDate(false)}";
+                Basis = $"{Basis}{System.Environment.NewLine}{System.Environment.NewLine}{Strings.OnlineOrderAddressDelivery} {deliveryDate.Value.GetFormattedCreationDate(false)}";
         }
 
         public virtual string Basis { get; }

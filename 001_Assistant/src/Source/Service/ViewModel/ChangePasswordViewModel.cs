@@ -119,7 +119,7 @@ public class ChangePasswordViewModel : PageViewModel
             await _userManager.ChangePasswordAsync(
                 oldPassword: OldPassword, 
                 newPassword: NewPassword, 
-                confirmNewPassword: ConfirmPassword);
+                confirmPassword: ConfirmPassword);
 
             await _dialog.AlertAsync(
                 Strings.ChangePasswordSuccess,

@@ -17,7 +17,7 @@ using MvvmCross.ViewModels;
 namespace Assistant.ViewModel;
 
 public class TabsRootViewModel
-    : LanguageChangedAwareViewModel, IMvxViewModel<RootViewModelLoadedParameter>
+    : LanguageChangedAwareViewModel, RENRILIO.ViewModel.Abstract.IViewModel<RootViewModelLoadedParameter>
 {
     private readonly IApplicationElementsFactory _applicationElementsFactory;
     private readonly IAuthorizationFacade _authorizationFacade;

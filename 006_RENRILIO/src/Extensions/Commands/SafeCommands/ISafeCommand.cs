@@ -16,7 +16,7 @@ public interface ISafeCommand : INotifyPropertyChanged, IRaiseCanExecuteChanged,
     bool CanExecute(object parameter);
 }
 
-public interface ISafeCommand<TParameter> : INotifyPropertyChanged, IRaiseCanExecuteChanged, ICommand
+public interface ISafeCommand<in TParameter> : INotifyPropertyChanged, IRaiseCanExecuteChanged, ICommand
 {
     void Execute(TParameter parameter);
     bool CanExecute(TParameter parameter);

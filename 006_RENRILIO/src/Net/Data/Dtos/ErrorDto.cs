@@ -1,4 +1,3 @@
-using RENRILIO.Data.Dtos.Base;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

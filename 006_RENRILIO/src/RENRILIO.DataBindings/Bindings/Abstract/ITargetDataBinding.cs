@@ -22,7 +22,7 @@ namespace RENRILIO.DataBindings.Bindings.Abstract
         
         void ITargetDataBinding<TTarget, TValue>.SetTargetValue(TValue value)
         {
-            if (this.Mode == BindingMode.OneWay || this.Mode == BindingMode.TwoWay)
+            if (this.Mode == BindingMode.OneWayToSource || this.Mode == BindingMode.TwoWay)
                 this.SetTargetValueImpl(value);
         }
 

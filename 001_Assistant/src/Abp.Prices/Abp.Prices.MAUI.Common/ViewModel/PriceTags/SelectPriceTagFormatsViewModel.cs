@@ -100,7 +100,7 @@ namespace Assistant.ViewModel.PriceTags
 
         protected override Task CloseAsync()
         {
-            return NavigationManager.CloseAsync<IList<MutablePriceTagFormatEntity>>(this);
+            return NavigationManager.CloseAsync<IList<MutablePriceTagFormatEntity>>(this, null);
         }
 
         #endregion

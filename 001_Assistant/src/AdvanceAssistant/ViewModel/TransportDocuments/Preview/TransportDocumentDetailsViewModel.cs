@@ -1,12 +1,10 @@
 using Assistant.Collections;
 using Assistant.Data.Entities.Documents;
 using Assistant.Data.Entities.Documents.Catalog;
-using Assistant.Data.Entities.Documents.Enums;
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Entities.Documents.Services;
 using Assistant.Data.Entities.Documents.Services.Delivery;
 using Assistant.Data.Entities.Documents.Services.Metadata;
-using Assistant.Data.Entities.Goods;
 using Assistant.Data.Entities.User;
 using Assistant.Data.Enums.Catalog;
 using Assistant.Data.Enums.Services;
@@ -34,8 +32,6 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Assistant.Data.Entities.Documents.Sales.Enums;
-using Assistant.Data.Entities.Shared;
 using Assistant.ViewModel.Abstract.Documents.ContextActions;
 
 namespace Assistant.ViewModel.TransportDocuments.Preview;
@@ -198,7 +194,7 @@ public class TransportDocumentDetailsViewModel : BaseServiceDocumentsViewModel<D
         catch (Exception exception)
         {
             exception.Handle();
-            await Dialog.ShowAsync(Strings.Ops, Strings.UnknownExceptionErrorText + Environment.NewLine + exception.Message);
+            await Dialog.ShowAsync(Strings.Ops, Strings.UnknownExceptionErrorText + System.Environment.NewLine + exception.Message);
 
             await NavigationManager.CloseAsync(this);
         }

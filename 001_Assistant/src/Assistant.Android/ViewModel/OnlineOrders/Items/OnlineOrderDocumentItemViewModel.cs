@@ -5,7 +5,6 @@ using Assistant.Data.Enums;
 using Assistant.Data.Enums.OnlineDocuments;
 using Assistant.Data.Enums.OnlineOrders;
 using Assistant.Extensions;
-using Assistant.Localization.Keys;
 using Assistant.Resources;
 using Assistant.ViewModel.Abstract;
 using RENRILIO.Commands;

@@ -180,5 +180,5 @@ public class ClientInfoRootViewModel :
     }
 
     private void OpenContextMenu() =>
-        ContextActionsViewModel.CreateContextMenu();
+        ContextActionsViewModel.CreateContextMenu(null);
 }

@@ -16,7 +16,7 @@ public static class ProductBadgesExtensions
             if(badge is Badges.None) continue;
 
             if(productBadges.HasFlag(badge))
-                yield return new BadgeItemViewModel(badge, localizationFacade, useBadgeWidth: true);
+                yield return new BadgeItemViewModel(badge, localizationFacade, canHaveImage: true);
         }
     }
     

@@ -4,11 +4,11 @@ namespace Assistant.Data.Entities.Assortment.Goods
 {
     public class GroupPropertyEntity
     {
-        public GroupPropertyEntity(string id, string name, IEnumerable<PropertyValueEntity> propertyValues)
+        public GroupPropertyEntity(string groupCode, string groupName, IEnumerable<PropertyValueEntity> properties)
         {
-            Id = id;
-            Name = name;
-            PropertyValues = propertyValues;
+            Id = groupCode;
+            Name = groupName;
+            PropertyValues = properties;
         }
 
         public string Id { get; }

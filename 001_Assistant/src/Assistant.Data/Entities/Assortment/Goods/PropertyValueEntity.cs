@@ -2,7 +2,7 @@ namespace Assistant.Data.Entities.Assortment.Goods
 {
     public class PropertyValueEntity
     {
-        public PropertyValueEntity(string value, string hint, string url = null)
+        public PropertyValueEntity(string value, string hint = null, string url = null)
         {
             Value = value;
             Hint = hint;

@@ -123,7 +123,7 @@ namespace Assistant.Data.Entities.Assortment.ScanHistories
         {
             Product = entity;
             RaiseAllPropertiesChanged();
-            ProductPropertiesChanged?.Invoke(this, EventArgs.Empty);
+            ProductPropertiesChanged?.Invoke(this, System.EventArgs.Empty);
         }
 
         public void SetTradeProperties(long ndsTypeId, decimal ndsValue, bool isForRequest)

@@ -1,7 +1,6 @@
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Enums.Catalog;
 using Assistant.Data.Enums.Services;
-using AssistantResources;
 
 namespace Assistant.Data.Entities.Documents.Services
 {

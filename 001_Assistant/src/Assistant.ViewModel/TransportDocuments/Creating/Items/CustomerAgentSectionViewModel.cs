@@ -16,7 +16,6 @@ using RENRILIO.Localization.Facades;
 using RENRILIO.Localization.ViewModels;
 using RENRILIO.Messengers;
 using RENRILIO.MVVM.Navigation.Managers;
-using RENRILIO.Utils;
 
 namespace Assistant.ViewModel.TransportDocuments.Creating.Items;
 

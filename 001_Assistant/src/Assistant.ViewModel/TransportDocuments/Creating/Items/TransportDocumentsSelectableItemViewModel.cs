@@ -1,5 +1,5 @@
 using Assistant.Data.Entities.Documents.Services;
-using Assistant.Data.Enums.Badges;
+using BadgeType = Assistant.Data.Enums.Badges;
 using Assistant.Data.Enums.Catalog;
 using Assistant.Data.Enums.Services;
 using Assistant.Extensions;
@@ -33,7 +33,7 @@ public class TransportDocumentsSelectableItemViewModel : SelectableItemViewModel
 
     public string Subtitle => Value.AgentName;
 
-    public string CreatedAt => Value.Created.GetFormattedCreationDate(true);
+    public string CreatedAt => new DateTimeOffset(Value.Created).GetFormattedCreationDate(true);
 
     public string TotalPriceStringPresentation => $"{Value.AmountNds.ToPriceFormattedString()} {Strings.CurrencyUahText}";
 

@@ -12,6 +12,7 @@ using RENRILIO.DeviceServices.Managers;
 using RENRILIO.Dialog;
 using RENRILIO.Platform;
 using RENRILIO.ViewModel.Abstract;
+using RENRILIO.Extensions;
 
 namespace Assistant.ViewModel.TransportDocuments.Creating.Scan;
 

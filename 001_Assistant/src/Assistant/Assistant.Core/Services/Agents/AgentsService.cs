@@ -22,7 +22,7 @@ namespace Assistant.Services
 			string resourceUrl = RestResources.Documents.Agents.Search(page, limit, searchString);
 
 			return await (await RestClient
-				.SendAsync(HttpMethod.Get, resourceUrl, httpHeaders: httpHeaders, cancellationToken: cancellationToken))
+				.SendAsync(HttpMethod.Get, resourceUrl, requestHeaders: httpHeaders, cancellationToken: cancellationToken))
 				.ReturnResultAsync<PaginatedDataDto<AgentDto>, ErrorDto>();
 		}
 	}

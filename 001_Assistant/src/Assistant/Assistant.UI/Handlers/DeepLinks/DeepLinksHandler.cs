@@ -8,7 +8,6 @@ using Assistant.Data.Entities.Documents.Online.Details;
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Domain;
 using Assistant.EventArgs;
-using Assistant.EventArgs.ClientForm;
 using Assistant.EventArgs.DeepLinks;
 using Assistant.Extensions;
 using Assistant.Factories.ApplicationElements;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Assistant.Data.Dtos.Auth;
 using Assistant.Extensions;
-using Assistant.Helpers;
 using Assistant.Services.Authorization;
 using RENRILIO.Authorization;
 using RENRILIO.Authorization.Dto;

@@ -207,7 +207,7 @@ namespace Assistant.ViewModel.Login
 
         private static void DeleteOldSqliteDbFileIfAny()
         {
-            var dbPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "assistant.db");
+            var dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "assistant.db");
 
             if (System.IO.File.Exists(dbPath))
                 System.IO.File.Delete(dbPath);

@@ -1,5 +1,4 @@
 using RENRILIO.Commands;
-using RENRILIO.Messages;
 using RENRILIO.ViewModel;
 using RENRILIO.ViewModel.Abstract;
 using RENRILIO.Platform;

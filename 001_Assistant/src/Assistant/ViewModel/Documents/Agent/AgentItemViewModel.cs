@@ -1,11 +1,9 @@
 using System;
 using Assistant.Data.Entities.Documents.Sales;
-using Assistant.Data.StorageAccess;
 using Assistant.ViewModel.Abstract;
 using Assistant.ViewModel.Abstract.ContextActions.Items;
 using RENRILIO.Commands;
 using RENRILIO.Extensions;
-using RENRILIO.MVVM.Presentation.CommandPresentationHints;
 using MvvmCross.Base;
 
 namespace Assistant.ViewModel.Documents.Agent;
@@ -21,7 +19,7 @@ public class AgentItemViewModel : SearchableItemViewModel, IRemovableItemViewMod
 
     public AgentEntity Entity { get; }
 
-    public long Id => Entity.VelvovikAgentId;
+    public long Id => Entity.PotamusAgentId;
 
     public string DeleteTitle { get; }
 

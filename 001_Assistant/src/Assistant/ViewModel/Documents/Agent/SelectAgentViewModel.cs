@@ -87,7 +87,7 @@ public class SelectAgentViewModel
         return entities
             .Select(entity =>
             {
-                var viewModel = new AgentItemViewModel(entity, entity.VelvovikAgentId == _selectedAgentId);
+                var viewModel = new AgentItemViewModel(entity, entity.PotamusAgentId == _selectedAgentId);
                 viewModel.HighlightSearchQuery(SearchController.SearchString);
 
                 return viewModel;

@@ -1,7 +1,6 @@
 using Assistant.Data.Entities.Documents;
 using Assistant.ViewModel.Abstract.ContextActions.Items;
 using RENRILIO.Commands;
-using RENRILIO.MVVM.Presentation.CommandPresentationHints;
 using MvvmCross.Base;
 
 namespace Assistant.ViewModel.Documents.ContextActions;

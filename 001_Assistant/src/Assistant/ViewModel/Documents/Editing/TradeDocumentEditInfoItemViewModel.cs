@@ -18,7 +18,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Assistant.ViewModel.Documents.ContextActions;
 using Assistant.Common;
-using Assistant.Common.Notifications;
 
 namespace Assistant.ViewModel.Documents.Editing;
 

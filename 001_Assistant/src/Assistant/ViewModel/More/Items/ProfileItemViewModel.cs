@@ -81,6 +81,6 @@ public class ProfileItemViewModel : MvxLocalizableItemViewModel
 
     private void OpenMenuAsync()
     {
-        _contextActionsViewModel.CreateContextMenu();
+        _contextActionsViewModel.CreateContextMenu(null);
     }
 }

@@ -16,7 +16,7 @@ using RENRILIO.ViewModel;
 
 namespace Assistant.ViewModel.OnlineOrders.Abstract;
 
-public abstract class BaseOnlineOrderEditQuantityViewModel : PageViewModel<(long OrderId, OnlineOrderGoodEntity Entity, OnlineOrderDocumentStatus Status), bool>
+public abstract class BaseOnlineOrderEditQuantityViewModel : PageViewModel<(long orderId, OnlineOrderGoodEntity product, OnlineOrderDocumentStatus documentStatus), bool>
 {
     private readonly IApplicationElementsFactory _applicationElementsFactory;
     private readonly ISafeAsyncCommand<CartItemQuantityChangedEventArgs> _cartItemQuantityChangedCommand;
@@ -64,7 +64,7 @@ public abstract class BaseOnlineOrderEditQuantityViewModel : PageViewModel<(long
         await RaisePropertyChanged(nameof(IsRefusesEditable));
 
         MutableProductViewModel = GetMutableItem();
-        await ProductList.ReplaceWithAsync(MutableProductViewModel);
+        await ProductList.ReplaceWithAsync(new[] { MutableProductViewModel });
     }
 
     protected virtual async Task OnQuantityChangedAsync(CartItemQuantityChangedEventArgs arg)
@@ -99,7 +99,7 @@ public abstract class BaseOnlineOrderEditQuantityViewModel : PageViewModel<(long
 
         CloseCompletionSource.SetResult(isValid);
 
-        await NavigationManager.CloseToAsync<OnlineOrderDocumentDetailsViewModel>(isClosePage: false);
+        await NavigationManager.CloseToAsync<OnlineOrderDocumentDetailsViewModel>(animated: false);
     }
 
     protected abstract Task<bool> ValidateQuantitiesAsync(OnlineOrderGoodEntity entity);

@@ -150,7 +150,7 @@ public class SelectColleagueViewModel : PageViewModel<SelectColleagueEventArgs, 
         var employeeContainerEntitiesList = await GetColleaguesAsync();
 
         _allItemsList = employeeContainerEntitiesList
-            .Select(e => new ColleagueItemViewModel(e, isAtWork: false))
+            .Select(e => new ColleagueItemViewModel(e, isSelected: false))
             .OrderByDescending(e => e.Value.Employee.Id == _currentEmployeeId)
             .ToImmutableList();
 

@@ -1,5 +1,4 @@
 using Assistant.Data.Entities;
-using Assistant.Data.Entities.Product;
 using Assistant.ViewModel.Abstract;
 using RENRILIO.Localization.Facades;
 

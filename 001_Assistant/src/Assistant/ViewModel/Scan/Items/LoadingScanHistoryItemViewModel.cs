@@ -13,6 +13,11 @@ public class LoadingScanHistoryItemViewModel : ScanHistoryItemViewModel
         IsProductSearchInProgress = false;
     }
 
+    public LoadingScanHistoryItemViewModel(ILocalizationFacade localizationFacade, string productCode) : base(localizationFacade, default, productCode)
+    {
+        IsProductSearchInProgress = true;
+    }
+
     public bool IsProductSearchInProgress
     {
         get => _isProductSearchInProgress;

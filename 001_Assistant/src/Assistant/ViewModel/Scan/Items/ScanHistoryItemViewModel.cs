@@ -11,7 +11,7 @@ using RENRILIO.Localization.ViewModels;
 
 namespace Assistant.ViewModel.Scan.Items;
 
-public class ScanHistoryItemViewModel : MvxLocalizableItemViewModel, IScanHistoryItemViewModel
+public class ScanHistoryItemViewModel : MvxLocalizableItemViewModel, IScanHistoryItemViewModel, IObservableItemViewModel
 {
     private readonly HistoryProductEntity _entity;
     private readonly bool _canAddToCartByPermission;

@@ -1,5 +1,3 @@
-using Assistant.Commands;
-using Assistant.Commands.Navigation;
 using Assistant.Factories.ApplicationElements;
 using Assistant.Data.Application.ProductDetails;
 using Assistant.Data.Entities.Assortment.ScanHistories;
@@ -7,7 +5,6 @@ using Assistant.EventArgs;
 using Assistant.Extensions;
 using Assistant.Facades;
 using Assistant.Facades.Pagination;
-using Assistant.Facades.Pagination.Paginator;
 using Assistant.Resources;
 using Assistant.ViewModel.Scan.Items;
 using RENRILIO.Commands;
@@ -24,9 +21,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Assistant.ViewModel.Abstract;
 using Assistant.Collections;
-using Assistant.Facades.OrderSync;
 using Assistant.ViewModel.Product.Details;
-using Assistant.ViewModel.Root;
 
 namespace Assistant.ViewModel.Scan
 {

@@ -4,7 +4,6 @@ using Assistant.Data.Entities.Documents.Sales;
 using Assistant.EventArgs;
 using Assistant.Exceptions;
 using Assistant.Extensions;
-using Assistant.Navigation;
 using Assistant.Resources;
 using Assistant.ViewModel.Abstract;
 using Assistant.ViewModel.Cart.Checkout;
@@ -25,19 +24,14 @@ using RENRILIO.Commands;
 using RENRILIO.Dialog;
 using RENRILIO.Exceptions;
 using RENRILIO.Extensions;
-using RENRILIO.Navigation;
 using RENRILIO.Reporting;
 using RENRILIO.ViewModel.Abstract;
 using Assistant.Data.Entities;
 using Assistant.Data.Enums;
 using Assistant.Data.Enums.Catalog;
-using Assistant.Data.Models.Authorization;
-using Assistant.Data.Models.Product;
-using Assistant.Excel.Models.Product;
 using Assistant.Facades;
 using Assistant.Managers;
 using RENRILIO.ViewModel;
-using RENRILIO.ViewModel.Pages;
 
 namespace Assistant.ViewModel.Documents.Editing;
 
@@ -149,7 +143,7 @@ public class TradeDocumentEditDetailsViewModel :
 
         if (_hasChanges is false || shouldSave is false)
         {
-            await NavigationManager.CloseAsync<BaseTradeDocumentEntity>(this);
+            await NavigationManager.CloseAsync<BaseTradeDocumentEntity>(this, null);
 
             return;
         }
@@ -167,7 +161,7 @@ public class TradeDocumentEditDetailsViewModel :
         var itemToDeleteIndex = ItemsCollection.IndexOf(removableItemViewModel);
 
         ItemsCollection.RemoveAt(itemToDeleteIndex);
-        _ = SaveCommand.RaiseCanExecuteChanged();
+        SaveCommand.RaiseCanExecuteChanged();
 
         try
         {
@@ -378,7 +372,7 @@ public class TradeDocumentEditDetailsViewModel :
         _hasChanges = true;
 
         await RaisePropertyChanged(nameof(TotalPrice));
-        _ = SaveCommand.RaiseCanExecuteChanged();
+        SaveCommand.RaiseCanExecuteChanged();
     }
 
     private decimal? CalculateTotalPrice()
@@ -390,7 +384,7 @@ public class TradeDocumentEditDetailsViewModel :
 
         _totalPrice = totalPrice;
 
-        _ = SaveCommand.RaiseCanExecuteChanged();
+        SaveCommand.RaiseCanExecuteChanged();
 
         return totalPrice;
     }
@@ -597,7 +591,7 @@ public class TradeDocumentEditDetailsViewModel :
     {
         _hasChanges = true;
 
-        _ = SaveCommand.RaiseCanExecuteChanged();
+        SaveCommand.RaiseCanExecuteChanged();
     }
 
     private async Task StartAddProductsAsync()
@@ -642,7 +636,7 @@ public class TradeDocumentEditDetailsViewModel :
                                       mutableProductEntity.IsForRequest,
                                       quantityToAdd);
                 
-                var newViewModel = mutableProductEntity.UnitEntity.GoodFlag switch
+                QuantityDimensCartItemBaseViewModel newViewModel = mutableProductEntity.UnitEntity.GoodFlag switch
                 {
                     GoodFlag.Tile => new ThreeQuantityDimensCartItemViewModel(
                         LocalizationFacade,

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
 
-using Assistant.Application;
-using Assistant.Providers.BootService;
 using Assistant.Environment;
 using Assistant.Extensions;
 using Assistant.Providers.RemoteConfig;
@@ -154,7 +152,7 @@ public class AppManager : IAppManager
         Task.Run(CheckIsVersionSupportedAsync);
     }
 
-    private void OnWillEnterForeground(object sender, EventArgs e)
+    private void OnWillEnterForeground(object sender, System.EventArgs e)
     {
         if (ShouldCheckIsVersionSupported)
         {

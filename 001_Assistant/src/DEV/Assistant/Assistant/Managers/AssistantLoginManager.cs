@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 
-using Assistant.Data.Dtos.Authorization;
 using Assistant.Factories;
 using Assistant.Services;
 
@@ -10,7 +9,6 @@ using RENRILIO.Authorization.Dto;
 using RENRILIO.Authorization.Exceptions;
 using RENRILIO.Authorization.Services;
 using RENRILIO.Data.Dtos;
-using RENRILIO.Dynamic;
 using RENRILIO.Exceptions;
 using RENRILIO.Platform;
 using RENRILIO.Rest;
@@ -29,7 +27,8 @@ public class AssistantLoginManager : LoginManager, IAssistantLoginManager
         ILoginService loginService,
         RENRILIO.Authorization.Managers.ITokenManager tokenManager,
         RENRILIO.Platform.IConnectivityService connectivityService,
-        IRestClient restClient) : base(loginService, tokenManager, connectivityService, restClient: restClient)
+        RENRILIO.Application.IJobScheduler jobScheduler,
+        IRestClient restClient) : base(loginService, tokenManager, connectivityService, jobScheduler, restClient)
     {
         _loginService = loginService;
         _connectivityService = connectivityService;

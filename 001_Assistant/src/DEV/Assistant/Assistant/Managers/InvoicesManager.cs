@@ -14,6 +14,7 @@ using Assistant.Mappers;
 using Assistant.Mappers.Catalog;
 using Assistant.Services;
 using Assistant.ViewModel.Documents.ContextActions;
+using Assistant.Data.Dtos.Documents.Sales;
 
 using RENRILIO.Exceptions;
 using RENRILIO.Platform;

@@ -18,7 +18,7 @@ namespace Assistant.Managers
 
         void SetCurrentUserPermissions(UserAccessPermissionEntity userAccessPermissionEntity);
 
-        Task<UserEntity> GetCurrentUserAsync(bool ignoreStorageCache);
+        Task<UserEntity> GetCurrentUserAsync(bool ignoreStorageCache = false);
 
         Task<string> GetCurrentUserPhotoAsync();
 

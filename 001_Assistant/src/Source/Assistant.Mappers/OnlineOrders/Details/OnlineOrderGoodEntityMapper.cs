@@ -44,23 +44,23 @@ public static class OnlineOrderGoodEntityMapper
 		ProductEntity product =
 			new ProductEntity(
 				id: goodId,
-				type: type,
+				goodType: type,
 				price: price,
 				oldPrice: oldPrice,
 				barCode: barCode,
 				vendorCode: vendorCode,
 				name: name,
-				image: image,
-				online: online,
+				previewPicture: image,
+				rest: online,
 				unitEntity: unitEntity,
-				doNotControlStock: doNotControlStock,
-				badges: badges,
+				doNotControlRests: doNotControlStock,
+				productBadges: badges,
 				isEkd: isEkd,
-				isAutExclusive: isAutExclusive,
-				brandImage: brandImage,
-				images: images,
+				isAut: isAutExclusive,
+				brandImageUrl: brandImage,
+				imagePaths: images,
 				properties: properties,
-				shortDescription: dto.Good.OnlineProperties?.DetailText);
+				detailText: dto.Good.OnlineProperties?.DetailText);
 		
 		long requestLineId = dto.RequestLineId;
 		string comments = dto.Comments;
@@ -80,7 +80,7 @@ public static class OnlineOrderGoodEntityMapper
 		var virtualStores = dto.VirtualStores.Map();
 
 		return new OnlineOrderGoodEntity(
-			product: product,
+			productEntity: product,
 			requestLineId: requestLineId,
 			comments: comments,
 			comments1C: comments1C,

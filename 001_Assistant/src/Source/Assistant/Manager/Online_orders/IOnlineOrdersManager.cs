@@ -35,7 +35,7 @@ public interface IOnlineOrdersManager
         long documentId,
         long employeeId,
         string comment,
-        bool clearGoodsSelection);
+        bool clearGoodsSelection = false);
 
     Task<OnlineOrderDetailsEntity> CompleteNotPassedProcessingAsync(
         long documentId,

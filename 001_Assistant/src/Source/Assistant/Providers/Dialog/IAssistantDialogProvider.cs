@@ -9,11 +9,11 @@ public interface IAssistantDialogProvider
 
     Task<bool> ShowAsync(string title, string message, string positiveButtonText = "Ок");
 
-    Task<(bool result, TResult data)> ShowAssistantDialogAsync<TViewModel, TParameter, TResult>(TParameter parameter)
+    Task<(bool isPositive, TResult result)> ShowAssistantDialogAsync<TViewModel, TParameter, TResult>(TParameter parameter)
         where TViewModel : BaseAssistantDialogViewModel<TParameter, TResult>;
 
-    Task<(bool result, TResult data)> ShowAssistantDialogAsync<TViewModel, TResult>()
+    Task<(bool isPositive, TResult result)> ShowAssistantDialogAsync<TViewModel, TResult>()
         where TViewModel : BaseAssistantDialogViewModel<bool, TResult>;
 
-    Task<(bool result, bool isToggled)> ShowYesNoToggleAsync(string title, string message, string toggleOptionTitle);
+    Task<(bool isPositive, bool isToggled)> ShowYesNoToggleAsync(string title, string message, string toggleOptionTitle);
 }

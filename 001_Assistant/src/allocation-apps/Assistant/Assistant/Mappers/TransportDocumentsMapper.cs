@@ -4,31 +4,22 @@ using System.Collections.Immutable;
 using System.Linq;
 using Assistant.Data;
 using Assistant.Data.Dtos.Documents;
-using Assistant.Data.Dtos.Documents.Contractor;
-using Assistant.Data.Dtos.Documents.Contractor.Create.Part;
 using Assistant.Data.Dtos.Documents.Services;
 using Assistant.Data.Dtos.Documents.Services.Delivery;
 using Assistant.Data.Dtos.Documents.Services.Delivery.Intervals;
 using Assistant.Data.Dtos.Documents.Services.Metadata;
 using Assistant.Data.Dtos.Documents.Services.QuickAction;
-using Assistant.Data.Dtos.Documents.Transfers;
-using Assistant.Data.Dtos.Documents.Transfers.Create;
 using Assistant.Data.Entities.Documents.Catalog;
-using Assistant.Data.Entities.Documents.Contractor;
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Entities.Documents.Services;
 using Assistant.Data.Entities.Documents.Services.Delivery;
 using Assistant.Data.Entities.Documents.Services.Delivery.Intervals;
 using Assistant.Data.Entities.Documents.Services.Metadata;
 using Assistant.Data.Entities.Documents.Services.QuickAction;
-using Assistant.Data.Entities.Documents.Transfers;
 using Assistant.Data.Enums;
 using Assistant.Data.Enums.Catalog;
 using Assistant.Data.Enums.Services;
 using Assistant.Mappers.Catalog;
-using Assistant.Mappers.Contractor.Create.Part;
-using Assistant.Mappers.Contractor.Create.Products;
-using Assistant.Mappers.Sales.Create.Part;
 using Assistant.ViewModel.Documents.ContextActions;
 
 namespace Assistant.Mappers
@@ -306,7 +297,7 @@ namespace Assistant.Mappers
                 0,
                 entity.Id,
                 entity.Name,
-                entity.WeightGross,
+                (double)entity.WeightGross,
                 entity.Amount,
                 entity.AmountNds,
                 0,

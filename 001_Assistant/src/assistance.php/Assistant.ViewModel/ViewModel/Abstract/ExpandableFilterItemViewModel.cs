@@ -9,12 +9,12 @@ namespace Assistant.ViewModel.Abstract
     {
         private bool _isExpanded;
         
-        public ExpandableFilterItemViewModel(IEnumerable<MvxItemViewModel> collection, string title, string? propertyName = null, FilterPropertyValueType propertyValueType = FilterPropertyValueType.Unknown) 
-            : base(collection)
+        public ExpandableFilterItemViewModel(IEnumerable<MvxItemViewModel> itemViewModels, string title, string? filterName = null, FilterPropertyValueType type = FilterPropertyValueType.Unknown) 
+            : base(itemViewModels)
         {
             Title = title;
-            PropertyName = propertyName;
-            PropertyValueType = propertyValueType;
+            PropertyName = filterName;
+            PropertyValueType = type;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

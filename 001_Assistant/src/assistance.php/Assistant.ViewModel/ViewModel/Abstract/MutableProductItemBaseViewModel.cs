@@ -28,7 +28,7 @@ namespace Assistant.ViewModel.Abstract
 
         protected virtual void CalculateFieldsBasedOnQuantity() { }
 
-        private void OnProductPropertiesChanged(object? sender, EventArgs e)
+        private void OnProductPropertiesChanged(object? sender, System.EventArgs e)
         {
             CalculateFieldsBasedOnQuantity();
             RaiseAllPropertiesChanged();

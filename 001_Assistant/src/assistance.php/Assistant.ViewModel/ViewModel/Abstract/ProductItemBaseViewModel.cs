@@ -2,7 +2,6 @@ using Assistant.Collections;
 using Assistant.Data.Entities;
 using Assistant.Extensions;
 using Assistant.Resources;
-using Assistant.Resources.FormattingStrategies;
 using RENRILIO.Commands;
 using RENRILIO.Localization.Facades;
 

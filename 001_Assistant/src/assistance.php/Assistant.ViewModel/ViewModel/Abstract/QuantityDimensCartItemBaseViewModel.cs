@@ -1,7 +1,6 @@
 using System.Text.RegularExpressions;
 using Assistant.Data.Entities.Assortment.Goods.Product;
 using Assistant.Data.Enums;
-using Assistant.Event;
 using Assistant.EventArgs;
 using Assistant.Extensions;
 using RENRILIO.Commands;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Assistant.Collections;
 using Assistant.Data.Entities.Assortment.ScanHistories;
 using Assistant.Data.Entities.Scanner;
-using Assistant.Data.Entities.Shop.Settings;
 using Assistant.Data.Enums;
 using Assistant.Data.Enums.Scanner;
 using Assistant.EventArgs;
@@ -30,8 +29,6 @@ using Strings = Assistant.Resources.Strings;
 using Assistant.Factories.ApplicationElements;
 using Assistant.ViewModel.Denied;
 using Assistant.Data.Application.ProductDetails;
-using Assistant.Helpers;
-using Assistant.Types;
 using RENRILIO.Reporting;
 using RENRILIO.Data.Entities;
 
@@ -40,6 +37,7 @@ namespace Assistant.ViewModel.Scan
     public class ScanViewModel : ChildWithObservableItemsPaginatedViewModel<HistoryProductEntity, IScanHistoryFacade, LoadingScanHistoryItemViewModel, LoadingScanHistoryItemViewModel>, IViewModel<ScanMode>
     {
         private const string VygodaCode = "27";
+        private const bool IsVibrationUseful = true;
 
         private readonly MvxInteraction<string> _errorDuringScanningInteraction;
 

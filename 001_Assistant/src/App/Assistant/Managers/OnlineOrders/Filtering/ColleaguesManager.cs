@@ -22,7 +22,7 @@ public class ColleaguesManager : IColleaguesManager
         var employeeContainers = await _colleaguesService.GetColleaguesAsync(resource, cancellationToken);
         
         var result = employeeContainers?.Items?
-            .Map(x => new EmployeeContainerEntity(UserMapper.Map(x.Employee), x.IsAtWork))
+            .Select(x => new EmployeeContainerEntity(UserMapper.Map(x.Employee), x.IsAtWork))
             .ToList() ?? new List<EmployeeContainerEntity>();
 
         LastColleagues.ReplaceWith(result);

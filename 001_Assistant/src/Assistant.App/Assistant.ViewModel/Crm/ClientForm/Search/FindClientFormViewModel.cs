@@ -107,7 +107,7 @@ public class FindClientFormViewModel :
                         {
                             ClientForm = crmRootEntity.Data,
                             NavigationMode =
-                                Data.ClientFormNavigationMode.Create,
+                                ClientFormNavigationMode.Create,
                             FromViewModel = _fromViewModel,
                         };
 
@@ -129,7 +129,7 @@ public class FindClientFormViewModel :
                     InitialIndex = 1,
                     ClientForm = crmRootEntity.Data,
                     NavigationMode =
-                        Data.ClientFormNavigationMode.Preview,
+                        ClientFormNavigationMode.Preview,
                     FromViewModel = _fromViewModel,
                 };
 

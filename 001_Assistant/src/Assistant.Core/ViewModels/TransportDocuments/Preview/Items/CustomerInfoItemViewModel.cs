@@ -1,6 +1,4 @@
 using Assistant.Data.Entities.Documents.Sales;
-using Assistant.Localization;
-using Assistant.MVVM.Actions;
 using Assistant.Collections;
 using Assistant.Data.Entities.Documents.Services.Metadata;
 using Assistant.EventArgs.Services;
@@ -54,7 +52,7 @@ namespace Assistant.ViewModel.TransportDocuments.Preview.Items
         /// </summary>
         public override async Task OnEditAsync()
         {
-            var args = new ServicesEditEventArgs(_categoryEntity, context: null, isOrganization: false);
+            var args = new ServicesEditEventArgs(_categoryEntity, customerAgentSection: null);
             await _navigationManager.NavigateAsync<TransportDocumentEditInfoViewModel, ServicesEditEventArgs, object>(args);
             await _updateAction.ExecuteAsync(false);
         }

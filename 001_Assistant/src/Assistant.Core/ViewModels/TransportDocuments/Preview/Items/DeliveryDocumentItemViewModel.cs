@@ -1,4 +1,3 @@
-using Assistant.Calculator;
 using Assistant.Collections;
 using Assistant.ViewModel.Documents;
 using Assistant.Extensions;
@@ -6,10 +5,9 @@ using Assistant.Resources;
 using Assistant.ViewModel.Documents.ContextActions;
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Entities.Documents.Services;
-using Assistant.Data.Enums.Badges;
+using BadgeType = Assistant.Data.Enums.Badges;
 using Assistant.Data.Enums.Catalog;
 using Assistant.Data.Enums.Services;
-using Assistant.ViewModel.Abstract.Selector;
 using RENRILIO.Localization.Facades;
 using Assistant.ViewModel.More;
 
@@ -34,7 +32,7 @@ namespace Assistant.ViewModel.TransportDocuments.Preview.Items
                       null,
                       System.DateTimeOffset.Now,
                       transportDocumentEntity.DocType,
-                      documentVersion: null,
+                      documentCustomer: null,
                       documentState: transportDocumentEntity.DocumentState
                       ))
         {
@@ -44,7 +42,7 @@ namespace Assistant.ViewModel.TransportDocuments.Preview.Items
 
             if (transportDocumentEntity.FillStatus == WdcStatus.Empty)
             {
-                Badges.Add(new BadgeItemViewModel(BadgeType.NoWeightVolume, localizationFacade, isTransportService: true));
+                Badges.Add(new BadgeItemViewModel(BadgeType.NoWeightVolume, localizationFacade, canHaveImage: true));
             }
         }
 

@@ -67,7 +67,7 @@ namespace Assistant.ViewModel.TransportDocuments.Preview.Items
         /// </summary>
         public override async Task OnEditAsync()
         {
-            var args = new ServicesEditEventArgs(_categoryEntity, context: null, isOrganization: false);
+            var args = new ServicesEditEventArgs(_categoryEntity, customerAgentSection: null);
             await _navigationManager.NavigateAsync<TransportDocumentEditInfoViewModel, ServicesEditEventArgs, object>(args);
             await _updateCommand.ExecuteAsync(true);
         }

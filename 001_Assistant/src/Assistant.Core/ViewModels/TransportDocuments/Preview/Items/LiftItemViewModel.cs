@@ -1,4 +1,3 @@
-using Assistant.Calculator;
 using Assistant.Extensions;
 using Assistant.Resources;
 using Assistant.Data.Entities.Documents.Services.Metadata;

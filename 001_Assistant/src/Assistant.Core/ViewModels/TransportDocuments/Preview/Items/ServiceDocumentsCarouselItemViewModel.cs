@@ -1,4 +1,3 @@
-using Assistant.Localization;
 using Assistant.Collections;
 using Assistant.Data.Entities.Documents.Services;
 using RENRILIO.Localization.Facades;

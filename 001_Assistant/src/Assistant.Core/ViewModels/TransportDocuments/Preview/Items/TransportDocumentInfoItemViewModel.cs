@@ -1,6 +1,4 @@
 using Assistant.Extensions;
-using Assistant.Localization;
-using Assistant.MVVM.Actions;
 using Assistant.ViewModel.More;
 using Assistant.Data.Entities.Documents.Services;
 using Assistant.Data.Enums.Catalog;

@@ -130,7 +130,7 @@ namespace Assistant.Data.Entities.Documents.Online.Details
         {
             Product = entity;
             RaiseAllPropertiesChanged();
-            ProductPropertiesChanged?.Invoke(this, EventArgs.Empty);
+            ProductPropertiesChanged?.Invoke(this, System.EventArgs.Empty);
         }
     }
 }

@@ -2,7 +2,7 @@ namespace Assistant.Data.Entities.Documents.Services.QuickAction
 {
     public class QuickActionEntity<TActionType> where TActionType : struct
     {
-        public QuickActionEntity(TActionType actionType, bool canExecute, RequestEntity request)
+        public QuickActionEntity(TActionType actionType, bool canExecute, RequestEntity request = null)
         {
             ActionType = actionType;
             CanExecute = canExecute;

@@ -12,9 +12,9 @@ public class MutablePriceTagEntity : MvxNotifyPropertyChanged, IProductEntity, I
 {
     private IList<MutablePriceTagFormatEntity> _selectedFormats;
 
-    public MutablePriceTagEntity(IProductEntity productEntity, long? documentId, IList<MutablePriceTagFormatEntity> selectedFormats)
+    public MutablePriceTagEntity(IProductEntity product, long? documentId, IList<MutablePriceTagFormatEntity> selectedFormats)
     {
-        Product = productEntity;
+        Product = product;
         DocumentId = documentId;
 
         _selectedFormats = new SafeObservableCollection<MutablePriceTagFormatEntity>(
@@ -66,7 +66,7 @@ public class MutablePriceTagEntity : MvxNotifyPropertyChanged, IProductEntity, I
         {
             if (SetProperty(ref _selectedFormats, value))
             {
-                PriceTagPropertiesChanged?.Invoke(this, EventArgs.Empty);
+                PriceTagPropertiesChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
     }

@@ -54,7 +54,7 @@ public class ClientDocumentsViewModel : ClientFormChildViewModel
         LongSelectDocumentCommand = new SafeCommand<MvxItemViewModel>(LongSelectDocument, _ => true);
         SelectDocumentCommand = new SafeCommand<MvxItemViewModel>(SelectDocument, _ => true);
 
-        ConfirmSelectedCommand = new SafeAsyncCommand(ConfirmSelectedAsync, canExecuteCommand: CanConfirmSelected);
+        ConfirmSelectedCommand = new SafeAsyncCommand(ConfirmSelectedAsync, canExecute: CanConfirmSelected);
         IsInitialLoading = true;
         _contextActionsViewModel.SelectAllDocumentsCommand = new MvxCommand(
             () => ChangeAllItemsSelection(true),

@@ -1,5 +1,6 @@
 using Assistant.Data.Entities.Assortment.Goods.Product;
 using Assistant.Extensions;
+    using Assistant.ViewModel.Abstract;
 using RENRILIO.Localization.Facades;
 
 namespace Assistant.ViewModel.Documents.Preview

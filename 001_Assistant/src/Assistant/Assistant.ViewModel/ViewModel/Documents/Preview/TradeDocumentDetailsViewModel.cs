@@ -17,7 +17,7 @@ namespace Assistant.ViewModel.Documents.Preview
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using Abstract.Documents.Preview;
+    using Assistant.ViewModel.Abstract.Documents.Preview;
     using Assistant.Collections;
     using Data.Entities.Assortment.Goods.Product;
     using Data.Entities.Documents;

@@ -3,6 +3,7 @@ using Assistant.Data.Enums;
 using Assistant.EventArgs;
 using Assistant.Extensions;
 using Assistant.Resources;
+using Assistant.ViewModel.Abstract;
 using RENRILIO.Commands;
 using RENRILIO.Localization.Facades;
 

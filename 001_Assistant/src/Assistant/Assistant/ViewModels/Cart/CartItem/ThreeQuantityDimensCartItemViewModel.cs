@@ -6,6 +6,7 @@ using Assistant.Data.Enums;
 using Assistant.EventArgs;
 using Assistant.Extensions;
 using Assistant.Resources;
+using Assistant.ViewModel.Abstract;
 using RENRILIO.Commands;
 using RENRILIO.Exceptions;
 using RENRILIO.Localization.Facades;

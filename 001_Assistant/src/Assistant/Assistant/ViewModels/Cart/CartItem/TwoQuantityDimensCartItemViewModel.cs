@@ -4,6 +4,7 @@ using Assistant.Data.Entities.Assortment.Goods.Product;
 using Assistant.Data.Enums;
 using Assistant.EventArgs;
 using Assistant.Extensions;
+using Assistant.ViewModel.Abstract;
 using RENRILIO.Commands;
 using RENRILIO.Exceptions;
 using RENRILIO.Localization.Facades;

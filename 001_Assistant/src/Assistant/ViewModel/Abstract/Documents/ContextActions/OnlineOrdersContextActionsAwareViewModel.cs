@@ -219,7 +219,7 @@ public class OnlineOrdersContextActionsAwareViewModel<TInterfaceEntity> : Contex
                         documentItemEntity.Id,
                         currentUser.EmployeeEntity.Id,
                         comment,
-                        isMissingWorker: result.Item2);
+                        clearGoodsSelection: result.Item2);
 
                     Preferences.Remove(documentState.Id.ToString());
                 }
@@ -404,12 +404,12 @@ public class OnlineOrdersContextActionsAwareViewModel<TInterfaceEntity> : Contex
             {
                 if (validateIsSuccess)
                 {
-                    stringBuilder.Append(string.Format(Strings.OnlineOrdersVirtualStoresNotFIlledMessage, Environment.NewLine));
+                    stringBuilder.Append(string.Format(Strings.OnlineOrdersVirtualStoresNotFIlledMessage, System.Environment.NewLine));
 
                     validateIsSuccess = false;
                 }
 
-                stringBuilder.AppendLine($"{Environment.NewLine} * {good.Name}");
+                stringBuilder.AppendLine($"{System.Environment.NewLine} * {good.Name}");
             }
         }
 

@@ -10,7 +10,6 @@ using RENRILIO.Commands;
 using RENRILIO.Dialog;
 using RENRILIO.Exceptions;
 using RENRILIO.Extensions;
-using RENRILIO.MVVM.Navigation.Events;
 using RENRILIO.ViewModel;
 
 namespace Assistant.ViewModel.Crm.ClientForm.Location;

@@ -1,4 +1,3 @@
-using AsyncAwaitBestPractices;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -10,7 +9,6 @@ using Assistant.Data.Entities.Customers;
 using Assistant.EventArgs;
 using Assistant.ViewModel.Crm.ClientForm.Abstract;
 using Assistant.ViewModel.Items;
-using RENRILIO.Helpers;
 using Assistant.Extensions;
 using Assistant.Managers.Customers;
 

@@ -18,7 +18,6 @@ using System.Threading.Tasks;
 using Assistant.Data.Enums.OnlineDocuments;
 using Assistant.Resources;
 using RENRILIO.ViewModel.Abstract;
-using DeepLink = Assistant.Handlers.DeepLinks.DeepLink;
 
 namespace Assistant.ViewModel.OnlineOrders.Preview.Gathering;
 

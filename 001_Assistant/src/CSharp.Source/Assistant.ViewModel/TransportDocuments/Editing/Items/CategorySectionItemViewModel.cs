@@ -1,27 +1,21 @@
 using System.Collections.Immutable;
 using Assistant.Collections;
 using Assistant.Data;
-using Assistant.Data.Constants.Enums;
 using Assistant.Data.Entities.Crm.ClientForm.Fields;
 using Assistant.Data.Entities.Documents.Services.Delivery.Intervals;
 using Assistant.Data.Entities.Documents.Services.Metadata;
 using Assistant.Data.Enums.Services;
 using Assistant.Extensions;
 using Assistant.Messages.Services;
-using Assistant.Resources.Extensions;
 using Assistant.ViewModel.Abstract;
 using Assistant.ViewModel.TransportDocuments.Creating;
 using Assistant.ViewModel.TransportDocuments.Creating.Items;
-using Assistant.ViewModel.TransportDocuments.Editing.Cache;
-using Assistant.ViewModel.TransportDocuments.Editing.Cache.Abstract;
 using RENRILIO.Commands;
 using RENRILIO.Extensions;
 using RENRILIO.Localization.Facades;
 using RENRILIO.Localization.ViewModels;
 using RENRILIO.Messengers;
-using RENRILIO.MVVM.Navigation.Extensions;
 using RENRILIO.MVVM.Navigation.Managers;
-using RENRILIO.MVVM.ViewModels;
 using MvvmCross.ViewModels;
 
 namespace Assistant.ViewModel.TransportDocuments.Editing.Items;

@@ -1,4 +1,3 @@
-using Assistant.Data.Constants.Enums;
 using Assistant.Data.Entities.Documents.Services.Metadata;
 using RENRILIO.Localization.Facades;
 using RENRILIO.Messengers;

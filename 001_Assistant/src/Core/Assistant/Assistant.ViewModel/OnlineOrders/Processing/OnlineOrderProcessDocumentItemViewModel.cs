@@ -21,7 +21,7 @@ namespace Assistant.ViewModel.OnlineOrders
         
         public OnlineOrderProcessDocumentViewModel(TInterfaceEntity onlineOrderItem,
                                                    Func<TInterfaceEntity, OnlineOrderRequestQuickActions, Task> contextActionCommandHandler, 
-                                                   bool сanExecutePrimaryContextAction,
+                                                   bool сanExecutePrimaryContextAction = true,
                                                    OnlineOrderRequestQuickActions secondaryAction = OnlineOrderRequestQuickActions.None, 
                                                    bool canExecuteSecondaryContextAction = false)
         {

@@ -7,7 +7,6 @@ using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.EventArgs;
 using Assistant.Facades;
 using Assistant.ViewModel.Documents.ContextActions;
-using Assistant.ViewModel.Abstract.Context;
 using RENRILIO.Commands;
 using RENRILIO.Dialog;
 

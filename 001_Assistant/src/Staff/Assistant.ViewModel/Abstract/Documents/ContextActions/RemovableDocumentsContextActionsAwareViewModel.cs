@@ -6,6 +6,8 @@ using Assistant.Extensions;
 using Assistant.Facades.Observable;
 using Assistant.Resources;
 using Assistant.ViewModel.Documents.ContextActions;
+using Assistant.Data.Entities.Documents.Catalog;
+using Assistant.Data.Entities.Documents.Sales;
 using RENRILIO.Commands;
 using RENRILIO.Dialog;
 using RENRILIO.IoC.Abstract;

@@ -1,4 +1,3 @@
-using Assistant.Data.Comparers;
 using Assistant.Data.Entities.User;
 using Assistant.Managers.OnlineOrders.Filtering;
 using Assistant.EventArgs.Filtering;

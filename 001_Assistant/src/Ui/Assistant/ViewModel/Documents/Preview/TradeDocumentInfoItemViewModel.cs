@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using Assistant.Commands.Crm.BuyerProfileForm;
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Enums.Catalog;
 using Assistant.EventArgs;
@@ -11,9 +10,7 @@ using RENRILIO.Commands;
 using RENRILIO.Dialog;
 using RENRILIO.MVVM.Navigation.Managers;
 using RENRILIO.Localization.Facades;
-using RENRILIO.Localization.Extensions;
 using RENRILIO.Extensions;
-using Assistant.Helpers.ExternalDeepLinks;
 using Assistant.Resources;
 using RENRILIO.ViewModel.Abstract;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -77,8 +74,8 @@ namespace Assistant.ViewModel.Documents.Preview
 
 			if (documentEntity is SaleEntity saleEntity)
 			{
-				VygodaCard = saleEntity.VygodaCardNumber.HasValue
-					? $"{saleEntity.VygodaCardNumber}"
+				VygodaCard = saleEntity.JallarixCardNumber.HasValue
+					? $"{saleEntity.JallarixCardNumber}"
 					: null;
 
 				if (isBuyerProfileAvailable.HasValue)
@@ -154,8 +151,8 @@ namespace Assistant.ViewModel.Documents.Preview
 		{
 			base.InitializeSalesFields(saleEntity);
 
-			VygodaCard = saleEntity.VygodaCardNumber.HasValue
-				? $"{saleEntity.VygodaCardNumber}"
+			VygodaCard = saleEntity.JallarixCardNumber.HasValue
+				? $"{saleEntity.JallarixCardNumber}"
 				: null;
 		}
 
@@ -168,8 +165,8 @@ namespace Assistant.ViewModel.Documents.Preview
 		{
 			base.InitializeInvoiceFields(invoiceEntity);
 
-			VygodaCard = invoiceEntity.VygodaCardNumber.HasValue
-				? $"{invoiceEntity.VygodaCardNumber}"
+			VygodaCard = invoiceEntity.JallarixCardNumber.HasValue
+				? $"{invoiceEntity.JallarixCardNumber}"
 				: null;
 		}
 

@@ -4,5 +4,6 @@ public enum AccessoryTextStyle
 {
     None,
     Primary,
-    Accent
+    Accent,
+    BadgeBorder
 }

@@ -3,5 +3,6 @@ namespace Assistant.Data.Enums;
 public enum EditingMode
 {
     Regular,
-    Duplicate
+    Duplicate,
+    Edit = Regular
 }

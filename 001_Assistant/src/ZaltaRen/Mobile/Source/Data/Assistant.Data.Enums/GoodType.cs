@@ -12,5 +12,7 @@ public enum GoodType
     ServiceCenter,
     ProductFinal,
     GiftCard = 10,
-    Drugs = 11
+    Drugs = 11,
+    Deposit,
+    Certificate
 }

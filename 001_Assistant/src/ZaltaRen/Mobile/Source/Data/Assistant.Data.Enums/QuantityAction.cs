@@ -3,5 +3,6 @@ namespace Assistant.Data.Enums;
 public enum QuantityAction
 {
     Increase,
-    Decrease
+    Decrease,
+    Plus = Increase
 }

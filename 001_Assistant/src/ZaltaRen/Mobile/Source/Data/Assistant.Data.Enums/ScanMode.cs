@@ -3,6 +3,8 @@ namespace Assistant.Data.Enums
     public enum ScanMode
     {
         Basic,
-        WithScanHistory
+        WithScanHistory,
+        ProductMove,
+        WithoutScanHistory = Basic
     }
 }

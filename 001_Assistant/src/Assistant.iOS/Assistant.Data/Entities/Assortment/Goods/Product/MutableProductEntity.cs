@@ -92,7 +92,7 @@ public class MutableProductEntity : MvxNotifyPropertyChanged, IMutableProductEnt
             if (!SetProperty(ref _price, value))
                 return;
 
-            ProductPropertiesChanged?.Invoke(this, EventArgs.Empty);
+            ProductPropertiesChanged?.Invoke(this, System.EventArgs.Empty);
         }
     }
 
@@ -111,7 +111,7 @@ public class MutableProductEntity : MvxNotifyPropertyChanged, IMutableProductEnt
             if (!SetProperty(ref _quantity, value))
                 return;
 
-            ProductPropertiesChanged?.Invoke(this, EventArgs.Empty);
+            ProductPropertiesChanged?.Invoke(this, System.EventArgs.Empty);
         }
     }
 
@@ -189,7 +189,7 @@ public class MutableProductEntity : MvxNotifyPropertyChanged, IMutableProductEnt
         Product = entity;
 
         RaiseAllPropertiesChanged();
-        ProductPropertiesChanged?.Invoke(this, EventArgs.Empty);
+        ProductPropertiesChanged?.Invoke(this, System.EventArgs.Empty);
     }
 
     public decimal GetQuantityStepByAction (QuantityAction action)

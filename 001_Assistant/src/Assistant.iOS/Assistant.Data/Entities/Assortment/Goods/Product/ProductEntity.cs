@@ -8,7 +8,7 @@ namespace Assistant.Data.Entities.Assortment.Goods.Product
         private decimal _minQuantityStep;
 
         public ProductEntity (
-            long productId,
+            long id,
             GoodType goodType,
             decimal? price,
             decimal? oldPrice,
@@ -18,16 +18,16 @@ namespace Assistant.Data.Entities.Assortment.Goods.Product
             string previewPicture,
             decimal? rest,
             UnitEntity unitEntity,
-            bool isRestsIgnored,
+            bool doNotControlRests,
             Badges productBadges,
             bool isEkd,
-            bool isAut,
+            bool isAut = false,
             string brandImageUrl = null,
             IList<string> imagePaths = null,
             IList<DisplayPropertiesEntity> properties = null,
             string detailText = null)
         {
-            ProductId = productId;
+            ProductId = id;
             GoodType = goodType;
             Price = price;
             OldPrice = oldPrice;
@@ -39,7 +39,7 @@ namespace Assistant.Data.Entities.Assortment.Goods.Product
             UnitEntity = unitEntity;
             BrandImageUrl = brandImageUrl;
             DetailText = detailText;
-            IsRestsIgnored = isRestsIgnored;
+            IsRestsIgnored = doNotControlRests;
 
             ImagePaths = imagePaths;
             Properties = properties;

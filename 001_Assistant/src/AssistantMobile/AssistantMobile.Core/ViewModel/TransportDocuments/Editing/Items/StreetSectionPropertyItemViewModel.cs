@@ -12,7 +12,6 @@ using RENRILIO.Extensions;
 using RENRILIO.Localization.Facades;
 using RENRILIO.Messengers;
 using RENRILIO.MVVM.Navigation.Managers;
-using RENRILIO.Utils;
 
 namespace Assistant.ViewModel.TransportDocuments.Editing.Items
 {

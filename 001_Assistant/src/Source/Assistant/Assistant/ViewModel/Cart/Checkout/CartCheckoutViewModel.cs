@@ -6,7 +6,6 @@ using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Entities.User;
 using Assistant.Data.Enums.Catalog;
-using Assistant.Data.Models;
 using Assistant.EventArgs;
 using Assistant.Exceptions;
 using Assistant.Extensions;
@@ -425,7 +424,7 @@ namespace Assistant.ViewModel.Cart.Checkout
 
             if (agentEntity is not null)
             {
-                _selectedAgentId = agentEntity.VelvovikAgentId;
+                _selectedAgentId = agentEntity.PotamusAgentId;
                 OrganisationTitle = agentEntity.Title;
                 Edrpou = agentEntity.Edrpou;
                 Ipn = agentEntity.Inn;

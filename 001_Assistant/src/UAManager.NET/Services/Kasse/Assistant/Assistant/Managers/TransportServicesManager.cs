@@ -7,7 +7,6 @@ using Assistant.Data.Dtos;
 using Assistant.Data.Dtos.Documents.Catalog;
 using Assistant.Data.Dtos.Documents.Sales;
 using Assistant.Data.Dtos.Documents.Services;
-using Assistant.Data.Dtos.Documents.Services.Register;
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Data.Entities.Documents.Sales;
 using Assistant.Data.Entities.Documents.Services;
@@ -21,8 +20,10 @@ using Assistant.Mappers;
 using Assistant.Mappers.Catalog;
 using Assistant.Resources;
 using Assistant.Services;
-using Assistant.Validations.Catalog;
 using Assistant.ViewModel.Documents;
+using Assistant.Data.Dtos.Documents.Services.Delivery;
+using Assistant.Data.Dtos.Documents.Services.Delivery.Intervals;
+using Assistant.Data.Dtos.Documents.Services.Metadata;
 using RENRILIO.Data.Entities;
 using RENRILIO.Data.Mappers;
 using RENRILIO.Exceptions;
@@ -77,7 +78,7 @@ namespace Assistant.Managers
 																		  _connectivityService.InternetConnectionCancellationToken);
 
 			var documentState = new DocumentStateEntity<ViewModel.Documents.ContextActions.ActionType>(
-				documentState: new Data.Entities.Documents.DocumentCompositeStateEntity(result.DocumentState.Paid,
+				compositeStateEntity: new Data.Entities.Documents.DocumentCompositeStateEntity(result.DocumentState.Paid,
 																			result.DocumentState.Shipped,
 																			result.DocumentState.IsRolled,
 																			result.DocumentState.IsDeleted,
@@ -116,13 +117,13 @@ namespace Assistant.Managers
 		public async Task<DeliveryTypeIntervalsEntity[]> GetTimeIntervalsAsync()
 		{
 			var user = await _userContext.GetCurrentUserAsync(false);
-			DeliveryTypeIntervalDto[] timeInterval = await _servicesService.GetTimeIntervalsAsync(user.MarketId, _connectivityService.InternetConnectionCancellationToken);
+			DeliveryTypeIntervalsDto[] timeInterval = await _servicesService.GetTimeIntervalsAsync(user.MarketId, _connectivityService.InternetConnectionCancellationToken);
 			return TransportDocumentsMapper.Map(timeInterval);
 		}
 
 		public async Task<IImmutableList<CategoryEntity>> GetMetadataAsync()
 		{
-			List<CategoryDto> metadata = await _servicesService.GetMetadataAsync(_connectivityService.InternetConnectionCancellationToken);
+			var metadata = await _servicesService.GetMetadataAsync(_connectivityService.InternetConnectionCancellationToken);
 			return TransportDocumentsMapper.Map(metadata);
 		}
 
@@ -178,7 +179,7 @@ namespace Assistant.Managers
 
 		public async Task<IEnumerable<ServicesWdcEntity>> GetWdcAsync(long[] documentsIds, int deliveryType = 1, long? transportDocumentId = default)
 		{
-			ServicesWdcDto[] wdc = await _servicesService.GetWdcAsync(documentsIds,
+			var wdc = await _servicesService.GetWdcAsync(documentsIds,
 																	  _connectivityService.InternetConnectionCancellationToken,
 																	  deliveryType,
 																	  transportDocumentId);

@@ -93,7 +93,7 @@ namespace Assistant.Managers
 			ClearPreferences();
 		}
 
-		public async Task<UserEntity> GetCurrentUserAsync(bool ignoreStorageCache)
+		public async Task<UserEntity> GetCurrentUserAsync(bool ignoreStorageCache = false)
 		{
 			if (!ignoreStorageCache && _userEntity == null)
 			{

@@ -4,7 +4,7 @@ using Assistant.Data.Enums.Catalog;
 
 namespace Assistant.Data.Entities.Documents
 {
-    public interface IDocumentItemEntity<out TActionType> where TActionType : struct
+    public interface IDocumentItemEntity<TActionType> where TActionType : struct
     {
         long Id { get; }
 

@@ -5,6 +5,7 @@ namespace Assistant.Data.Entities.User;
 [Flags]
 public enum UserAccessPermission
 {
+    None = 0,
     ScannerHistoryReadwrite = 1 << 0,
     DocumentRead = 1 << 1,
     DocumentWrite = 1 << 2,

@@ -8,5 +8,9 @@ public enum Reason
     PotamusAccountAbsence,
 
     [Description("AppVersionOutDateText")]
-    AppVersionOutDate
+    AppVersionOutDate,
+
+    QrCode,
+
+    Device
 }

@@ -1,5 +1,4 @@
 using Assistant.Collections;
-using Assistant.Core.Commands.Exceptions;
 using Assistant.Data;
 using Assistant.Data.Entities.Documents.Services.Metadata;
 using Assistant.EventArgs.Services;
@@ -9,7 +8,6 @@ using Assistant.ViewModel.TransportDocuments.Editing.Items;
 using RENRILIO.Commands;
 using RENRILIO.Extensions;
 using RENRILIO.ViewModel;
-using RENRILIO.ViewModel.Functional;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,0 +1,9 @@
+using Assistant.Data.Enums.Filters;
+
+namespace Assistant.Data.Entities.Documents.Online.Filtering
+{
+    public class OnlineOrdersFilter
+    {
+        public DateFilterType OnlineOrdersSelectedDateTime { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assistant.Services
+{
+    public static class RestResourceQueriesConstants
+    {
+        public const string DocumentIds = "DocIds";
+    }
+}

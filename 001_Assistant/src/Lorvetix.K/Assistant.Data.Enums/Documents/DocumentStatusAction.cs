@@ -1,0 +1,9 @@
+namespace Assistant.Data.Enums.Documents;
+
+public enum DocumentStatusAction
+{
+    Roll,
+    Unroll,
+    Delete,
+    Recover
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Assistant.ExceptionAnalyzers;
+
+public interface IExceptionAnalyzer
+{
+    bool IsNoInternetConnectionException(Exception exception);
+}

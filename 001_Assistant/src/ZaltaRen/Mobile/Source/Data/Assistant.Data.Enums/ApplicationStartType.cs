@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums;
+
+public enum ApplicationStartType
+{
+    Regular,
+    Push,
+    DeepLink
+}

@@ -1,0 +1,11 @@
+namespace Assistant.Data.Enums.ClientForm;
+
+public enum ClientFormFieldType
+{
+    String,
+    Boolean,
+    Double,
+    Enumeration,
+    Location,
+    Company
+}

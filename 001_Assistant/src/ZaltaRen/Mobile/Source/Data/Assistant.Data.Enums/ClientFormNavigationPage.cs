@@ -1,0 +1,6 @@
+namespace Assistant.Data.Enums;
+
+public enum ClientFormNavigationPage
+{
+    EcusInfo
+}

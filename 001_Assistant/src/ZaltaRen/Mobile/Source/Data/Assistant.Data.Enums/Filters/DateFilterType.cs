@@ -1,0 +1,9 @@
+namespace Assistant.Data.Enums.Filters;
+
+public enum DateFilterType
+{
+    Today,
+    ThreeDays,
+    Week,
+    Custom
+}

@@ -1,0 +1,9 @@
+namespace Assistant.Data.Enums.OnlineOrders;
+
+public enum OnlineOrderSortBy
+{
+    None,
+    Aot,
+    DocDate,
+    DocId
+}

@@ -1,0 +1,5 @@
+namespace Assistant.Data.Enums.OnlineOrders;
+
+public enum SortDirections
+{
+}

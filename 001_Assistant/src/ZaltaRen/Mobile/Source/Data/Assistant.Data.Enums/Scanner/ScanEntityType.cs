@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.Scanner;
+
+public enum ScanEntityType
+{
+    Unknown,
+    Good,
+    Customer
+}

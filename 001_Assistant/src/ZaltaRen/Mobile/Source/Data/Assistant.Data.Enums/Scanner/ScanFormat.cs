@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.Scanner;
+
+public enum ScanFormat
+{
+    Unknown,
+    QR,
+    Ean13
+}

@@ -1,0 +1,8 @@
+namespace Assistant.Data.Enums.Services;
+
+public enum ConditionAction
+{
+    None,
+    Show,
+    Hide
+}

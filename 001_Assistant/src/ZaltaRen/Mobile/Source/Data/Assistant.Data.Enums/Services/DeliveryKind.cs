@@ -1,0 +1,7 @@
+namespace Assistant.Data.Enums.Services;
+
+public enum DeliveryKind
+{
+    Delivery,
+    DeliveryAndLifting
+}

@@ -1,0 +1,11 @@
+namespace Assistant.Data.Enums.Services;
+
+public enum PropertyInputType
+{
+    Autocomlete,
+    Text,
+    Amount,
+    Quantity,
+    DateTime,
+    CheckBox
+}

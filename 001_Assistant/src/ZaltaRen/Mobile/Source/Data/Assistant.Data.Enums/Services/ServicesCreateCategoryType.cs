@@ -1,0 +1,9 @@
+namespace Assistant.Data.Enums.Services;
+
+public enum ServicesCreateCategoryType
+{
+    ClientInfo,
+    Document,
+    DeliveryDetails,
+    PaymentDetails
+}

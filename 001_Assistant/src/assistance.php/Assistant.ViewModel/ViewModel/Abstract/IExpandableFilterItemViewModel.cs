@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace Assistant.ViewModel.Abstract
+{
+    public interface IExpandableFilterItemViewModel : IExpandableItemViewModel, INotifyPropertyChanged
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RENRILIO.Data.Dtos
+{
+    public interface IErrorDto
+    {
+    }
+}

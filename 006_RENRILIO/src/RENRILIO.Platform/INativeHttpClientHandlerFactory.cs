@@ -1,0 +1,8 @@
+using System.Net.Http;
+
+namespace RENRILIO.Platform;
+
+public interface INativeHttpClientHandlerFactory
+{
+	HttpMessageHandler Create(bool enableDebugTracing = false);
+}

@@ -1,0 +1,8 @@
+namespace RENRILIO.Platform;
+
+public interface IScreenBrightness
+{
+	void SetBrightness(float value);
+
+	void RestoreBrightness();
+}

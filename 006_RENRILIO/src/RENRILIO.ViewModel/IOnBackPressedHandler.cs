@@ -1,0 +1,6 @@
+namespace RENRILIO.ViewModel;
+
+public interface IOnBackPressedHandler
+{
+    bool OnBackPressed();
+}

@@ -1,0 +1,5 @@
+namespace RENRILIO.ViewModel;
+
+public interface IMvxItemViewModel
+{
+}

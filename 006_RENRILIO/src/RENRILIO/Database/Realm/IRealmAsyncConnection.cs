@@ -1,0 +1,5 @@
+namespace RENRILIO.Database;
+
+public interface IRealmAsyncConnection : IAsyncConnection, ISafeAsyncConnection
+{
+}

@@ -1,0 +1,8 @@
+using Microsoft.Extensions.Logging;
+
+namespace RENRILIO.ExceptionHandlers;
+
+public interface IExceptionHandler
+{
+    void Handle(LogLevel logLevel);
+}

@@ -1,0 +1,9 @@
+using System.Resources;
+
+namespace RENRILIO.Localization.ViewModels
+{
+    public interface IResourceOwner
+    {
+        ResourceManager ResourceManager { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Reactive.Disposables;
+
+namespace RENRILIO.ViewModel.Abstract
+{
+    public interface ICompositeDisposablesOwner
+    {
+        CompositeDisposable Disposables { get; }
+    }
+}

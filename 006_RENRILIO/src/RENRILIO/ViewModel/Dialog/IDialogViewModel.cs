@@ -1,0 +1,6 @@
+namespace RENRILIO.ViewModel.Dialog
+{
+    public interface IDialogViewModel
+    {
+    }
+}

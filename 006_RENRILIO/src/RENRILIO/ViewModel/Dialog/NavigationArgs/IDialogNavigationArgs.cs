@@ -1,0 +1,6 @@
+namespace RENRILIO.ViewModel.Dialog.NavigationArgs
+{
+    public interface IDialogNavigationArgs
+    {
+    }
+}
