@@ -175,6 +175,7 @@ namespace Assistant.ViewModel.OnlineOrders.Preview
                 isGatheringAvailable)));
 
             ItemsCollection.ReplaceWith(itemViewModels);
+            ToggleMenuCommand.RaiseCanExecuteChanged();
 
             ProcessDocument = new OnlineOrderProcessDocumentViewModel<OnlineOrderDetailsEntity>(
                 documentEntity,
@@ -204,17 +205,8 @@ namespace Assistant.ViewModel.OnlineOrders.Preview
             var gatherViewModel = BaseCompositionRoot.Container.IocConstruct<OnlineOrderGatherBySearchViewModel>();
             gatherViewModel.Prepare((_documentEntity.Id, goodEntity, _documentEntity));
 
-            bool isGathered;
-
-            try
-            {
-                isGathered = await NavigationManager.NavigateAsync<bool>(gatherViewModel);
-            }
-            catch (TaskCanceledException)
-            {
-                // The gathering pages close back to this page, which may cancel the awaited result.
-                isGathered = gatherViewModel.Result;
-            }
+            // The manual gathering closes back to this page, which cancels the awaited result (read as false).
+            var isGathered = await NavigationManager.NavigateAsync<bool>(gatherViewModel) || gatherViewModel.Result;
 
             if (isGathered)
             {
