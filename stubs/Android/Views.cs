@@ -88,6 +88,7 @@ namespace Android.Views
         int _width = -1, _height = -1;
         IOnClickListener _clickListener;
         IOnTouchListener _touchListener;
+        IOnScrollChangeListener _scrollChangeListener;
 
         public View(Context context) { _context = context; }
         public View(Context context, IAttributeSet attrs) : this(context) { Attributes = attrs; }
@@ -100,6 +101,7 @@ namespace Android.Views
 
         public Context Context => _context;
         public Resources Resources => Resources.Current;
+        public static View Inflate(Context context, int resource, ViewGroup root) => LayoutInflater.From(context).Inflate(resource, root);
         public virtual int Id { get; set; } = -1;
         public Java.Lang.Object Tag { get; set; }
         public void SetTag(int key, Java.Lang.Object tag) => (_keyedTags ??= new())[key] = tag;
@@ -309,7 +311,7 @@ namespace Android.Views
 
         public virtual void SetOnClickListener(IOnClickListener l) { _clickListener = l; if (l != null) Clickable = true; }
         public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
-        public void SetOnScrollChangeListener(IOnScrollChangeListener l) { }
+        public void SetOnScrollChangeListener(IOnScrollChangeListener l) => _scrollChangeListener = l;
 
         internal bool HasClickHandlers => Click != null || _clickListener != null;
         internal bool HasTouchHandlers => Touch != null || _touchListener != null;
@@ -379,6 +381,7 @@ namespace Android.Views
         {
             OnScrollChanged(x, y, oldX, oldY);
             ScrollChange?.Invoke(this, new ScrollChangeEventArgs(this, x, y, oldX, oldY));
+            _scrollChangeListener?.OnScrollChange(this, x, y, oldX, oldY);
         }
 
         public void BringToFront() { if (Parent is ViewGroup g) { g.Children.Remove(this); g.Children.Add(this); } }
@@ -639,6 +642,7 @@ namespace Android.Views
         public int Y { get; set; }
         public WindowManagerFlags Flags { get; set; }
         public SoftInput SoftInputMode { get; set; }
+        public float ScreenBrightness { get; set; } = -1f;
     }
 
     public interface IWindowManager : IViewManager
@@ -904,14 +908,14 @@ namespace Android.Views
 
         public abstract void OnOrientationChanged(int orientation);
 
-        public void Enable()
+        public virtual void Enable()
         {
             if (_enabled) return;
             _enabled = true;
             Looper.MainLooper.Post(() => { if (_enabled) OnOrientationChanged(0); });
         }
 
-        public void Disable() => _enabled = false;
+        public virtual void Disable() => _enabled = false;
     }
 
     public class ScaleGestureDetector : Java.Lang.Object

@@ -11,7 +11,6 @@ using FFImageLoading.Cross;
 using Google.Android.Material.Shape;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using static Android.Views.ViewGroup;
-using RENRILIO.UI.Enums;
 using Assistant.ViewModel.Abstract;
 using MvvmCross.WeakSubscription;
 

@@ -20,7 +20,7 @@ namespace Assistant.Droid.Platform
                 return true;
 
 
-            var ioException = exception as IOException;
+            var ioException = exception as Java.IO.IOException;
 
             return (ioException != null) && ioException.Message == CanceledMessage;
         }

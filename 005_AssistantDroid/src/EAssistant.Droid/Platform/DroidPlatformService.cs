@@ -26,7 +26,7 @@ namespace Assistant.Droid.Platform
             Runtime.GetRuntime()?.Exit(0);
         }
 
-        public (string urlRegular, string urlBold, string rem, string remMobile) GetPlatformHtmlFonts()
+        public (string genericFont, string invoiceFont, string localInVoiceFont, string invoiceSmallFont) GetPlatformHtmlFonts()
         {
             return ("url('roboto.ttf')", "url('roboto_bold.ttf')", "1.6em", "1.7rem");
         }

@@ -1,4 +1,5 @@
 using Android.Content.PM;
+using RENRILIO.Platform;
 
 namespace RENRILIO.Platforms.Droid.Platform
 {

@@ -58,7 +58,7 @@ namespace Assistant.Droid.Presenter
         {
             _activitiesNavigationStack = new();
             
-            _nodeFactory = new NodeFactory();
+            _nodeFactory = new NodeFactory.NodeFactory();
             AddPresentationHintHandler<MvxPopToRootPresentationHint>(HandlePopToRootPresentationHint);
             AddPresentationHintHandler<MvxPopPresentationHint>(HandlePopPresentationHint);
         }

@@ -17,6 +17,7 @@ using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Bindings.Extensions;
 using RENRILIO.UI.Platforms.Droid.Converters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
+using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using Google.Android.Material.Button;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
@@ -126,7 +127,7 @@ namespace Assistant.Droid.ViewHolders.OnlineOrders
             _badgesRecyclerView.HasFixedSize = true;
             _badgesRecyclerView.SetLayoutManager(layoutManager);
             var itemSpacing = Resource.Dimension.default_quarter_margin.GetIntDimen();
-            var itemDecoration = new RecyclerItemDecoration(spaceBetween: 0, itemSpacing: itemSpacing, spaceTop: 0, spaceBottom: 0);
+            var itemDecoration = new RecyclerItemDecoration(0, itemSpacing, 0, 0);
             _badgesRecyclerView.AddItemDecoration(itemDecoration);
         }
 

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using Assistant.Converters;
 using Assistant.Extensions;
-using Assistant.Localization;
 using Assistant.ViewModel.PriceTags.Preview;
 using RENRILIO.UI.Platforms.Droid.Converters;
 using RENRILIO.UI.Platforms.Droid.Extensions;

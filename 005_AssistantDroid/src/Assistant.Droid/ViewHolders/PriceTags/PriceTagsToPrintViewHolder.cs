@@ -11,6 +11,7 @@ using RENRILIO.UI.Platforms.Droid.Extensions;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using Assistant.Resources;
 
 using Math = System.Math;
 
@@ -37,7 +38,7 @@ namespace Assistant.Droid.ViewHolders.PriceTags
             base.CreateBindingSet(itemSet);
 
             itemSet.Bind(_formatsQuantityTitleTextView)
-                .ToLocalizationId(nameof(PriceTagsToPrintItemViewModel.DocumentSelectedFormatsQuantityPlaceholderText));
+                .ToLocalizationId(nameof(Strings.DocumentSelectedFormatsQuantityPlaceholderText));
 
             itemSet.Bind(_formatsQuantityTextView)
                 .For(v => v.BindTextColor())

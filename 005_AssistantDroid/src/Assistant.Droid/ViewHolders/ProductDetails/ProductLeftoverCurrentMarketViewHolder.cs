@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using Assistant.Droid.ViewHolders.Abstract;
 using Assistant.Extensions;
-using Assistant.Localization;
 using Assistant.ViewModel.ProductDetails.ProductLeftover;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;

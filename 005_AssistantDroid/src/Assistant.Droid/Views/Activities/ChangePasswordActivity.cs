@@ -16,6 +16,7 @@ using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using Assistant.Extensions;
 using RENRILIO.UI.Platforms.Droid.Extensions;
+using LanguageStrings = Assistant.Resources.Strings;
 
 namespace Assistant.Droid.Views.Activities
 {

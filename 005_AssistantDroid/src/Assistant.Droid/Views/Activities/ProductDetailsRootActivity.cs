@@ -10,6 +10,7 @@ using MvvmCross.Platforms.Android.Views;
 using Assistant.Extensions;
 using Assistant.Data.Entities.Assortment.ScanHistories;
 using Assistant.Droid.Views.Activities.Abstract;
+using LanguageStrings = Assistant.Resources.Strings;
 
 namespace Assistant.Droid.Views.Activities
 {

@@ -21,6 +21,7 @@ using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using Assistant.Droid.Views.Activities.Abstract;
+using RENRILIO.Extensions;
 
 namespace Assistant.Droid.Views.Activities
 {
@@ -96,7 +97,7 @@ namespace Assistant.Droid.Views.Activities
 
         private void AddPageIndicator()
         {
-            var pagerIndicatorItemDecoration = new PagerIndicatorDecoration(_indicatorColorActive, _indicatorColorInactive)
+            var pagerIndicatorItemDecoration = new PagerIndicatorDecoration(_indicatorColorActive, _indicatorColorInactive, Resource.Dimension.page_indicator_radius, Resource.Dimension.page_indicator_size_small, Resource.Dimension.page_indicator_spacing)
             {
                 MinLimitToDraw = 2
             };

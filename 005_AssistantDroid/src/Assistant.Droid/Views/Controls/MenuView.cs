@@ -82,7 +82,7 @@ namespace Assistant.Droid.Views.Controls
             int padding = Resource.Dimension.visible_size_4.GetIntDimen();
             SetPadding(padding, padding, padding, padding);
 
-            Orientation = Orientation.Vertical;
+            Orientation = Android.Widget.Orientation.Vertical;
             Elevation = Resource.Dimension.elevation_2.GetIntDimen();
 
             Background = ResourcesCompat.GetDrawable(Resources, Resource.Drawable.background_rounded_white, null);

@@ -57,7 +57,7 @@ namespace Assistant.Droid.Views.Controls
             _attacher?.Update();
         }
 
-        public override void SetImageURI(Uri? uri)
+        public override void SetImageURI(Android.Net.Uri? uri)
         {
             base.SetImageURI(uri);
             _attacher?.Update();

@@ -11,7 +11,7 @@ namespace Assistant.Droid.Decorators
         private readonly int _topSpace;
         private readonly int _bottomSpace;
 
-        public RecyclerItemDecoration(int startSpace, int endSpace, int topSpace, int bottomSpace)
+        public RecyclerItemDecoration(int startSpace = 0, int endSpace = 0, int topSpace = 0, int bottomSpace = 0)
         {
             _startSpace = startSpace;
             _endSpace = endSpace;

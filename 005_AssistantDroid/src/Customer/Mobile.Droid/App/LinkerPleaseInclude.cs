@@ -128,10 +128,10 @@ namespace Assistant.Droid
 
         public void Include(RecyclerView.ViewHolder vh, MvxRecyclerView list)
         {
-            vh.ItemView.Click += delegate (object sender, EventArgs args) { };
+            vh.ItemView.Click += delegate (object sender, System.EventArgs args) { };
             vh.ItemView.LongClick += delegate (object sender, View.LongClickEventArgs args) { };
             list.ItemsSource = null;
-            list.Click += delegate (object sender, EventArgs args) { };
+            list.Click += delegate (object sender, System.EventArgs args) { };
         }
 
         public void Include(EditText editText)

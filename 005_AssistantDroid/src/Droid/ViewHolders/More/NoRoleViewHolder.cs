@@ -21,11 +21,8 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 using Assistant.Extensions;
 using Assistant.ViewModel.More;
-using Assistant.Accounts.Interfaces;
 using Assistant.Services;
 
-using RENRILIO.UI.Platforms.Droid.Managers.Interfaces;
-using Assistant.Managers.Interfaces;
 
 using FFImageLoading;
 using FFImageLoading.Platforms;

@@ -7,14 +7,12 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using Assistant.Managers.Interfaces;
 using Assistant.ViewModel.More.Items;
 
 using AndroidX.AppCompat.Widget;
 
 using RENRILIO.Converters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
-using RENRILIO.UI.Platforms.Droid.Managers.Interfaces;
 using FFImageLoading.Platforms;
 
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
@@ -24,7 +22,6 @@ using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 
-using Assistant.ViewModel.Trips;
 using Assistant.Extensions;
 
 namespace Assistant.Droid.ViewHolders.More

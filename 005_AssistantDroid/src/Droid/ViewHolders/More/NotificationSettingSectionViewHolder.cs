@@ -17,7 +17,6 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.Adapters;
-using RENRILIO.ValueConverters;
 using Assistant.Droid.Converters;
 using Assistant.ViewModel.More.Items;
 

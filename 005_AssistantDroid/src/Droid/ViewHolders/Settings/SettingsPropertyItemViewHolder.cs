@@ -5,13 +5,11 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using Assistant.Managers.Interfaces;
 using Assistant.ViewModel.More.Items;
 
 using AndroidX.AppCompat.Widget;
 
 using RENRILIO.UI.Platforms.Droid.Extensions;
-using RENRILIO.UI.Platforms.Droid.Managers.Interfaces;
 using FFImageLoading.Platforms;
 
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
@@ -20,13 +18,10 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
 
-using Assistant.ViewModel.Trips;
 using Assistant.Extensions;
 
 using System;
-using Assistant.Accounts.Interfaces;
 using RENRILIO.IoC;
-using Assistant.ViewModel.Settings;
 using Android.Graphics;
 using Android.Text.Style;
 using Android.Text;

@@ -9,6 +9,7 @@ using Assistant.Droid.Presenter.NavigationNodes;
 using Assistant.Droid.Views.Activities;
 using RENRILIO.Reporting;
 using MvvmCross.ViewModels;
+using Activity = Android.App.Activity;
 
 
 namespace Assistant.Droid.Presenter.NodeFactory

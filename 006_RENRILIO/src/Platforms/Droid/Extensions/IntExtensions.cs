@@ -8,7 +8,7 @@ namespace RENRILIO.UI.Platforms.Droid.Extensions
     {
         public static Color GetColor(this int colorId)
         {
-            var colorResource = ResourcesCompat.GetColor(Application.Context.Resources!, colorId, null);
+            var colorResource = ResourcesCompat.GetColor(Android.App.Application.Context.Resources!, colorId, null);
             var color = new Color(colorResource);
 
             return color;
@@ -29,7 +29,7 @@ namespace RENRILIO.UI.Platforms.Droid.Extensions
 
         private static float GetDimen(int dimenId)
         {
-            return Application.Context.Resources!.GetDimension(dimenId);
+            return Android.App.Application.Context.Resources!.GetDimension(dimenId);
         }
     }
 }

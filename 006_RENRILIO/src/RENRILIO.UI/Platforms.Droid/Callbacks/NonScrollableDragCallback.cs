@@ -3,6 +3,7 @@ using Android.Runtime;
 using Google.Android.Material.AppBar;
 
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace RENRILIO.UI.Platforms.Droid.Callbacks
 {

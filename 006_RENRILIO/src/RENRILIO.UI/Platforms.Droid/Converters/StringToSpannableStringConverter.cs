@@ -1,6 +1,7 @@
 using Android.Text;
 
 using RENRILIO.Converters;
+using RENRILIO.Extensions;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 
 using System.Collections.Generic;

@@ -2,6 +2,7 @@ using Android.Text;
 using Android.Text.Style;
 
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace RENRILIO.UI.Platforms.Droid.Extensions
 {

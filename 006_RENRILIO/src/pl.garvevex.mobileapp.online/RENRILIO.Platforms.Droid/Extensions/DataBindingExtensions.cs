@@ -57,7 +57,7 @@ public static class DataBindingExtensions
                 dataBinding.Target.Enabled = command?.CanExecute(null) == true;
             }
 
-            void OnCanExecuteChanged(object? sender, EventArgs e)
+            void OnCanExecuteChanged(object? sender, System.EventArgs e)
             {
                 dataBinding.Target.Enabled = command?.CanExecute(null) == true;
             }
@@ -73,7 +73,7 @@ public static class DataBindingExtensions
             });
 
             dataBinding.Target.SetOnClickListener(new ViewOnClickListener(
-                onClickListener: _ => { getCommandFunc(dataBinding.Source)?.Execute(null); }));
+                clickAction: _ => { getCommandFunc(dataBinding.Source)?.Execute(null); }));
 
             // Register unsubscribe action
             dataBinding.AddClearBindingAction(() =>

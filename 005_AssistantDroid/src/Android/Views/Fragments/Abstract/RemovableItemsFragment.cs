@@ -145,7 +145,7 @@ public abstract class RemovableItemsFragment<TViewModel, TItemViewModel, TRemova
         _childFragmentManagerOnBackStackChangedSubscription = null;
     }
 
-    protected virtual void OnChildFragmentManagerBackStackChanged(object sender, EventArgs e)
+    protected virtual void OnChildFragmentManagerBackStackChanged(object sender, System.EventArgs e)
     {
         DismissSnackbar();
     }

@@ -25,7 +25,7 @@ public abstract class SnackbarContainingFragment<TViewModel> : AssistantBaseFrag
 
     private CircularProgressTextIndicator _progressIndicator;
 
-    private Timer _timer;
+    private System.Timers.Timer _timer;
 
     private double _timerLeftTime;
 

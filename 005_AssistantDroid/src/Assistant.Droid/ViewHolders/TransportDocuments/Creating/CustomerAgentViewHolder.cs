@@ -9,6 +9,7 @@ using Assistant.Extensions;
 using Assistant.ViewModel.TransportDocuments.Creating.Items;
 using RENRILIO.Converters;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
+using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using R = Assistant.Droid.Resource;
 

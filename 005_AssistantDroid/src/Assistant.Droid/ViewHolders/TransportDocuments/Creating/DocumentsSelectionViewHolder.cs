@@ -9,6 +9,7 @@ using RENRILIO.Converters;
 using RENRILIO.UI.Platforms.Droid.Bindings.Extensions;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
+using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating

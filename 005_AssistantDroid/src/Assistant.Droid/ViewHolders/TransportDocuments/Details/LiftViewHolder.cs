@@ -4,7 +4,6 @@ using Assistant.Droid.Extensions;
 using Assistant.Extensions;
 using Assistant.ViewModel.TransportDocuments.Preview.Items;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
-using RENRILIO.UI.Platforms.Droid.Views.ViewHolders;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using System;

@@ -6,7 +6,6 @@ using Android.Widget;
 using Assistant.Droid.Bindings;
 using Assistant.Droid.Views.Activities.Abstract;
 using Assistant.Extensions;
-using Assistant.Localization;
 using Assistant.ViewModel.Cart.Checkout;
 using RENRILIO.Converters;
 using RENRILIO.UI.Platforms.Droid.Extensions;

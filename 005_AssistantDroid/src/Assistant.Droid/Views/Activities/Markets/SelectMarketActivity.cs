@@ -71,8 +71,8 @@ namespace Assistant.Droid.Views.Activities.Markets
             bindingSet.Bind(_selectMarketButton).To(vm => vm.SaveMarketCommand);
             bindingSet.Bind(_selectMarketButton).For(v => v.BindText()).ToLocalizationId(nameof(Resource.String.SelectTitle));
 
-            bindingSet.Bind(_recyclerView)
-                .BindItem<RecyclerViewBindableAdapter, MarketItemViewModel, MarketViewHolder>(BindingContext, Resource.Layout.list_item_market)
+            bindingSet.Bind(_recyclerView
+                .BindItem<RecyclerViewBindableAdapter, MarketItemViewModel, MarketViewHolder>(BindingContext, Resource.Layout.list_item_market))
                 .For(v => v.ItemsSource)
                 .To(vm => vm.MarketItemsCollection);
 

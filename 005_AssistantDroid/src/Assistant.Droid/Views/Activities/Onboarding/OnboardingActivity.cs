@@ -17,6 +17,7 @@ using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.Utilities;
 using MvvmCross.Base;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
+using RENRILIO.Extensions;
 
 namespace Assistant.Droid.Views.Activities.Onboarding
 {

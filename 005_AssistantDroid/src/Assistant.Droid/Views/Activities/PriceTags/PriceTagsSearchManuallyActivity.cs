@@ -1,15 +1,12 @@
 using Android.Content.PM;
 using Android.Views;
 using AndroidX.SwipeRefreshLayout.Widget;
-using Assistant.Droid.Adapters.Abstract;
 using Assistant.Droid.Bindings;
 using Assistant.Droid.LayoutManagers;
 using Assistant.Droid.ViewHolders;
 using Assistant.Droid.Views.Activities.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel.PriceTags.Search;
-using RENRILIO.Binding.Converters;
-using RENRILIO.UI.Models;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using Google.Android.Material.Button;

@@ -12,8 +12,6 @@ using Assistant.Droid.ViewHolders.PriceTags;
 using Assistant.Droid.Views.Activities.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel.Documents.Search;
-using Assistant.ViewModel.Helpers;
-using Assistant.ViewModel.Notification;
 using Assistant.ViewModel.PriceTags;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.TemplateSelectors;

@@ -66,7 +66,7 @@ namespace Assistant.Droid.Views.Controls.ContextActions
 
             if (_menuItemSelectedSubscription == null)
             {
-                _menuItemSelectedSubscription = _menuView.WeakSubscribe(nameof(MenuView<TEntity, TContextItemViewModel, TActionType>.MenuItemSelected),
+                _menuItemSelectedSubscription = _menuView.WeakSubscribe<MenuView<TEntity, TContextItemViewModel, TActionType>, ContextMenuItemSelectedArgs<TEntity, TActionType>>(nameof(MenuView<TEntity, TContextItemViewModel, TActionType>.MenuItemSelected),
                     OnMenuItemSelected);
             }
 

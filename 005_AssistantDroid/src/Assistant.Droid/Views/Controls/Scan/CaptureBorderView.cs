@@ -45,7 +45,7 @@ namespace Assistant.Droid.Views.Controls.Scan
             paint.AntiAlias = true;
 
             // Left-up corner
-            using Path leftUpCornerPath = new();
+            using Android.Graphics.Path leftUpCornerPath = new();
             leftUpCornerPath.MoveTo(0, RectCornerSize);
             leftUpCornerPath.LineTo(0, RectCornerRadius);
             RectF leftUpCornerRect = new(0, 0, RectCornerRadius * 2, RectCornerRadius * 2);

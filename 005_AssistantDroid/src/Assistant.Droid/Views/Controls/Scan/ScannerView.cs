@@ -167,9 +167,9 @@ namespace Assistant.Droid.Views.Controls.Scan
             IsAnalyzing = true;
         }
 
-        public void StopAnalyzing(bool isMovedToBackground)
+        public void StopAnalyzing(bool isFromBackground)
         {
-            if (isMovedToBackground)
+            if (isFromBackground)
             {
                 StopScanning();
 
@@ -387,7 +387,7 @@ namespace Assistant.Droid.Views.Controls.Scan
                 {
                     cameraProvider.UnbindAll();
 
-                    if (!(Platform.CurrentActivity is ILifecycleOwner lifecycle))
+                    if (!(Microsoft.Maui.ApplicationModel.Platform.CurrentActivity is ILifecycleOwner lifecycle))
                     {
                         throw new System.Exception("Unable to find lifecycle owner");
                     }

@@ -124,7 +124,7 @@ namespace Assistant.Droid.Views.Fragments.Abstract
             EnterManuallyButton = View.FindViewById<Button>(Resource.Id.enter_manually_button);
         }
 
-        protected override void OnChildFragmentManagerBackStackChanged(object sender, EventArgs e)
+        protected override void OnChildFragmentManagerBackStackChanged(object sender, System.EventArgs e)
         {
             base.OnChildFragmentManagerBackStackChanged(sender, e);
             InvalidateScannerState(false);

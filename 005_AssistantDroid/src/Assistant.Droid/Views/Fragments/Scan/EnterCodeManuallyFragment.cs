@@ -179,14 +179,14 @@ namespace Assistant.Droid.Views.Fragments.Scan
             }
         }
 
-        private void OnSearchButtonClick(object sender, EventArgs e) => Activity.CloseKeyboard();
+        private void OnSearchButtonClick(object sender, System.EventArgs e) => Activity.CloseKeyboard();
 
         #endregion
         #region Back Press Handling
 
         private void ProcessBackPress()
         {
-            ViewModel?.CloseCommand.Execute();
+            ViewModel?.CloseCommand.Execute(null);
         }
 
         #endregion

@@ -150,7 +150,7 @@ namespace Assistant.Droid.Views.Fragments.Scan
             bindingSet
                 .Bind(ScanProductTextView)
                 .For(v => v.BindText())
-                .ToLocalizationId(nameof(Assistant.Resources.AppResources.ProductScanText));
+                .ToLocalizationId(nameof(Assistant.Resources.Strings.ProductScanText));
             bindingSet.Bind(EnterManuallyButton).For(v => v.BindText()).To(vm => vm.EnterCodeManuallyString);
 
             bindingSet

@@ -12,6 +12,7 @@ using Assistant.Droid.Views.Controls.ContextActions;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.EventArgs;
 using Assistant.ViewModel.More;
+using Assistant.ViewModel.More.Items;
 using RENRILIO.Commands;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
@@ -20,6 +21,7 @@ using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views.ViewPager;
 using MvvmCross.Platforms.Android.WeakSubscription;
 using System;
+using Orientation = Android.Content.Res.Orientation;
 
 namespace Assistant.Droid.Views.Fragments
 {

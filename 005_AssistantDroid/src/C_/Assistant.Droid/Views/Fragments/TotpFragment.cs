@@ -31,7 +31,7 @@ namespace Assistant.Droid.Views.Fragments
         private TextView _titleTextView;
         private TextView _messageTextView;
         private CircularProgressTextIndicator _otpLifeProgressIndicator;
-        private Timer _otpTimer;
+        private System.Timers.Timer _otpTimer;
         private Totp _otpObject;
         private int _otpLifetime;
 
@@ -105,10 +105,10 @@ namespace Assistant.Droid.Views.Fragments
         {
             _otpLifeProgressIndicator.Duration = otpLifetime;
             _otpLifeProgressIndicator.SetupTextStyle(textColor: Resource.Color.colorPrimary.GetColor(),
-                                                     textSize: Resource.Dimension.font_header.GetFloatDimen(),
-                                                     textTypeface: ResourcesCompat.GetFont(Activity, Resource.Font.assistant_medium));
-            _otpLifeProgressIndicator.SetupIndicator(backgroundColor: Resource.Color.colorPrimaryTranslucent.GetColor(),
-                                                     backgroundStroke: Resource.Dimension.circle_progress_indicator_background_stroke.GetIntDimen());
+                                                     textSizeInPx: Resource.Dimension.font_header.GetFloatDimen(),
+                                                     typeface: ResourcesCompat.GetFont(Activity, Resource.Font.assistant_medium));
+            _otpLifeProgressIndicator.SetupIndicator(indicatorColor: Resource.Color.colorPrimaryTranslucent.GetColor(),
+                                                     trackThickness: Resource.Dimension.circle_progress_indicator_background_stroke.GetIntDimen());
         }
 
         private void OnTimerElapsed(object sender, ElapsedEventArgs e)

@@ -9,6 +9,7 @@ using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using R = Assistant.Droid.Resource;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Editing
 {

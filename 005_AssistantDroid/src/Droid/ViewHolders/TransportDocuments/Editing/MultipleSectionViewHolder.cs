@@ -7,6 +7,7 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
+using R = Assistant.Droid.Resource;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Editing
 {

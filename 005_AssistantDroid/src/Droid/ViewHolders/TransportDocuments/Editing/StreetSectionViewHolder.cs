@@ -10,6 +10,7 @@ using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using R = Assistant.Droid.Resource;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Editing
 {

@@ -11,6 +11,7 @@ using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Combiners;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using R = Assistant.Droid.Resource;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Editing
 {

@@ -9,7 +9,7 @@ using Assistant.Droid.Extensions;
 using Assistant.Extensions;
 using Assistant.Resources;
 using Assistant.ViewModel.More;
-using Assistant.ViewModel.Profile;
+using Assistant.ViewModel.More.Items;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using FFImageLoading.Cross;
 using MvvmCross.Binding.BindingContext;

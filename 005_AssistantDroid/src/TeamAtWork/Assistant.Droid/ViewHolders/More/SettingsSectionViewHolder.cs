@@ -5,7 +5,6 @@ using Android.Widget;
 using Assistant.Droid.Bindings;
 using Assistant.Droid.ViewHolders.Settings;
 using Assistant.ViewModel.More.Items;
-using Assistant.ViewModel.Profile;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;

@@ -14,7 +14,7 @@ namespace RENRILIO.UI.Platforms.Droid.Views.Activities
         protected override void OnCreate(Bundle? bundle)
         {
             base.OnCreate(bundle);
-            Platform.Init(this, bundle);
+            Microsoft.Maui.ApplicationModel.Platform.Init(this, bundle);
 
             if (!IsTaskRoot)
             {

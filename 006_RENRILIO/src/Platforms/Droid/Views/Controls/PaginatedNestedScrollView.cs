@@ -56,7 +56,7 @@ namespace RENRILIO.UI.Platforms.Droid.Views.Controls
 
             if (scrollDown >= distanceToBottom && LoadNextPageCommand?.CanExecute(null) == true)
             {
-                LoadNextPageCommand?.ExecuteAsync(runSynchronously: false);
+                LoadNextPageCommand?.ExecuteAsync();
             }
         }
 

@@ -20,7 +20,7 @@ public class DroidGpsLocationManager : GpsLocationManager
         locationRequest.SetPriority(LocationRequest.PriorityHighAccuracy);
 
         var builder = new LocationSettingsRequest.Builder().AddLocationRequest(locationRequest);
-        var settingsClient = LocationServices.GetSettingsClient(Application.Context);
+        var settingsClient = LocationServices.GetSettingsClient(Android.App.Application.Context);
 
         try
         {

@@ -25,7 +25,7 @@ public class DroidSecureStorage : ISecureStorage
 
         try
         {
-            return await jobScheduler.ScheduleRepetitiveWithCount(() => GetSecureStorageKeyAsync(key));
+            return await jobScheduler.ScheduleRepetitiveWithCount(() => GetSecureStorageKeyAsync(key), RENRILIO.Common.Constants.SchedulerDefaultRepeatCount);
         }
         catch (InvalidKeyException exception)
         {
@@ -41,7 +41,7 @@ public class DroidSecureStorage : ISecureStorage
         Remove(key);
         try
         {
-            await jobScheduler.ScheduleRepetitiveWithCount(() => SetSecureStorageKeyAsync(key, value));
+            await jobScheduler.ScheduleRepetitiveWithCount(() => SetSecureStorageKeyAsync(key, value), RENRILIO.Common.Constants.SchedulerDefaultRepeatCount);
         }
         catch (UnrecoverableKeyException exception)
         {

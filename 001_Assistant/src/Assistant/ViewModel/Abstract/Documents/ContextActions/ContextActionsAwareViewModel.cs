@@ -30,6 +30,7 @@ namespace Assistant.ViewModel.Abstract.Documents.ContextActions
             Func<int, TInterfaceEntity> getEntityFunc,
             Func<TInterfaceEntity, int> getIndexFunc) : base(dialog)
         {
+            Dialog = dialog;
             DocumentsItemsFacade = documentsItemsFacade;
             DocumentStateChangePostFunc = documentStateChangePostFunc;
             SelectItemFunc = selectItemFunc;

@@ -46,5 +46,17 @@ public enum OptionType
     [MoreOptionCategory(OptionCategory.ClientForm)]
     BuyerProfile,
     [MoreOptionCategory(OptionCategory.None)]
-    Separator
+    Separator,
+    Subtraction,
+    Addition,
+    Multiplication,
+    Discount,
+    Settings,
+    NumericalDivision,
+    BarcodePrinting,
+    FilterList,
+    DeleteGoodItem,
+    Option,
+    CopyTo,
+    CopyFrom
 }

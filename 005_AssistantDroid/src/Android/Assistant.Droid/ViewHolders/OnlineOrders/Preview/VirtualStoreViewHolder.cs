@@ -8,8 +8,6 @@ using Assistant.Droid.Views.Controls;
 using Assistant.ViewModel.OnlineOrders.Preview.Items;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Platforms.Android.Binding.Views.Gestures;
-using MvvmCross.Platforms.Android.Views.Gestures;
 
 namespace Assistant.Droid.ViewHolders.OnlineOrders.Preview
 {

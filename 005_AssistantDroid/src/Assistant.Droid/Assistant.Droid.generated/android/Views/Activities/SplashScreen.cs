@@ -12,7 +12,6 @@ using Assistant.Managers.Notifications;
 using Assistant.Wrappers;
 using RENRILIO.IoC.Abstract;
 using RENRILIO.Localization.Facades;
-using RENRILIO.ThreadingServices.Abstract;
 using RENRILIO.UI.Platforms.Droid.Attributes;
 using RENRILIO.UI.Platforms.Droid.Views.Activities;
 using RENRILIO.UI.Platforms.Droid.Views.Activities.Flags;

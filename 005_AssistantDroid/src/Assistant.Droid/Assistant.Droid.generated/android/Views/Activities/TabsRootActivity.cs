@@ -227,7 +227,7 @@ namespace Assistant.Droid.Views.Activities
             _viewPagerPageSelectedSubscription?.Dispose();
             _viewPagerPageSelectedSubscription = null;
         }
-        private void OnLanguageChanged(object sender, EventArgs eventArgs)
+        private void OnLanguageChanged(object sender, System.EventArgs eventArgs)
         {
             StyleTabs();
         }

@@ -9,7 +9,6 @@ using Android.Webkit;
 using Android.Widget;
 using Assistant.Droid.Views.Activities.Abstract;
 using Assistant.ViewModel;
-using RENRILIO.ExceptionServices.Abstract;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.ViewModels;
@@ -144,7 +143,7 @@ namespace Assistant.Droid.Views.Activities
             }
             _webView.LoadUrl(Url);
         }
-        private void BackImageButtonOnClick(object sender, EventArgs e)
+        private void BackImageButtonOnClick(object sender, System.EventArgs e)
         {
             DoWebViewNavigation();
         }

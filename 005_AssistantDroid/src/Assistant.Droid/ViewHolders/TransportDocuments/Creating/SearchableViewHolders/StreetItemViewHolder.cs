@@ -2,7 +2,6 @@ using System;
 using Android.Views;
 using Assistant.Droid.ViewHolders.Abstract;
 using Assistant.ViewModel.TransportDocuments.Creating.Items;
-using RENRILIO.Utils;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using R = Assistant.Droid.Resource;
 

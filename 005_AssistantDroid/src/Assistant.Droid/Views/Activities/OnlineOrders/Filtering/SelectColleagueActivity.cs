@@ -7,7 +7,6 @@ using Android.Widget;
 using Assistant.Droid.ViewHolders.OnlineOrders.Filtering;
 using Assistant.Droid.Views.Activities.Abstract;
 using Assistant.Extensions;
-using Assistant.Localization;
 using Assistant.ViewModel.OnlineOrders.Filtering;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
@@ -66,7 +65,7 @@ namespace Assistant.Droid.Views.Activities.OnlineOrders.Filtering
             bindingSet.Bind(_backImageButton).For(v => v.BindVisible()).To(vm => vm.IsBackEnabled);
             bindingSet.Bind(_selectColleagueButton).To(vm => vm.SaveCommand);
             bindingSet.Bind(_selectColleagueButton).For(v => v.BindText()).ToLocalizationId("SelectTitle");
-            bindingSet.Bind(_recyclerView).BindItem<RecyclerViewBindableAdapter, ColleagueItemViewModel, ColleagueViewHolder>(BindingContext, Resource.Layout.item_colleague)
+            bindingSet.Bind(_recyclerView.BindItem<RecyclerViewBindableAdapter, ColleagueItemViewModel, ColleagueViewHolder>(BindingContext, Resource.Layout.item_colleague))
                              .For(v => v.ItemsSource).To(vm => vm.ItemsCollection);
             bindingSet.Bind(_searchView).For(v => v.Text).To(vm => vm.SearchQuery).TwoWay();
             bindingSet.Bind(_searchView).For(v => v.Hint).ToLocalizationId("SelectYourColleagueDescriptionText");

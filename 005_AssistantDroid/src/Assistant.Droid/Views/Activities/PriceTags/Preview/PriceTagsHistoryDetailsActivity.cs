@@ -21,7 +21,6 @@ using MvvmCross.Platforms.Android.Views;
 using System.Runtime.CompilerServices;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using Assistant.Droid.Adapters;
-using Assistant.ViewModel.Printing;
 
 namespace Assistant.Droid.Views.Activities.PriceTags.Preview
 {

@@ -15,6 +15,7 @@ using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Views;
 using AndroidX.Core.Content.Resources;
 using RENRILIO.ViewModel;
+using Assistant.Resources;
 
 namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating;
 
@@ -56,13 +57,13 @@ public class SelectMarketStoreActivity : AssistantBaseActivity<SelectMarketStore
         base.CreateBindings(bindingSet);
 
         bindingSet.Bind(_titleTextView)
-            .ToLocalizationId(nameof(SelectMarketStoreViewModel.SelectMarketStoreTitle));
+            .ToLocalizationId(nameof(Strings.SelectMarketStoreTitle));
         bindingSet.Bind(_backButton)
             .To(vm => vm.CloseCommand);
         bindingSet.Bind(_searchEditText)
             .To(vm => vm.SearchQuery);
         bindingSet.Bind(_searchEditText).For(v => v.Hint)
-            .ToLocalizationId(nameof(SelectMarketStoreViewModel.SearchTitle));
+            .ToLocalizationId(nameof(Strings.SearchTitle));
 
         bindingSet.Bind(_recyclerView
                 .BindItem<RecyclerViewBindableAdapter, MarketStoreItemViewModel, MarketStoreViewHolder>(BindingContext, 2131493058))

@@ -22,6 +22,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Views;
+using Assistant.Resources;
 
 namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating;
 
@@ -66,7 +67,7 @@ public class TransportDocumentCreateActivity : AssistantBaseActivity<TransportDo
     {
         base.CreateBindings(bindingSet);
         
-        bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(TransportDocumentCreateViewModel.CreateTransportDocumentTitle));
+        bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(Strings.CreateTransportDocumentTitle));
         bindingSet.Bind(_backButton).To((vm => vm.CloseCommand));
         
         bindingSet.Bind(_recyclerView
@@ -88,9 +89,9 @@ public class TransportDocumentCreateActivity : AssistantBaseActivity<TransportDo
                     WdcSectionViewHolder>(2131493100))
             .For(v => v.ItemsSource).To(vm => vm.Items);
 
-        bindingSet.Bind(_totalPriceTextView).ToLocalizationId(nameof(TransportDocumentCreateViewModel.PriceWithPdv));
+        bindingSet.Bind(_totalPriceTextView).ToLocalizationId(nameof(Strings.PriceWithPdv));
         bindingSet.Bind(_priceTextView).To(vm => vm.PriceNdsStringPresentation);
-        bindingSet.Bind(_totalDiscountTextView).ToLocalizationId(nameof(TransportDocumentCreateViewModel.DiscountAmount));
+        bindingSet.Bind(_totalDiscountTextView).ToLocalizationId(nameof(Strings.DiscountAmount));
         bindingSet.Bind(_totalDiscountTextView).For(v => v.BindVisible()).To(vm => vm.HasDiscount);
         bindingSet.Bind(_discountTextView).To(vm => vm.DiscountStringPresentation);
         bindingSet.Bind(_discountTextView).For(v => v.BindVisible()).To(vm => vm.HasDiscount);

@@ -17,6 +17,7 @@ using Google.Android.Material.Button;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Views;
+using Assistant.Resources;
 
 namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating;
 
@@ -58,12 +59,12 @@ public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportD
     {
         base.CreateBindings(bindingSet);
 
-        bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.WdcDetailsTitle));
+        bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(Strings.WdcDetailsTitle));
         bindingSet.Bind(_backButton).To(vm => vm.CloseCommand);
 
-        bindingSet.Bind(_weightTitleTextView).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.WdcWeightTitle));
+        bindingSet.Bind(_weightTitleTextView).ToLocalizationId(nameof(Strings.WdcWeightTitle));
         bindingSet.Bind(_weightTextView).To(vm => vm.TotalWeight);
-        bindingSet.Bind(_volumeTitleTextView).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.WdcVolumeTitle));
+        bindingSet.Bind(_volumeTitleTextView).ToLocalizationId(nameof(Strings.WdcVolumeTitle));
         bindingSet.Bind(_volumeTextView).To(vm => vm.TotalVolume);
         
         bindingSet.Bind(_recyclerView
@@ -71,7 +72,7 @@ public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportD
                     2131493098))
             .For(v => v.ItemsSource).To(vm => vm.Goods);
         
-        bindingSet.Bind(_saveButton).For(v => v.Text).ToLocalizationId(nameof(TransportDocumentsEditWdcsViewModel.SaveTitle));
+        bindingSet.Bind(_saveButton).For(v => v.Text).ToLocalizationId(nameof(Strings.SaveTitle));
         bindingSet.Bind(_saveButton).To(vm => vm.SaveChangesCommand);
     }
     

@@ -5,7 +5,6 @@ using Android.Content.PM;
 using Android.Views;
 using Android.Widget;
 using Assistant.Droid.Bindings;
-using Assistant.Droid.Controls;
 using Assistant.Droid.Decorators;
 using Assistant.Droid.LayoutManagers;
 using Assistant.Droid.ViewHolders;
@@ -29,6 +28,7 @@ using MvvmCross.Platforms.Android.WeakSubscription;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.DroidX;
+using Assistant.Resources;
 
 namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating
 {
@@ -99,7 +99,7 @@ namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating
         {
             base.CreateBindings(bindingSet);
 
-            bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.TransportDocumentsAddDocumentTitle));
+            bindingSet.Bind(_titleTextView).ToLocalizationId(nameof(Strings.TransportDocumentsAddDocumentTitle));
             bindingSet.Bind(_backButton).To(vm => vm.CloseCommand);
             bindingSet.Bind(_backButton).For(v => v.BindTint()).To(vm => vm.HasChanges).WithBoolConversion(Resource.Color.new_delete_red.GetColor(), Resource.Color.app_blue.GetColor());
             bindingSet.Bind(_recyclerView.BindMultiItems<RecyclerViewBindableAdapter, TransportDocumentsSelectableItemViewModel, TransportDocumentSelectableViewHolder>(BindingContext, Resource.Layout.list_item_transport_document_selectable)
@@ -111,16 +111,16 @@ namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating
             bindingSet.Bind(_selectedCounterTextView).To(vm => vm.SelectedItemsCount);
             bindingSet.Bind(_selectedCounterTextView).For(v => v.BindVisible()).To(vm => vm.SelectedItemsCount).WithConversion<NullToBoolConverter>();
 
-            bindingSet.Bind(_toPayTitleTextView).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.TransportToPayTitle));
-            bindingSet.Bind(_totalPriceTitleTextView).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.TransportTotalPriceTitle));
-            bindingSet.Bind(_paidTitleTextView).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.TransportPaidTitle));
-            bindingSet.Bind(_weightTitleTextView).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.TransportWeightBruttoTitle));
+            bindingSet.Bind(_toPayTitleTextView).ToLocalizationId(nameof(Strings.TransportToPayTitle));
+            bindingSet.Bind(_totalPriceTitleTextView).ToLocalizationId(nameof(Strings.TransportTotalPriceTitle));
+            bindingSet.Bind(_paidTitleTextView).ToLocalizationId(nameof(Strings.TransportPaidTitle));
+            bindingSet.Bind(_weightTitleTextView).ToLocalizationId(nameof(Strings.TransportWeightBruttoTitle));
             bindingSet.Bind(_toPayTextView).To(vm => vm.TotalToPayStringPresentation);
             bindingSet.Bind(_totalPriceTextView).To(vm => vm.TotalPriceStringPresentation);
             bindingSet.Bind(_paidTextView).To(vm => vm.TotalPaidStringPresentation);
             bindingSet.Bind(_weightTextView).To(vm => vm.TotalWeightStringPresentation);
 
-            bindingSet.Bind(_confirmationButton).For(v => v.BindText()).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.SaveTitle));
+            bindingSet.Bind(_confirmationButton).For(v => v.BindText()).ToLocalizationId(nameof(Strings.SaveTitle));
             bindingSet.Bind(_confirmationButton).To(vm => vm.ConfirmSelectedCommand);
             bindingSet.Bind(_confirmationButton).For(v => v.BindHidden()).To(vm => vm.Items.IsEmpty);
 
@@ -132,7 +132,7 @@ namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating
 
             bindingSet.Bind(_loadingLayout).For(v => v.BindVisible()).To(vm => vm.IsInitialLoading);
             bindingSet.Bind(_emptyView).For(v => v.BindVisible()).To(vm => vm.Items.IsEmpty);
-            bindingSet.Bind(_emptyView).For(v => v.Title).ToLocalizationId(nameof(TransportDocumentsSelectViewModel.TradeDocumentsUserSalesNotFound));
+            bindingSet.Bind(_emptyView).For(v => v.Title).ToLocalizationId(nameof(Strings.TradeDocumentsUserSalesNotFound));
             bindingSet.Bind(_swipeContainerView).For(v => v.BindHidden()).To(vm => vm.Items.IsEmpty);
         }
 
@@ -164,7 +164,7 @@ namespace Assistant.Droid.Views.Activities.TransportDocuments.Creating
             _menuWeakSubscription = _menuButton.WeakSubscribe(nameof(View.Click), OnMenuButtonClicked);
         }
 
-        private void OnMenuButtonClicked(object sender, EventArgs eventArgs)
+        private void OnMenuButtonClicked(object sender, System.EventArgs eventArgs)
         {
             var popup = new PopupMenu(this, _menuButton);
             popup.SetOnMenuItemClickListener(this);

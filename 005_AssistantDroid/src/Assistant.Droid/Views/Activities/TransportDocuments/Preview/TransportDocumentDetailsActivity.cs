@@ -27,6 +27,7 @@ using RENRILIO.UI.Platforms.Droid.Extensions;
 using MvvmCross.Base;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
+using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.ViewModels;
 using Object = Java.Lang.Object;

@@ -5,7 +5,6 @@ using AndroidX.RecyclerView.Widget;
 using Assistant.Droid.Decorators;
 using Assistant.Droid.Extensions;
 using Assistant.Droid.LayoutManagers;
-using Assistant.Droid.Utilities;
 using Assistant.Droid.ViewHolders.Abstract;
 using Assistant.Droid.Views.Controls;
 using Assistant.Extensions;
@@ -21,6 +20,7 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Binders;
 using MvvmCross.Platforms.Android.Views.Fragments;
 using System;
+using RENRILIO.Extensions;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Details
 {

@@ -7,7 +7,6 @@ using Assistant.Droid.ViewHolders.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel.TransportDocuments.Preview.Items;
 using RENRILIO.UI.Platforms.Droid.Adapters;
-using RENRILIO.UI.Platforms.Droid.Binding.Binders;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.Utilities;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;

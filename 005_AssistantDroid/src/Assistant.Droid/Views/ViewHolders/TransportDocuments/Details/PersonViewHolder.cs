@@ -8,7 +8,6 @@ using Assistant.ViewModel.TransportDocuments.Preview.Items;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
-using RENRILIO.UI.Platforms.Droid.Views.ViewHolders;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding.BindingContext;

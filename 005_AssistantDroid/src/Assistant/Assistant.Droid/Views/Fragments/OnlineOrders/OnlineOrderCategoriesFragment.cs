@@ -14,8 +14,6 @@ using Assistant.Extensions;
 using Assistant.ViewModel.OnlineOrders;
 using Assistant.ViewModel.OnlineOrders.Items;
 using Assistant.Droid.Adapters;
-using Assistant.Droid.Presenters.Attributes;
-using Assistant.Droid.Services.Keyboard;
 using Assistant.Droid.ViewHolders.OnlineOrders;
 using Assistant.Droid.Views.Controls;
 using Java.Util;

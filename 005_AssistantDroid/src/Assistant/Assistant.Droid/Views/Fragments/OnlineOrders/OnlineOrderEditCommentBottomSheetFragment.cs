@@ -3,8 +3,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using RENRILIO.UI.Platforms.Droid.Extensions;
-using Assistant.Droid.Adapters.DialogDecoration;
-using Assistant.Droid.Presenters.Attributes;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel.OnlineOrders;

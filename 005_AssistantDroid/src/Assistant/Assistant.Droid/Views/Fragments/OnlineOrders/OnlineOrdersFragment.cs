@@ -7,9 +7,7 @@ using Assistant.Data.Entities.Documents.Online;
 using Assistant.Data.Enums;
 using Assistant.Data.Enums.OnlineOrders;
 using Assistant.Droid.Adapters;
-using Assistant.Droid.Adapters.DialogDecoration;
 using Assistant.Droid.Decorators;
-using Assistant.Droid.Presenters.Attributes;
 using Assistant.Droid.ViewHolders.OnlineOrders;
 using Assistant.Droid.Views.Controls;
 using Assistant.Droid.Views.Fragments.Abstract;
@@ -72,7 +70,7 @@ namespace Assistant.Droid.Views.Fragments.OnlineOrders
 		private void InitRecyclerView()
 		{
 			var bottomDocumentSpacing = Resource.Dimension.spacing_32pt.GetIntDimen();
-			var spacingDecoration = new RecyclerItemDecoration(bottom: bottomDocumentSpacing);
+			var spacingDecoration = new RecyclerItemDecoration(bottomSpace: bottomDocumentSpacing);
 			RecyclerView.AddItemDecoration(spacingDecoration);
 		}
 

@@ -5,7 +5,6 @@ using Android.Widget;
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Droid.Adapters;
 using Assistant.Droid.Extensions;
-using Assistant.Droid.Navigation;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.Droid.Views.Fragments.TradeDocuments;
 using Assistant.Droid.ViewHolders.PriceTags;

@@ -5,7 +5,6 @@ using Android.Widget;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using RENRILIO.ViewModel;
 using Assistant.Droid.Adapters;
-using Assistant.Droid.Presenters.Attributes;
 using Assistant.Droid.ViewHolders.PriceTags;
 using Assistant.Droid.Views.Controls;
 using Assistant.Droid.Views.Fragments.Abstract;

@@ -43,7 +43,7 @@ namespace Assistant.Droid.Views.Controls
             }
         }
 
-        public bool IsExpanded => _isExpanded;
+        public bool IsExpanded { get => _isExpanded; set => _isExpanded = value; }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {

@@ -33,13 +33,13 @@ namespace Assistant.Droid.ViewHolders.OnlineOrders.Preview {
 			NoteItemViewModel> itemSet) {
 			itemSet.Bind(_noteTextView).To(vm => vm.Note);
 			itemSet.Bind(_noteTextView)
-				.For(v => v.BindBackgroundTint<TextView>())
+				.For(v => v.BindBackgroundTint())
 				.To(vm => vm.IsCritical)
-				.WithBoolConversion(GetColor(Resource.Color.gray_500), GetColor(Resource.Color.red_100));
+				.WithBoolConversion(Resource.Color.gray_500.GetColor(), Resource.Color.red_100.GetColor());
 			itemSet.Bind(_noteTextView)
 				.For(v => v.BindTextColor())
 				.To(vm => vm.IsCritical)
-				.WithBoolConversion(GetColor(Resource.Color.white), GetColor(Resource.Color.black));
+				.WithBoolConversion(Resource.Color.white.GetColor(), Resource.Color.black.GetColor());
 		}
 		#endregion
 	}

@@ -61,7 +61,7 @@ namespace Assistant.Droid.ViewHolders.OnlineOrders.Preview {
 
 		private void InitResources() {
 			_documentNameSpan = new TextAppearanceSpan("@font/roboto_medium", Android.Graphics.TypefaceStyle.Bold,
-				GetIntDimen(Resource.Dimension.text_small_2), null, null);
+				Resource.Dimension.text_small_2.GetIntDimen(), null, null);
 		}
 		#endregion
 	}

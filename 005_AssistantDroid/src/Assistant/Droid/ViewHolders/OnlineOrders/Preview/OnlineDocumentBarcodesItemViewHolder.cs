@@ -17,6 +17,7 @@ using System;
 
 using static Assistant.Extensions.BindingDescriptionExtensions;
 using static RENRILIO.UI.Platforms.Droid.Extensions.IntExtensions;
+using RENRILIO.Extensions;
 
 namespace Assistant.Droid.ViewHolders.OnlineOrders.Preview {
 
@@ -99,8 +100,8 @@ namespace Assistant.Droid.ViewHolders.OnlineOrders.Preview {
 		}
 
 		private void InitColors() {
-			_indicatorColorActive = GetColor(Resource.Color.brand_primary);
-			_indicatorColorInactive = GetColor(Resource.Color.orange_200);
+			_indicatorColorActive = Resource.Color.brand_primary.GetColor();
+			_indicatorColorInactive = Resource.Color.orange_200.GetColor();
 		}
 		#endregion
 	}

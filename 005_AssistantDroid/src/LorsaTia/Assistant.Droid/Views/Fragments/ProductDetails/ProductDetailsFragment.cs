@@ -6,7 +6,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using Assistant.Core.RENRILIO.UI.Platforms.Droid.Extensions;
 using Assistant.Droid.Bindings;
 using Assistant.Droid.Decorators;
 using Assistant.Droid.Extensions;
@@ -16,7 +15,6 @@ using Assistant.Droid.ViewHolders.ProductDetails;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.ViewModel;
 using Assistant.ViewModel.Product.Details;
-using Assistant.ViewModel.Product.List;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using RENRILIO.UI.Platforms.Droid.Bindings;
 using RENRILIO.UI.Platforms.Droid.Bindings.Extensions;
@@ -144,7 +142,7 @@ public class ProductDetailsFragment : SnackbarContainingFragment<ProductDetailsV
         base.Dispose(disposing);
     }
 
-    private void OnBarcodeTextViewClick(object sender, EventArgs e)
+    private void OnBarcodeTextViewClick(object sender, System.EventArgs e)
     {
         _bottomSheetBehavior.State = BottomSheetBehavior.StateExpanded;
     }
@@ -203,7 +201,7 @@ public class ProductDetailsFragment : SnackbarContainingFragment<ProductDetailsV
         bindingSet.Bind(_productImageView).For(v => v.BindClick()).To(vm => vm.OpenProductPhotoCommand);
     }
     
-    private void OnScrollUpImageButtonClick(object sender, EventArgs e)
+    private void OnScrollUpImageButtonClick(object sender, System.EventArgs e)
     {
         _scrollView?.SmoothScrollTo(0, 0);
     }

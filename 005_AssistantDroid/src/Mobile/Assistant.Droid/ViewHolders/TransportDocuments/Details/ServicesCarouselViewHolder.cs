@@ -16,6 +16,7 @@ using Assistant.Droid.Views.Controls;
 using RENRILIO.UI.Platforms.Droid.Adapters;
 using Assistant.ViewModel.TransportDocuments.Preview.Items;
 using MvvmCross.Base;
+using RENRILIO.Extensions;
 
 namespace Assistant.Droid.ViewHolders.TransportDocuments.Details
 {

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using Assistant.Droid.Views.Fragments.Scan;
 using Assistant.Extensions;
-using Assistant.Resources.Strings;
 using Assistant.ViewModel.Denied;
 using RENRILIO.UI.Platforms.Droid.Views.Fragments;
 using MvvmCross.Binding.BindingContext;

@@ -9,7 +9,6 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using Assistant.Droid.Bindings;
-using Assistant.Droid.Views.Adapters.PagerAdapters.FragmentPagerAdapters;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel;

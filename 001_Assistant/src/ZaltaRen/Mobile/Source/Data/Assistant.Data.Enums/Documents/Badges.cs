@@ -77,4 +77,12 @@ public enum Badges
 
     [ColorHexString("#FDE1DF", "#F44336")]
     Outstanded = 1 << 15, // запоздалый
+
+    WeChatPayment = 1 << 16,
+
+    CashPayment = 1 << 17,
+
+    AliPayment = 1 << 18,
+
+    WxaAttached = 1 << 19,
 }

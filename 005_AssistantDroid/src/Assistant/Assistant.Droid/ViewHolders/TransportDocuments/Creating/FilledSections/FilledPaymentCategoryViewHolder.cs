@@ -4,6 +4,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Assistant.Extensions;
+using Assistant.Resources;
 using Assistant.ViewModel.TransportDocuments.Creating.Items.FilledSections;
 using RENRILIO.UI.Platforms.Droid.ViewHolders;
 using MvvmCross.Binding.BindingContext;
@@ -40,7 +41,7 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
 			MvxFluentBindingDescriptionSet<BindableViewHolder<FilledPaymentCategoryItemViewModel>,
 				FilledPaymentCategoryItemViewModel> itemSet)
 		{
-			itemSet.Bind(_titleTextView).ToLocalizationId(vm => vm.TransportCostOfServicesTitle);
+			itemSet.Bind(_titleTextView).ToLocalizationId(nameof(Strings.TransportCostOfServicesTitle));
 			itemSet.Bind(_categoryContainer).For(v => v.BindClick()).To(vm => vm.EditCommand);
 			itemSet.Bind(_paymentMethodTextView).To(vm => vm.PaymentMethod);
 			itemSet.Bind(_paymentTypeTextView).To(vm => vm.PaymentType);

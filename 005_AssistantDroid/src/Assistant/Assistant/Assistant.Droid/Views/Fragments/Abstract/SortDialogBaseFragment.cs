@@ -11,6 +11,7 @@ using MvvmCross.ViewModels;
 
 using Assistant.Extensions;
 using Assistant.ViewModel.Abstract.Documents.Sorting;
+using Assistant.Resources;
 
 using RENRILIO.UI.Platforms.Droid.Views.Fragments;
 
@@ -59,7 +60,7 @@ namespace Assistant.Droid.Views.Fragments.Abstract
 
             bindingSet.Bind(OrderTitleTextView)
                 .For(v => v.Text)
-                .ToLocalizationId(nameof(ViewModel.SortOrderTitle));
+                .ToLocalizationId(nameof(Strings.SortOrderTitle));
 
             bindingSet.Bind(OrderRadioGroup)
                 .For(v => v.ItemsSource)

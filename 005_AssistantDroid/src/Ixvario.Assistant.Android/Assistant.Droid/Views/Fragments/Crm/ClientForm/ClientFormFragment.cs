@@ -12,7 +12,6 @@ using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Google.Android.Material.Button;
-using RENRILIO.Ioc;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 
 namespace Assistant.Droid.Views.Fragments.Crm.ClientForm

@@ -6,7 +6,6 @@ using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel.Crm.ClientForm;
 using Assistant.ViewModel.Crm.ClientForm.Preview;
-using RENRILIO.Ioc;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using Google.Android.Material.Button;
 using MvvmCross.Binding.BindingContext;

@@ -7,7 +7,6 @@ using Assistant.Droid.Decorators;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.ViewModel.Crm.ClientForm;
 using Assistant.ViewModel.Crm.ClientForm.Preview;
-using RENRILIO.Ioc;
 using RENRILIO.UI.Platforms.Droid.Extensions;
 using FFImageLoading.Cross;
 using MvvmCross.Binding.BindingContext;

@@ -16,6 +16,7 @@ using RENRILIO.UI.Platforms.Droid.Extensions;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.Platforms.Android.Views;
+using Assistant.Resources;
 
 namespace Assistant.Droid.Views.Activities.TradeDocuments
 {
@@ -60,20 +61,20 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
             base.CreateBindings(bindingSet);
 
             bindingSet.Bind(_titleTextView)
-                .ToLocalizationId(nameof(SelectAgentViewModel.OrganisationTitle));
+                .ToLocalizationId(nameof(Strings.OrganisationTitle));
             
             bindingSet.Bind(_backButton)
                 .To(vm => vm.CloseCommand);
             
             bindingSet.Bind(_organisationTitleTextView)
-                .ToLocalizationId(nameof(SelectAgentViewModel.OrganisationTitle));
+                .ToLocalizationId(nameof(Strings.OrganisationTitle));
 
             bindingSet.Bind(_organisationTitleEditText)
                 .To(vm => vm.SearchController.SearchString);
             
             bindingSet.Bind(_organisationTitleEditText)
                 .For(v => v.Hint)
-                .ToLocalizationId(nameof(SelectAgentViewModel.OrganisationPlaceholder));
+                .ToLocalizationId(nameof(Strings.OrganisationPlaceholder));
 
             bindingSet.Bind(_recyclerView.BindItem<EndlessRecyclerViewBindableAdapter, AgentItemViewModel, AgentItemViewHolder>(
                     BindingContext, 2131492983))

@@ -14,7 +14,6 @@ namespace Assistant.Droid.Views.Activities.OnlineOrders.Details
     using Assistant.Data.Entities.Documents.Online.Details;
     using Assistant.Data.Enums.OnlineDocuments;
     using Assistant.Data.Enums.OnlineOrders;
-    using Assistant.Data.Enums.Suppliers;
     using Assistant.Droid.Adapters;
     using Assistant.Droid.Bindings;
     using Assistant.Droid.Callbacks;
@@ -364,7 +363,7 @@ namespace Assistant.Droid.Views.Activities.OnlineOrders.Details
             _bottomSheetBehavior.SetPeekHeight(0, false);
 
             _bottomSheetCallback = new NotifiableBottomSheetCallback();
-            _bottomSheetCallback.WeakSubscribe(nameof(_bottomSheetCallback.StateChanged), OnBottomSheetStateChanged);
+            _bottomSheetCallback.WeakSubscribe<NotifiableBottomSheetCallback, Assistant.Droid.EventArgs.BottomSheetStateEventArgs>(nameof(_bottomSheetCallback.StateChanged), OnBottomSheetStateChanged);
             _bottomSheetBehavior.AddBottomSheetCallback(_bottomSheetCallback);
         }
 

@@ -134,7 +134,7 @@ namespace Assistant.Droid.Views.Fragments.ProductDetails
             _reservesRecycler?.AddItemDecoration(decoration);
         }
 
-        private void OnScrollUpImageButtonClick(object sender, EventArgs e)
+        private void OnScrollUpImageButtonClick(object sender, System.EventArgs e)
         {
             _scrollUpImageButton.Visibility = ViewStates.Gone;
             var layoutManager = _recyclerView.GetLayoutManager();

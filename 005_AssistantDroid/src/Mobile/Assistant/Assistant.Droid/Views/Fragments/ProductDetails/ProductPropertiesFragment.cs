@@ -90,6 +90,6 @@ namespace Assistant.Droid.Views.Fragments.ProductDetails
             _recyclerView?.SetLayoutManager(layoutManager);
         }
 
-        private void OnScrollUpImageButtonClick(object sender, EventArgs e) => _scrollView?.SmoothScrollTo(0, 0);
+        private void OnScrollUpImageButtonClick(object sender, System.EventArgs e) => _scrollView?.SmoothScrollTo(0, 0);
     }
 }

@@ -15,6 +15,7 @@ using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using Assistant.Droid.Views.Activities.Abstract;
+using SR = Assistant.Resources.Strings;
 
 namespace Assistant.Droid.Views.Activities.Crm.ClientForm;
 

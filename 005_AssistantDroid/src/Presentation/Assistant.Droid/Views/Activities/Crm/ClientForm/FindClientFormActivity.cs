@@ -15,6 +15,7 @@ using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Platforms.Android.WeakSubscription;
 using Assistant.Droid.Views.Activities.Abstract;
+using SR = Assistant.Resources.Strings;
 
 namespace Assistant.Droid.Views.Activities.Crm.ClientForm;
 
@@ -100,7 +101,7 @@ public class FindClientFormActivity : AssistantBaseActivity<FindClientFormViewMo
         base.Dispose(disposing);
     }
 
-    private void OnLoginButtonClicked(object sender, EventArgs e)
+    private void OnLoginButtonClicked(object sender, System.EventArgs e)
     {
         this.CloseKeyboard();
     }

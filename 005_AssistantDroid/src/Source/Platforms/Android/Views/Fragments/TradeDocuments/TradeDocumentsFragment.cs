@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Assistant.Data.Entities.Documents.Catalog;
 using Assistant.Droid.Adapters;
-using Assistant.Droid.Layouts.Toolbars;
 using Assistant.Droid.ViewHolders.TradeDocuments;
 using Assistant.Extensions;
 using Assistant.Droid.Views.Fragments.Abstract;

@@ -3,8 +3,6 @@ using Android.Widget;
 using Assistant.Droid.Views.Fragments.Abstract;
 using Assistant.Extensions;
 using Assistant.ViewModel.Documents.Sorting;
-using Assistant.ViewModel.Plans.Entering;
-using RENRILIO.Data.Entities.Sorting;
 using Java.Lang;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;

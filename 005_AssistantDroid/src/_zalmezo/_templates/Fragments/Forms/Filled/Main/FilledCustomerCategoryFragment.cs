@@ -77,7 +77,7 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
             itemSet.Bind(_customerPhonesTextView).For(v => v.BindVisible()).To(vm => vm.IsCustomerPhoneFilled);
             //Recepient name and phones
             itemSet.Bind(_recepientTitleTextView).ToLocalizationId("ClientReciever");
-            Extensions.BindingDescriptionExtensions.WithBoolConversion(itemSet.Bind(_recepientTitleTextView).For(v => v.BindTextColor()).ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
+            Assistant.Extensions.BindingDescriptionExtensions.WithBoolConversion(itemSet.Bind(_recepientTitleTextView).For(v => v.BindTextColor()).ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
                     vm => vm.IsRecipientNameFilled,
                     vm => vm.IsRecipientPhoneFilled),
                 2131034246.GetColor(),

@@ -27,7 +27,7 @@ namespace Assistant.Droid.Views.Fragments.Abstract
 			if (vm == null)
 				return;
 
-			vm.CloseCommand.Execute();
+			vm.CloseCommand.Execute(null);
 		}
 		
 		protected virtual void InitView(View view)

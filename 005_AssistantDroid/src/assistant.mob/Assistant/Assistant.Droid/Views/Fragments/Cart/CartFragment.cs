@@ -25,10 +25,8 @@ using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
 using RENRILIO.Converters;
-using RENRILIO.Gestures.MvvmCross.Binding;
 using MvvmCross.DroidX.RecyclerView;
 using MvvmCross.DroidX;
-using Assistant.Mvx.FluentNavigation.Attributes;
 using Assistant.ViewModel.Abstract;
 
 namespace Assistant.Droid.Views.Fragments.Cart

@@ -13,6 +13,7 @@ using RENRILIO.UI.Platforms.Droid.Adapters;
 using Assistant.Droid.ViewHolders.Crm.ClientForm;
 using Assistant.ViewModel.Crm.ClientForm.Items;
 using Assistant.Droid.Views.Controls;
+using SR = Assistant.Resources.Strings;
 
 namespace Assistant.Droid.Views.Activities.Crm.ClientForm.Location;
 

@@ -2,7 +2,6 @@ using Android.Graphics;
 using Android.Runtime;
 using MvvmCross.Platforms.Android.Binding;
 using MvvmCross.Platforms.Android.Views;
-using Assistant.Mvx.FluentNavigation.Attributes;
 using Assistant.ViewModel.Cart.Checkout;
 using Google.Android.Material.Tabs;
 using Android.Views;
