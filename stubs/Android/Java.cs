@@ -222,22 +222,27 @@ namespace Java.Lang
         public void Gc() => GC.Collect();
         public void Exit(int status) => Environment.Exit(status);
 
-        /// <summary>Runs a command line of the machine (e.g. ping) as a child process.</summary>
+        /// <summary>
+        /// The phone's shell. It knows ping, which answers from the phone's network (Microsoft.Maui.Networking.Connectivity
+        /// of the Essentials stand-in, when the program has it): this machine sends nothing to the host it names.
+        /// </summary>
         public Process Exec(string command)
         {
-            var parts = command.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-            var psi = new System.Diagnostics.ProcessStartInfo(parts[0], parts.Length > 1 ? parts[1] : "") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-            try { return new Process(System.Diagnostics.Process.Start(psi)); }
-            catch (System.ComponentModel.Win32Exception e) { throw new Java.IO.IOException("Cannot run program \"" + parts[0] + "\": " + e.Message); }
+            var program = command.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
+            if (program != "ping") throw new Java.IO.IOException("Cannot run program \"" + program + "\": not found");
+            var connectivity = AppDomain.CurrentDomain.GetAssemblies()
+                .Select(a => a.GetType("Microsoft.Maui.Networking.Connectivity")).FirstOrDefault(t => t != null);
+            var access = connectivity?.GetProperty("NetworkAccess")?.GetValue(null)?.ToString();
+            return new Process(access is null or "Internet" ? 0 : 1);
         }
     }
 
     public class Process : Object
     {
-        readonly System.Diagnostics.Process _p;
-        internal Process(System.Diagnostics.Process p) { _p = p; }
-        public int WaitFor() { _p.WaitForExit(); return _p.ExitCode; }
-        public void Destroy() { try { _p.Kill(true); } catch (InvalidOperationException) { } }
+        readonly int _exitCode;
+        internal Process(int exitCode) { _exitCode = exitCode; }
+        public int WaitFor() => _exitCode;
+        public void Destroy() { }
     }
 
     public class IllegalThreadStateException : IllegalArgumentException

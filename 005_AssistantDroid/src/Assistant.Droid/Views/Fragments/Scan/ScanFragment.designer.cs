@@ -34,8 +34,8 @@ using Assistant.InteractionRequests;
 namespace Assistant.Droid.Views.Fragments.Scan
 {
     [MvxTabLayoutPresentation(
-        TabLayoutResourceId = Resource.Id.tabs_app,
-        ViewPagerResourceId = Resource.Id.pager,
+        TabLayoutResourceId = Resource.Id.tab_layout,
+        ViewPagerResourceId = Resource.Id.viewpager_fragment_container,
         Title = "ScannerText",
         Tag = nameof(ScanFragment),
         ViewModelType = typeof(ScanViewModel),

@@ -26,8 +26,8 @@ using Orientation = Android.Content.Res.Orientation;
 namespace Assistant.Droid.Views.Fragments
 {
     [MvxTabLayoutPresentation(
-        TabLayoutResourceId = Resource.Id.tabs,
-        ViewPagerResourceId = Resource.Id.viewpager,
+        TabLayoutResourceId = Resource.Id.tab_layout,
+        ViewPagerResourceId = Resource.Id.viewpager_fragment_container,
         Title = "MoreText",
         Tag = nameof(MoreFragment),
         ViewModelType = typeof(MoreViewModel),

@@ -17,8 +17,8 @@ namespace Assistant.Droid.Views.Fragments
     [MvxTabLayoutPresentation
     (
         ViewType = typeof(TotpFragment),
-        TabLayoutResourceId = Resource.Id.tabs,
-        ViewPagerResourceId = Resource.Id.viewpager,
+        TabLayoutResourceId = Resource.Id.tab_layout,
+        ViewPagerResourceId = Resource.Id.viewpager_fragment_container,
         Title = "OneTimePasscode",
         Tag = nameof(TotpFragment),
         IsCacheableFragment = true,

@@ -18,7 +18,7 @@ using MvvmCross.Platforms.Android.Binding;
 
 namespace Assistant.Droid.Views.Fragments.OnlineOrders
 {
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.ordersTypeTabLayout, ViewPagerResourceId = Resource.Id.viewPager,
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout, ViewPagerResourceId = Resource.Id.viewpager_fragment_container,
         Title = nameof(Resource.String.OnlineOrdersTabName), Tag = nameof(OnlineOrdersRootFragment),
         ViewModelType = typeof(OnlineOrdersRootViewModel), ViewType = typeof(OnlineOrdersRootFragment),
         IsCacheableFragment = true, AddFragment = true, ActivityHostViewModelType = typeof(TabsRootViewModel))]

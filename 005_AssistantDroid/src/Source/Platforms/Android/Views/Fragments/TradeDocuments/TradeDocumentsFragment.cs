@@ -27,8 +27,8 @@ using AndroidX.RecyclerView.Widget;
 
 namespace Assistant.Droid.Views.Fragments.TradeDocuments
 {
-    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tabLayout,
-        ViewPagerResourceId = Resource.Id.viewPager,
+    [MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tab_layout,
+        ViewPagerResourceId = Resource.Id.viewpager_fragment_container,
         Title = "DocsText",
         ActivityHostViewModelType = typeof(TabsRootViewModel),
         Tag = nameof(TradeDocumentsFragment),

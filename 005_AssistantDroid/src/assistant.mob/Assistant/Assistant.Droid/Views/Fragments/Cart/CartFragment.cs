@@ -32,8 +32,8 @@ using Assistant.ViewModel.Abstract;
 namespace Assistant.Droid.Views.Fragments.Cart
 {
 	[MvxTabLayoutPresentation(
-		TabLayoutResourceId = Resource.Id.TabLayout,
-		ViewPagerResourceId = Resource.Id.ViewPager,
+		TabLayoutResourceId = Resource.Id.tab_layout,
+		ViewPagerResourceId = Resource.Id.viewpager_fragment_container,
 		Title = nameof(Resource.String.CartText),
 		ActivityHostViewModelType = typeof(TabsRootViewModel),
 		Tag = nameof(CartFragment),
