@@ -1,29 +1,26 @@
 using Acr.UserDialogs;
 using Assistant.ExceptionHandlers;
-using MvvmCross;
 using RENRILIO.Commands;
 using RENRILIO.DeviceServices.Managers;
 using RENRILIO.Dialog;
 using RENRILIO.ExceptionHandlers;
 using RENRILIO.Exceptions;
-using RENRILIO.IoC;
 using RENRILIO.IoC.Abstract;
 using Xunit;
 
 namespace Assistant.Tests;
 
 // What every screen's commands rest on: an exception thrown inside a SafeAsyncCommand is routed to the handler
-// registered for its type (as Assistant.App registers them), which tells the user through the app's dialog.
+// Assistant.App registered for its type, which tells the user through the app's dialog.
+[Collection(nameof(StartedApp))]
 public class ExceptionRoutingTests
 {
     [Fact]
     public async Task ServerErrorInCommand_IsRoutedToApiExceptionHandler_WhichShowsTheServiceUnavailableDialog()
     {
         var dialog = new RecordingDialog();
-        BaseCompositionRoot.SetContainer(new MvvmCrossIoCProvider(() => Mvx.IoCProvider));
         BaseCompositionRoot.Container.RegisterSingleton<IDialog>(() => dialog);
         BaseCompositionRoot.Container.RegisterSingleton<IOnUiThreadRunner>(() => new InlineUiThreadRunner());
-        ExceptionHandlersRegistration.RegisterOrOverride<ApiException, ApiExceptionHandler>();
 
         var command = new SafeAsyncCommand(() => throw new ApiException("Service Unavailable") { StatusCode = 503 });
         await command.ExecuteAsync();
@@ -36,9 +33,7 @@ public class ExceptionRoutingTests
     [Fact]
     public void RegisteringTheSameHandlerTwice_IsRefused()
     {
-        ExceptionHandlersRegistration.RegisterOrOverride<NoInternetException, NoInternetExceptionHandler>();
-
-        Assert.Throws<ArgumentException>(() => ExceptionHandlersRegistration.Register<NoInternetException, NoInternetExceptionHandler>());
+        Assert.Throws<ArgumentException>(() => ExceptionHandlersRegistration.Register<ApiException, ApiExceptionHandler>());
     }
 
     private sealed class RecordingDialog : IDialog
