@@ -193,7 +193,8 @@ namespace AndroidX.Fragment.App
         public int Id => ContainerId;
         public Fragment ParentFragment => Manager?.ParentFragment;
         public FragmentManager FragmentManager => Manager;
-        public FragmentManager ChildFragmentManager => _childManager ??= new FragmentManager(null, this);
+        /// <summary>Moves with this fragment: made when first asked for, it starts in the state this fragment has reached.</summary>
+        public FragmentManager ChildFragmentManager => _childManager ??= new FragmentManager(null, this) { _state = State };
         internal FragmentManager ChildManagerIfAny => _childManager;
         public bool IsAdded => Manager != null && State > FragmentState.Initializing && !IsRemoving;
         public bool IsDetached { get; internal set; }
@@ -320,7 +321,7 @@ namespace AndroidX.Fragment.App
         readonly List<FragmentTransaction> _pending = new();
         readonly FragmentActivity _activity;
         readonly Fragment _parent;
-        FragmentState _state;
+        internal FragmentState _state;
         bool _executing;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent) { _activity = activity; _parent = parent; }

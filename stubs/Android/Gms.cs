@@ -310,6 +310,34 @@ namespace Xamarin.Google.MLKit.Vision.BarCode
         }
     }
 
+    /// <summary>
+    /// ML Kit's ZoomSuggestionOptions.Builder (its Java code; the app's generated binding calls it): it keeps the zoom
+    /// callback and the largest zoom ratio; setMaxSupportedZoomRatio answers the builder, build() new options with both.
+    /// </summary>
+    public sealed unsafe class ZoomSuggestionOptionsBuilderCode : Java.Interop.JavaCode
+    {
+        internal sealed class Values { public IntPtr ZoomCallback; public float MaxSupportedZoomRatio; }
+
+        internal static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, Values> Of = new();
+
+        public override void Construct(string constructorSignature, Java.Interop.IJavaPeerable self, Java.Interop.JniArgumentValue* parameters) =>
+            Of.GetOrCreateValue(self).ZoomCallback = parameters[0].AsHandle;
+
+        public override IntPtr Invoke(string encodedMember, Java.Interop.IJavaPeerable self, Java.Interop.JniArgumentValue* parameters)
+        {
+            var values = Of.GetOrCreateValue(self);
+            if (encodedMember.StartsWith("setMaxSupportedZoomRatio."))
+            {
+                values.MaxSupportedZoomRatio = parameters[0].AsSingle;
+                return ((Java.Lang.Object)self).Handle;
+            }
+            if (!encodedMember.StartsWith("build.")) return IntPtr.Zero;
+            var options = NewPeer(self, "com/google/mlkit/vision/barcode/ZoomSuggestionOptions");
+            Of.AddOrUpdate(options, new Values { ZoomCallback = values.ZoomCallback, MaxSupportedZoomRatio = values.MaxSupportedZoomRatio });
+            return options.Handle;
+        }
+    }
+
     public static class BarcodeScanning
     {
         internal static int ReadCount;

@@ -152,7 +152,8 @@ namespace AndroidX.RecyclerView.Widget
                 holder.ItemId = _adapter.HasStableIds ? _adapter.GetItemId(position) : NoPosition;
                 holder.Owner = this;
                 _holders.Add(holder);
-                var lp = holder.ItemView.LayoutParameters as LayoutParams ?? new LayoutParams(holder.ItemView.LayoutParameters ?? _layoutManager.GenerateDefaultLayoutParams());
+                var lp = holder.ItemView.LayoutParameters is not { } p ? _layoutManager.GenerateDefaultLayoutParams()
+                    : CheckLayoutParams(p) ? (LayoutParams)p : (LayoutParams)GenerateLayoutParams(p);
                 lp.Holder = holder;
                 AddView(holder.ItemView, lp);
                 _adapter.BindViewHolder(holder, position);
@@ -163,8 +164,9 @@ namespace AndroidX.RecyclerView.Widget
             ViewTreeObserver.RaiseGlobalLayout();
         }
 
-        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
-        protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => p as LayoutParams ?? new LayoutParams(p);
+        // As Android's: the layout manager makes and checks its items' layout params.
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => _layoutManager?.GenerateLayoutParams(Context, attrs) ?? new LayoutParams(Context, attrs);
+        protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => _layoutManager?.GenerateLayoutParams(p) ?? (p as LayoutParams ?? new LayoutParams(p));
         protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) => p is LayoutParams lp && (_layoutManager?.CheckLayoutParams(lp) ?? true);
 
         sealed class DataObserver : AdapterDataObserver
@@ -283,6 +285,8 @@ namespace AndroidX.RecyclerView.Widget
             protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
             public abstract LayoutParams GenerateDefaultLayoutParams();
+            internal virtual LayoutParams GenerateLayoutParams(Context c, IAttributeSet attrs) => new(c, attrs);
+            internal virtual LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams lp) => new(lp);
             public virtual bool CheckLayoutParams(LayoutParams lp) => lp != null;
             public virtual bool CanScrollVertically() => false;
             public virtual bool CanScrollHorizontally() => false;
@@ -356,8 +360,10 @@ namespace AndroidX.RecyclerView.Widget
         public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout) { SpanCount = spanCount; }
         protected GridLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public int SpanCount { get; set; }
-        public override bool CheckLayoutParams(RecyclerView.LayoutParams lp) => lp != null;
+        public override bool CheckLayoutParams(RecyclerView.LayoutParams lp) => lp is LayoutParams;
         public override RecyclerView.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+        internal override RecyclerView.LayoutParams GenerateLayoutParams(Context c, IAttributeSet attrs) => new LayoutParams(c, attrs);
+        internal override RecyclerView.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams lp) => new LayoutParams(lp);
 
         public class LayoutParams : RecyclerView.LayoutParams
         {

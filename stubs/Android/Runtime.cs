@@ -1,5 +1,6 @@
 // Stand-in for the Android platform (Mono.Android / Java.Interop): the JNI plumbing that generated binding code calls.
-// There is no Java VM here: calls "into Java" do nothing and return defaults, handles map back to the managed objects.
+// There is no Java VM here: calls "into Java" do nothing and return defaults, handles map back to the managed objects;
+// the Java code of the library classes the app's own bindings call is played by JavaCode.
 using System.Collections;
 using Android.Runtime;
 using Java.Interop;
@@ -29,6 +30,7 @@ namespace Java.Interop
         public JniArgumentValue(double value) { _value = BitConverter.DoubleToInt64Bits(value); }
         public JniArgumentValue(JniObjectReference value) { _value = value.Handle.ToInt64(); }
         public IntPtr AsHandle => new(_value);
+        public float AsSingle => BitConverter.Int32BitsToSingle((int)_value);
     }
 
     /// <summary>"No arguments" for calls made outside an unsafe context (a null argument picks these overloads).</summary>
@@ -79,11 +81,13 @@ namespace Java.Interop
                 // The Java constructor's (Context ...) argument becomes the view's context.
                 if (parameters != null && constructorSignature.StartsWith("(Landroid/content/Context;") && self is Android.Views.View view && view.Context == null)
                     view.AttachContext(Java.Lang.Object.GetObject<Android.Content.Context>(parameters[0].AsHandle, JniHandleOwnership.DoNotTransfer));
+                JavaCode.For(_members)?.Construct(constructorSignature, self, parameters);
             }
 
             public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
             public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
-            public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+            public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) =>
+                new(JavaCode.For(_members)?.Invoke(encodedMember, self, parameters) ?? IntPtr.Zero);
             public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
             public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
             public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
@@ -116,6 +120,32 @@ namespace Java.Interop
             public JniObjectReference GetObjectValue(string encodedMember, IJavaPeerable self) => default;
             public int GetInt32Value(string encodedMember, IJavaPeerable self) => 0;
         }
+    }
+
+    /// <summary>
+    /// The Java code of a library class that the app's own generated bindings call (there is no Java VM): the stand-in
+    /// plays it here, by JNI type name: its constructors and its methods that answer an object.
+    /// </summary>
+    public abstract unsafe class JavaCode
+    {
+        static readonly Dictionary<string, JavaCode> ByType = new()
+        {
+            ["com/google/mlkit/vision/barcode/ZoomSuggestionOptions$Builder"] = new Xamarin.Google.MLKit.Vision.BarCode.ZoomSuggestionOptionsBuilderCode(),
+        };
+
+        internal static JavaCode For(JniPeerMembers members) => ByType.GetValueOrDefault(members.JniPeerTypeName);
+
+        public virtual void Construct(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) { }
+
+        /// <summary>Runs the method; answers the handle of the object it returns.</summary>
+        public abstract IntPtr Invoke(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters);
+
+        /// <summary>A new managed peer of the bound class (of the caller's binding assembly) registered under that JNI name.</summary>
+        protected static Java.Lang.Object NewPeer(IJavaPeerable caller, string jniTypeName) =>
+            (Java.Lang.Object)Activator.CreateInstance(
+                caller.GetType().Assembly.GetTypes().First(t => ((RegisterAttribute)Attribute.GetCustomAttribute(t, typeof(RegisterAttribute), false))?.Name == jniTypeName),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
+                null, new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
     }
 
     /// <summary>Java-style listener events: the listener object is kept per owner and the handler list lives on it.</summary>

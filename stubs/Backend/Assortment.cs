@@ -172,7 +172,8 @@ public static class Assortment
                     if (Api.MarketId(c) is { } m && s.Find("products", (long)h["goodId"]!) is { } g) x["scanResult"] = Properties(s, g, m);
                     return x;
                 });
-            return Api.Json(Store.Page(items, Api.QInt(c, "Page", 0), Api.QInt(c, "Limit", 20)));
+            // The app (ScanHistoryManager) counts pages from 1 here.
+            return Api.Json(Store.Page(items, Api.QInt(c, "Page", 1) - 1, Api.QInt(c, "Limit", 20)));
         });
 
         app.MapDelete("/api/assortment/goods/scan-history/all", (HttpContext c) =>

@@ -325,7 +325,8 @@ public static class Documents
             var desc = (EnumValue(Api.Get(sort, "order"), new[] { "ASC", "DESC" }) ?? 1) == 1;
             Func<JObject, object> key = field == 2 ? d => (decimal)d["amountNds"]! : d => (DateTimeOffset)d["dateOfCreation"]!;
             q = desc ? q.OrderByDescending(key) : q.OrderBy(key);
-            return Api.Json(Store.Page(q.Select(Item), Api.QInt(c, "Page", 0), Api.QInt(c, "Limit", 20)));
+            // The app (SalesManager, PriceLabelsManager) counts pages from 1 here.
+            return Api.Json(Store.Page(q.Select(Item), Api.QInt(c, "Page", 1) - 1, Api.QInt(c, "Limit", 20)));
         });
 
         app.MapPost("/api/documents/catalog/search", async (HttpContext c) =>
@@ -366,7 +367,8 @@ public static class Documents
                 ((string?)a["title"])?.Contains(text, StringComparison.OrdinalIgnoreCase) == true ||
                 (string?)a["edrpou"] == text || (string?)a["inn"] == text ||
                 (a["phones"] as JArray)?.Any(p => Store.Digits((string?)p).Contains(Store.Digits(text)) && Store.Digits(text).Length > 0) == true);
-            return Api.Json(Store.Page(agents.OrderBy(a => (string?)a["title"]), Api.QInt(c, "Page", 0), Api.QInt(c, "Limit", 20)));
+            // The app (AgentsManager) counts pages from 1 here.
+            return Api.Json(Store.Page(agents.OrderBy(a => (string?)a["title"]), Api.QInt(c, "Page", 1) - 1, Api.QInt(c, "Limit", 20)));
         });
 
         app.MapGet("/api/documents/orders/structure/stores/markets/{marketId:long}", (long marketId) =>

@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Maui.Essentials (Microsoft.Maui.ApplicationModel): Permissions and PermissionStatus.
-// The device's answer is Granted unless the host or a test sets Permissions.Answer; requests are recorded
-// in DeviceRequests (kind "permission").
+// The device's answer is Granted unless the host or a test sets Permissions.Answer; a grant is kept for the install,
+// and only a request the user must answer is recorded in DeviceRequests (kind "permission").
 namespace Microsoft.Maui.ApplicationModel;
 
 public enum PermissionStatus
@@ -21,16 +21,30 @@ public static class Permissions
     /// <summary>The permissions the app's manifest declares (e.g. "android.permission.CAMERA"); null: not known, all count as declared.</summary>
     public static ISet<string>? DeclaredPermissions { get; set; }
 
-    public static Task<PermissionStatus> CheckStatusAsync<TPermission>()
-        where TPermission : BasePermission, new() =>
-        Task.FromResult(Answer(new TPermission()));
+    /// <summary>The permissions the user has granted the app: Android keeps them for the install (its data folder here).</summary>
+    private static readonly Microsoft.Maui.Storage.KeyValueFile granted = new("permissions.json", ownerOnly: false);
 
-    public static Task<PermissionStatus> RequestAsync<TPermission>()
+    /// <summary>As on Android: a permission not granted yet is Denied until the user grants it.</summary>
+    public static Task<PermissionStatus> CheckStatusAsync<TPermission>()
         where TPermission : BasePermission, new()
     {
         var permission = new TPermission();
+        var answer = Answer(permission);
+        return Task.FromResult(answer == PermissionStatus.Granted && !granted.TryGet(permission.ToString(), out _) ? PermissionStatus.Denied : answer);
+    }
+
+    /// <summary>As Essentials does: a granted permission answers at once; otherwise the user is asked (and a grant is kept).</summary>
+    public static async Task<PermissionStatus> RequestAsync<TPermission>()
+        where TPermission : BasePermission, new()
+    {
+        if (await CheckStatusAsync<TPermission>() == PermissionStatus.Granted)
+            return PermissionStatus.Granted;
+        var permission = new TPermission();
         DeviceRequests.Record("permission", permission.ToString());
-        return Task.FromResult(Answer(permission));
+        var answer = Answer(permission);
+        if (answer == PermissionStatus.Granted)
+            granted.Set(permission.ToString(), "granted");
+        return answer;
     }
 
     /// <summary>As on Android: a rationale is due once the user has denied the permission.</summary>

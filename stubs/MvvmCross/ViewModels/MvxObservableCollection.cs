@@ -1,4 +1,5 @@
-// Stand-in for MvvmCross (MvvmCross.ViewModels): ObservableCollection with range operations and event suppression.
+// Stand-in for MvvmCross (MvvmCross.ViewModels): ObservableCollection with range operations and event suppression
+// (AddRange raises one Add for its range; the other range operations one Reset).
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -32,11 +33,24 @@ namespace MvvmCross.ViewModels
         {
             if (items == null)
                 throw new ArgumentNullException(nameof(items));
-            using (SuppressEvents())
+            // One Add event for the whole range (its items and where they start), as list views and the app's paged lists read it.
+            var added = items.ToList();
+            var start = Count;
+            suppressionCount++;
+            try
             {
-                foreach (var item in items)
+                foreach (var item in added)
                     Add(item);
             }
+            finally
+            {
+                suppressionCount--;
+            }
+            if (added.Count == 0 || EventsAreSuppressed)
+                return;
+            OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
+            OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, added, start));
         }
 
         public void ReplaceWith(IEnumerable<T> items)

@@ -41,6 +41,28 @@ namespace Assistant.ViewModel.OnlineOrders
 
         #endregion
 
+        #region Constructors
+
+        public OnlineOrdersRootViewModel(IOnlineOrdersManager onlineOrdersManager, IDeviceInfo deviceInfo,
+            Assistant.Facades.IOnlineOrderDocumentsSyncFacade onlineOrderDocumentsSyncFacade, Assistant.Managers.IUserContext userContext,
+            RENRILIO.Dialog.IDialog dialog, Assistant.Providers.Dialog.IAssistantDialogProvider assistantDialog)
+        {
+            _onlineOrdersManager = onlineOrdersManager;
+            _deviceInfo = deviceInfo;
+            _isFirstInit = true;
+
+            CategoriesViewModel = new OnlineOrderCategoriesViewModel(() => InitializeCommand.ExecuteAsync(), InitializeCommand);
+            OrdersViewModel = new OnlineOrdersViewModel(onlineOrderDocumentsSyncFacade, onlineOrdersManager, userContext, dialog, assistantDialog);
+            ChildViewModels = new List<ChildViewModel> { CategoriesViewModel, OrdersViewModel };
+
+            GoToCategoriesCommand = new SafeCommand(GoToCategories);
+            GoToOrdersCommand = new SafeCommand(GoToOrders);
+            ShowInitialViewModelsCommand = new SafeAsyncCommand(ShowInitialChildViewModelsAsync);
+            OpenBarcodeSearchCommand = new SafeAsyncCommand(OpenBarcodeSearchAsync);
+        }
+
+        #endregion
+
         #region Properties
 
         public OnlineOrderCategoriesViewModel CategoriesViewModel { get; }
