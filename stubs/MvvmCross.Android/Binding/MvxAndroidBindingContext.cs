@@ -107,6 +107,10 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
     public static class MvxAndroidBindingContextHelpers
     {
         public static IMvxAndroidBindingContext? Current() => MvxBindingInflationScope.Current;
+
+        /// <summary>A binding context inflating with the context's own layout inflater.</summary>
+        internal static MvxAndroidBindingContext ForContext(Context context)
+            => new(context, new MvxSimpleLayoutInflaterHolder(LayoutInflater.From(context)));
     }
 
     public static class MvxAndroidBindingContextOwnerExtensions

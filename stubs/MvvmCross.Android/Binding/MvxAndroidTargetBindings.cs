@@ -108,6 +108,42 @@ namespace MvvmCross.Platforms.Android.Binding.Target
         }
     }
 
+    /// <summary>Base of the two-way targets: the target's change event is subscribed once, when the binding asks for its
+    /// events, and left when the binding is disposed.</summary>
+    public abstract class MvxAndroidEventTargetBinding<TView> : MvxAndroidTargetBinding
+        where TView : class
+    {
+        private bool subscribed;
+
+        protected MvxAndroidEventTargetBinding(TView target)
+            : base(target)
+        {
+        }
+
+        protected abstract void Subscribe(TView view);
+
+        protected abstract void Unsubscribe(TView view);
+
+        public override void SubscribeToEvents()
+        {
+            if (Target is TView view && !subscribed)
+            {
+                Subscribe(view);
+                subscribed = true;
+            }
+        }
+
+        protected override void Dispose(bool isDisposing)
+        {
+            if (isDisposing && subscribed && Target is TView view)
+            {
+                Unsubscribe(view);
+                subscribed = false;
+            }
+            base.Dispose(isDisposing);
+        }
+    }
+
     public class MvxViewVisibleBinding : MvxAndroidTargetBinding
     {
         private readonly bool inverted;
@@ -179,9 +215,8 @@ namespace MvvmCross.Platforms.Android.Binding.Target
     }
 
     /// <summary>TextView.Text; two-way on editable text (the text typed flows back).</summary>
-    public class MvxTextViewTextTargetBinding : MvxAndroidTargetBinding
+    public class MvxTextViewTextTargetBinding : MvxAndroidEventTargetBinding<TextView>
     {
-        private bool subscribed;
         private bool updating;
 
         public MvxTextViewTextTargetBinding(TextView target)
@@ -212,29 +247,14 @@ namespace MvvmCross.Platforms.Android.Binding.Target
             }
         }
 
-        public override void SubscribeToEvents()
-        {
-            if (Target is TextView textView && !subscribed)
-            {
-                textView.AfterTextChanged += OnAfterTextChanged;
-                subscribed = true;
-            }
-        }
+        protected override void Subscribe(TextView view) => view.AfterTextChanged += OnAfterTextChanged;
+
+        protected override void Unsubscribe(TextView view) => view.AfterTextChanged -= OnAfterTextChanged;
 
         private void OnAfterTextChanged(object? sender, AfterTextChangedEventArgs e)
         {
             if (!updating && Target is TextView textView)
                 FireValueChanged(textView.Text);
-        }
-
-        protected override void Dispose(bool isDisposing)
-        {
-            if (isDisposing && subscribed && Target is TextView textView)
-            {
-                textView.AfterTextChanged -= OnAfterTextChanged;
-                subscribed = false;
-            }
-            base.Dispose(isDisposing);
         }
     }
 
@@ -259,10 +279,8 @@ namespace MvvmCross.Platforms.Android.Binding.Target
         }
     }
 
-    public class MvxCompoundButtonCheckedTargetBinding : MvxAndroidTargetBinding
+    public class MvxCompoundButtonCheckedTargetBinding : MvxAndroidEventTargetBinding<CompoundButton>
     {
-        private bool subscribed;
-
         public MvxCompoundButtonCheckedTargetBinding(CompoundButton target)
             : base(target)
         {
@@ -280,26 +298,11 @@ namespace MvvmCross.Platforms.Android.Binding.Target
                 button.Checked = check;
         }
 
-        public override void SubscribeToEvents()
-        {
-            if (Target is CompoundButton button && !subscribed)
-            {
-                button.CheckedChange += OnCheckedChange;
-                subscribed = true;
-            }
-        }
+        protected override void Subscribe(CompoundButton view) => view.CheckedChange += OnCheckedChange;
+
+        protected override void Unsubscribe(CompoundButton view) => view.CheckedChange -= OnCheckedChange;
 
         private void OnCheckedChange(object? sender, CompoundButton.CheckedChangeEventArgs e) => FireValueChanged(e.IsChecked);
-
-        protected override void Dispose(bool isDisposing)
-        {
-            if (isDisposing && subscribed && Target is CompoundButton button)
-            {
-                button.CheckedChange -= OnCheckedChange;
-                subscribed = false;
-            }
-            base.Dispose(isDisposing);
-        }
     }
 
     public class MvxImageViewDrawableTargetBinding : MvxAndroidTargetBinding
@@ -321,6 +324,12 @@ namespace MvvmCross.Platforms.Android.Binding.Target
                 null => 0,
                 _ => Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture)
             };
+            ShowDrawable(imageView, id);
+        }
+
+        /// <summary>Shows the drawable resource <paramref name="id"/>; none for 0.</summary>
+        internal static void ShowDrawable(ImageView imageView, int id)
+        {
             if (id == 0)
                 imageView.SetImageDrawable(null);
             else
@@ -344,10 +353,7 @@ namespace MvvmCross.Platforms.Android.Binding.Target
             var name = value?.ToString();
             var context = imageView.Context;
             var id = string.IsNullOrEmpty(name) || context == null ? 0 : context.Resources.GetIdentifier(name, "drawable", context.PackageName);
-            if (id == 0)
-                imageView.SetImageDrawable(null);
-            else
-                imageView.SetImageResource(id);
+            MvxImageViewDrawableTargetBinding.ShowDrawable(imageView, id);
         }
     }
 
@@ -364,10 +370,8 @@ namespace MvvmCross.Platforms.Android.Binding.Target
     }
 
     /// <summary>The spinner's selected item, two-way.</summary>
-    public class MvxSpinnerSelectedItemBinding : MvxAndroidTargetBinding
+    public class MvxSpinnerSelectedItemBinding : MvxAndroidEventTargetBinding<MvxSpinner>
     {
-        private bool subscribed;
-
         public MvxSpinnerSelectedItemBinding(MvxSpinner target)
             : base(target)
         {
@@ -379,29 +383,14 @@ namespace MvvmCross.Platforms.Android.Binding.Target
 
         protected override void SetValueImpl(object target, object value) => ((MvxSpinner)target).SelectedItem = value;
 
-        public override void SubscribeToEvents()
-        {
-            if (Target is MvxSpinner spinner && !subscribed)
-            {
-                spinner.SelectedItemChanged += OnSelectedItemChanged;
-                subscribed = true;
-            }
-        }
+        protected override void Subscribe(MvxSpinner view) => view.SelectedItemChanged += OnSelectedItemChanged;
+
+        protected override void Unsubscribe(MvxSpinner view) => view.SelectedItemChanged -= OnSelectedItemChanged;
 
         private void OnSelectedItemChanged(object? sender, EventArgs e)
         {
             if (Target is MvxSpinner spinner)
                 FireValueChanged(spinner.SelectedItem);
-        }
-
-        protected override void Dispose(bool isDisposing)
-        {
-            if (isDisposing && subscribed && Target is MvxSpinner spinner)
-            {
-                spinner.SelectedItemChanged -= OnSelectedItemChanged;
-                subscribed = false;
-            }
-            base.Dispose(isDisposing);
         }
     }
 }

@@ -97,7 +97,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             : base(context, attrs)
         {
             this.templateId = templateId;
-            BindingContext = new MvxAndroidBindingContext(context, new MvxSimpleLayoutInflaterHolder(LayoutInflater.From(context)));
+            BindingContext = MvxAndroidBindingContextHelpers.ForContext(context);
         }
 
         protected MvxFrameControl(IntPtr javaReference, JniHandleOwnership transfer)
@@ -137,6 +137,29 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         }
     }
 
+    /// <summary>Keeps a list's CollectionChanged handler on the items source it shows.</summary>
+    internal static class MvxItemsSourceSubscription
+    {
+        /// <summary>Puts <paramref name="value"/> in place of <paramref name="itemsSource"/>, moving the handler over; false
+        /// when it is the source already there.</summary>
+        public static bool Replace(ref IEnumerable? itemsSource, IEnumerable? value, NotifyCollectionChangedEventHandler handler)
+        {
+            if (ReferenceEquals(itemsSource, value))
+                return false;
+            Move(itemsSource, value, handler);
+            itemsSource = value;
+            return true;
+        }
+
+        public static void Move(IEnumerable? from, IEnumerable? to, NotifyCollectionChangedEventHandler handler)
+        {
+            if (from is INotifyCollectionChanged oldObservable)
+                oldObservable.CollectionChanged -= handler;
+            if (to is INotifyCollectionChanged newObservable)
+                newObservable.CollectionChanged += handler;
+        }
+    }
+
     /// <summary>Adapter of the bindable lists: item views are templates bound to the items (or, without a template, text
     /// views showing the items).</summary>
     public class MvxAdapter : BaseAdapter
@@ -146,7 +169,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public MvxAdapter(Context context, IMvxAndroidBindingContext? bindingContext)
         {
             Context = context;
-            BindingContext = bindingContext ?? new MvxAndroidBindingContext(context, new MvxSimpleLayoutInflaterHolder(LayoutInflater.From(context)));
+            BindingContext = bindingContext ?? MvxAndroidBindingContextHelpers.ForContext(context);
         }
 
         protected MvxAdapter(IntPtr javaReference, JniHandleOwnership transfer)
@@ -168,14 +191,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => itemsSource;
             set
             {
-                if (ReferenceEquals(itemsSource, value))
-                    return;
-                if (itemsSource is INotifyCollectionChanged oldObservable)
-                    oldObservable.CollectionChanged -= OnItemsSourceCollectionChanged;
-                itemsSource = value;
-                if (itemsSource is INotifyCollectionChanged newObservable)
-                    newObservable.CollectionChanged += OnItemsSourceCollectionChanged;
-                NotifyDataSetChanged();
+                if (MvxItemsSourceSubscription.Replace(ref itemsSource, value, OnItemsSourceCollectionChanged))
+                    NotifyDataSetChanged();
             }
         }
 
@@ -357,11 +374,9 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => adapter.ItemsSource;
             set
             {
-                if (adapter.ItemsSource is INotifyCollectionChanged oldObservable)
-                    oldObservable.CollectionChanged -= OnItemsChanged;
+                var previous = adapter.ItemsSource;
                 adapter.ItemsSource = value;
-                if (value is INotifyCollectionChanged newObservable)
-                    newObservable.CollectionChanged += OnItemsChanged;
+                MvxItemsSourceSubscription.Move(previous, value, OnItemsChanged);
                 Rebuild();
             }
         }
@@ -444,7 +459,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public MvxExpandableListAdapter(Context context, IMvxAndroidBindingContext? bindingContext)
         {
             Context = context;
-            BindingContext = bindingContext ?? new MvxAndroidBindingContext(context, new MvxSimpleLayoutInflaterHolder(LayoutInflater.From(context)));
+            BindingContext = bindingContext ?? MvxAndroidBindingContextHelpers.ForContext(context);
         }
 
         protected MvxExpandableListAdapter(IntPtr javaReference, JniHandleOwnership transfer)
@@ -466,14 +481,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             get => itemsSource;
             set
             {
-                if (ReferenceEquals(itemsSource, value))
-                    return;
-                if (itemsSource is INotifyCollectionChanged oldObservable)
-                    oldObservable.CollectionChanged -= OnItemsSourceCollectionChanged;
-                itemsSource = value;
-                if (itemsSource is INotifyCollectionChanged newObservable)
-                    newObservable.CollectionChanged += OnItemsSourceCollectionChanged;
-                NotifyDataSetChanged();
+                if (MvxItemsSourceSubscription.Replace(ref itemsSource, value, OnItemsSourceCollectionChanged))
+                    NotifyDataSetChanged();
             }
         }
 

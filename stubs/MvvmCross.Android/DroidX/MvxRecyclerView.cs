@@ -216,14 +216,8 @@ namespace MvvmCross.DroidX.RecyclerView
             get => itemsSource;
             set
             {
-                if (ReferenceEquals(itemsSource, value))
-                    return;
-                if (itemsSource is INotifyCollectionChanged oldObservable)
-                    oldObservable.CollectionChanged -= OnItemsSourceCollectionChanged;
-                itemsSource = value;
-                if (itemsSource is INotifyCollectionChanged newObservable)
-                    newObservable.CollectionChanged += OnItemsSourceCollectionChanged;
-                NotifyDataSetChanged();
+                if (MvxItemsSourceSubscription.Replace(ref itemsSource, value, OnItemsSourceCollectionChanged))
+                    NotifyDataSetChanged();
             }
         }
 

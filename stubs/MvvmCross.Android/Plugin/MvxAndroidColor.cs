@@ -56,35 +56,43 @@ namespace MvvmCross.Plugin.Color.Platforms.Android.Binding
 
 namespace MvvmCross.Plugin.Color.Platforms.Android.BindingTargets
 {
-    public class MvxViewBackgroundColorBinding : MvxAndroidTargetBinding
+    /// <summary>Base of the colour targets: a bound colour (see <see cref="MvxAndroidColorExtensions.ToAndroidColor(object)"/>)
+    /// is applied to the target; a value that is no colour leaves the target as it is.</summary>
+    public abstract class MvxAndroidColorTargetBinding : MvxAndroidTargetBinding
+    {
+        protected MvxAndroidColorTargetBinding(object target)
+            : base(target)
+        {
+        }
+
+        public override Type TargetValueType => typeof(global::Android.Graphics.Color);
+
+        protected override void SetValueImpl(object target, object? value)
+        {
+            if (MvxAndroidColorExtensions.ToAndroidColor(value) is { } color)
+                SetColor(target, color);
+        }
+
+        protected abstract void SetColor(object target, global::Android.Graphics.Color color);
+    }
+
+    public class MvxViewBackgroundColorBinding : MvxAndroidColorTargetBinding
     {
         public MvxViewBackgroundColorBinding(View target)
             : base(target)
         {
         }
 
-        public override Type TargetValueType => typeof(global::Android.Graphics.Color);
-
-        protected override void SetValueImpl(object target, object? value)
-        {
-            if (MvxAndroidColorExtensions.ToAndroidColor(value) is { } color)
-                ((View)target).SetBackgroundColor(color);
-        }
+        protected override void SetColor(object target, global::Android.Graphics.Color color) => ((View)target).SetBackgroundColor(color);
     }
 
-    public class MvxTextViewTextColorBinding : MvxAndroidTargetBinding
+    public class MvxTextViewTextColorBinding : MvxAndroidColorTargetBinding
     {
         public MvxTextViewTextColorBinding(TextView target)
             : base(target)
         {
         }
 
-        public override Type TargetValueType => typeof(global::Android.Graphics.Color);
-
-        protected override void SetValueImpl(object target, object? value)
-        {
-            if (MvxAndroidColorExtensions.ToAndroidColor(value) is { } color)
-                ((TextView)target).SetTextColor(color);
-        }
+        protected override void SetColor(object target, global::Android.Graphics.Color color) => ((TextView)target).SetTextColor(color);
     }
 }

@@ -69,32 +69,21 @@ namespace MvvmCross.Platforms.Android.Presenters
 
         public override void RegisterAttributeTypes()
         {
-            AttributeTypesToActionsDictionary.Add(typeof(MvxActivityPresentationAttribute), new MvxPresentationAttributeAction
-            {
-                ShowAction = (view, attribute, request) => ShowActivity(view, (MvxActivityPresentationAttribute)attribute, request),
-                CloseAction = (viewModel, attribute) => CloseActivity(viewModel, (MvxActivityPresentationAttribute)attribute)
-            });
-            AttributeTypesToActionsDictionary.Add(typeof(MvxFragmentPresentationAttribute), new MvxPresentationAttributeAction
-            {
-                ShowAction = (view, attribute, request) => ShowFragment(view, (MvxFragmentPresentationAttribute)attribute, request),
-                CloseAction = (viewModel, attribute) => CloseFragment(viewModel, (MvxFragmentPresentationAttribute)attribute)
-            });
-            AttributeTypesToActionsDictionary.Add(typeof(MvxDialogFragmentPresentationAttribute), new MvxPresentationAttributeAction
-            {
-                ShowAction = (view, attribute, request) => ShowDialogFragment(view, (MvxDialogFragmentPresentationAttribute)attribute, request),
-                CloseAction = (viewModel, attribute) => CloseFragmentDialog(viewModel, (MvxDialogFragmentPresentationAttribute)attribute)
-            });
-            AttributeTypesToActionsDictionary.Add(typeof(MvxViewPagerFragmentPresentationAttribute), new MvxPresentationAttributeAction
-            {
-                ShowAction = (view, attribute, request) => ShowViewPagerFragment(view, (MvxViewPagerFragmentPresentationAttribute)attribute, request),
-                CloseAction = (viewModel, attribute) => CloseViewPagerFragment(viewModel, (MvxViewPagerFragmentPresentationAttribute)attribute)
-            });
-            AttributeTypesToActionsDictionary.Add(typeof(MvxTabLayoutPresentationAttribute), new MvxPresentationAttributeAction
-            {
-                ShowAction = (view, attribute, request) => ShowTabLayout(view, (MvxTabLayoutPresentationAttribute)attribute, request),
-                CloseAction = (viewModel, attribute) => CloseViewPagerFragment(viewModel, (MvxTabLayoutPresentationAttribute)attribute)
-            });
+            AddAttributeType<MvxActivityPresentationAttribute>(ShowActivity, CloseActivity);
+            AddAttributeType<MvxFragmentPresentationAttribute>(ShowFragment, CloseFragment);
+            AddAttributeType<MvxDialogFragmentPresentationAttribute>(ShowDialogFragment, CloseFragmentDialog);
+            AddAttributeType<MvxViewPagerFragmentPresentationAttribute>(ShowViewPagerFragment, CloseViewPagerFragment);
+            AddAttributeType<MvxTabLayoutPresentationAttribute>(ShowTabLayout, CloseViewPagerFragment);
         }
+
+        /// <summary>Shows and closes the views of <typeparamref name="TAttribute"/> with these actions.</summary>
+        private void AddAttributeType<TAttribute>(Func<Type, TAttribute, MvxViewModelRequest, Task<bool>> show, Func<IMvxViewModel, TAttribute, Task<bool>> close)
+            where TAttribute : MvxBasePresentationAttribute
+            => AttributeTypesToActionsDictionary.Add(typeof(TAttribute), new MvxPresentationAttributeAction
+            {
+                ShowAction = (view, attribute, request) => show(view, (TAttribute)attribute, request),
+                CloseAction = (viewModel, attribute) => close(viewModel, (TAttribute)attribute)
+            });
 
         /// <summary>Views without an attribute: activities are activities; dialog fragments are dialogs; other fragments go
         /// into the current activity's content.</summary>

@@ -102,9 +102,7 @@ namespace MvvmCross.Platforms.Android.Views
                 return;
             Intent = intent;
             var previous = ViewModel;
-            ViewModel = request is MvxViewModelInstanceRequest { ViewModelInstance: { } instance }
-                ? instance
-                : Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(request, null);
+            ViewModel = MvxViewModelRequestCache.LoadViewModel(request, GetType(), null);
             if (ReferenceEquals(previous, ViewModel))
                 return;
             previous?.ViewDestroy();
@@ -153,23 +151,7 @@ namespace MvvmCross.Platforms.Android.Views
         /// <summary>The view model of the request this activity was started for; without one (started by the system),
         /// a new view model of the type this activity shows.</summary>
         protected virtual IMvxViewModel? LoadViewModel(Bundle? savedInstanceState)
-        {
-            var request = MvxViewModelRequestCache.Find(Intent);
-            if (request is MvxViewModelInstanceRequest { ViewModelInstance: { } instance })
-                return instance;
-
-            if (request == null)
-            {
-                var finder = Mvx.IoCProvider.Resolve<IMvxViewModelTypeFinder>();
-                var viewModelType = finder.FindTypeOrNull(GetType());
-                if (viewModelType == null || viewModelType == typeof(MvxNullViewModel))
-                    return null;
-                request = new MvxViewModelRequest(viewModelType);
-            }
-
-            var loader = Mvx.IoCProvider.Resolve<IMvxViewModelLoader>();
-            return loader.LoadViewModel(request, MvxViewModelRequestCache.ToMvxBundle(savedInstanceState));
-        }
+            => MvxViewModelRequestCache.LoadViewModel(MvxViewModelRequestCache.Find(Intent), GetType(), savedInstanceState);
     }
 
     public abstract class MvxActivity<TViewModel> : MvxActivity, IMvxAndroidView<TViewModel>
@@ -276,6 +258,25 @@ namespace MvvmCross.Platforms.Android.Views.Base
         public static MvxViewModelRequest? Find(Intent? intent) => Find(intent?.GetStringExtra(ExtraKey));
 
         public static MvxViewModelRequest? Find(Bundle? arguments) => Find(arguments?.GetString(ExtraKey));
+
+        /// <summary>The view model of a view (activity or fragment) for its request: the request's own instance, else one
+        /// loaded by the IMvxViewModelLoader; without a request, a new view model of the type the view shows (none when
+        /// it shows none).</summary>
+        internal static IMvxViewModel? LoadViewModel(MvxViewModelRequest? request, Type viewType, Bundle? savedInstanceState)
+        {
+            if (request is MvxViewModelInstanceRequest { ViewModelInstance: { } instance })
+                return instance;
+
+            if (request == null)
+            {
+                var viewModelType = Mvx.IoCProvider.Resolve<IMvxViewModelTypeFinder>().FindTypeOrNull(viewType);
+                if (viewModelType == null || viewModelType == typeof(MvxNullViewModel))
+                    return null;
+                request = new MvxViewModelRequest(viewModelType);
+            }
+
+            return Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(request, ToMvxBundle(savedInstanceState));
+        }
 
         /// <summary>Drops the request of a view that is gone for good.</summary>
         public static void Forget(string? key)

@@ -50,25 +50,9 @@ namespace MvvmCross.Platforms.Android.Views
 
         internal static void OnCreate(IMvxFragmentView view, Fragment fragment, Bundle? savedInstanceState)
         {
-            if (view.ViewModel == null)
-            {
-                var request = fragment.GetViewModelRequest();
-                if (request is MvxViewModelInstanceRequest { ViewModelInstance: { } instance })
-                {
-                    view.ViewModel = instance;
-                }
-                else
-                {
-                    if (request == null)
-                    {
-                        var viewModelType = Mvx.IoCProvider.Resolve<IMvxViewModelTypeFinder>().FindTypeOrNull(fragment.GetType());
-                        if (viewModelType != null && viewModelType != typeof(MvxNullViewModel))
-                            request = new MvxViewModelRequest(viewModelType);
-                    }
-                    if (request != null)
-                        view.ViewModel = Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(request, MvxViewModelRequestCache.ToMvxBundle(savedInstanceState));
-                }
-            }
+            if (view.ViewModel == null
+                && MvxViewModelRequestCache.LoadViewModel(fragment.GetViewModelRequest(), fragment.GetType(), savedInstanceState) is { } viewModel)
+                view.ViewModel = viewModel;
             view.ViewModel?.ViewCreated();
         }
 
@@ -86,7 +70,14 @@ namespace MvvmCross.Platforms.Android.Views
             }
         }
 
-        internal static bool IsFinishing(Fragment fragment) => fragment.IsRemoving || fragment.Activity == null || fragment.Activity.IsFinishing;
+        /// <summary>Ends the view model with the fragment; a fragment gone for good drops the request it was shown for.</summary>
+        internal static void OnDestroy(IMvxFragmentView view, Fragment fragment)
+        {
+            var finishing = fragment.IsRemoving || fragment.Activity == null || fragment.Activity.IsFinishing;
+            view.ViewModel?.ViewDestroy(finishing);
+            if (finishing)
+                MvxViewModelRequestCache.Forget(fragment.Arguments?.GetString(MvxViewModelRequestCache.ExtraKey));
+        }
     }
 }
 
@@ -170,10 +161,7 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
 
         public override void OnDestroy()
         {
-            var finishing = MvxFragmentExtensions.IsFinishing(this);
-            ViewModel?.ViewDestroy(finishing);
-            if (finishing)
-                MvxViewModelRequestCache.Forget(Arguments?.GetString(MvxViewModelRequestCache.ExtraKey));
+            MvxFragmentExtensions.OnDestroy(this, this);
             base.OnDestroy();
         }
 
@@ -285,10 +273,7 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
 
         public override void OnDestroy()
         {
-            var finishing = MvxFragmentExtensions.IsFinishing(this);
-            ViewModel?.ViewDestroy(finishing);
-            if (finishing)
-                MvxViewModelRequestCache.Forget(Arguments?.GetString(MvxViewModelRequestCache.ExtraKey));
+            MvxFragmentExtensions.OnDestroy(this, this);
             base.OnDestroy();
         }
 
@@ -405,10 +390,7 @@ namespace MvvmCross.DroidX.Material
 
         public override void OnDestroy()
         {
-            var finishing = MvxFragmentExtensions.IsFinishing(this);
-            ViewModel?.ViewDestroy(finishing);
-            if (finishing)
-                MvxViewModelRequestCache.Forget(Arguments?.GetString(MvxViewModelRequestCache.ExtraKey));
+            MvxFragmentExtensions.OnDestroy(this, this);
             base.OnDestroy();
         }
 
