@@ -113,7 +113,11 @@ JObject Profile(JObject e)
     };
 }
 
-app.MapGet("/api/system/profiles/current", (HttpContext c) => Api.Json(Profile(Api.Me(c))));
+// The profile with its data (includeData=true) needs the employee's market: without one the API answers
+// PROFILE_MARKET_NOT_SET, which the app turns into MarketNotSetException (choose a market, then PUT it here).
+app.MapGet("/api/system/profiles/current", (HttpContext c) => Api.MarketId(c) == null
+    ? Api.Error(400, "PROFILE_MARKET_NOT_SET", "The employee's market is not set")
+    : Api.Json(Profile(Api.Me(c))));
 
 app.MapPut("/api/system/profiles/current", async (HttpContext c) =>
 {
