@@ -134,11 +134,27 @@ namespace AndroidX.RecyclerView.Widget
             var count = _adapter.ItemCount;
             if (_firstPosition >= count) _firstPosition = Math.Max(0, count - MaxLaidOutItems);
             var last = Math.Min(count, _firstPosition + MaxLaidOutItems);
-            var old = _holders.ToList();
+            // As Android's: a holder still bound to its item (only moved by inserts or removals) is kept, not bound again.
+            var kept = new Dictionary<int, ViewHolder>();
+            foreach (var h in _holders.ToList())
+            {
+                if (!h.Stale && h.Position >= _firstPosition && h.Position < last && !kept.ContainsKey(h.Position) &&
+                    h.ItemViewType == _adapter.GetItemViewType(h.Position))
+                {
+                    kept[h.Position] = h;
+                    if (h.ItemView.Parent == this) RemoveView(h.ItemView);
+                }
+                else Recycle(h);
+            }
             _holders.Clear();
-            foreach (var h in old) Recycle(h);
             for (var position = _firstPosition; position < last; position++)
             {
+                if (kept.TryGetValue(position, out var keptHolder))
+                {
+                    _holders.Add(keptHolder);
+                    AddView(keptHolder.ItemView, keptHolder.ItemView.LayoutParameters);
+                    continue;
+                }
                 var type = _adapter.GetItemViewType(position);
                 ViewHolder holder = null;
                 if (_pool.TryGetValue(type, out var pooled) && pooled.Count > 0)
@@ -157,6 +173,7 @@ namespace AndroidX.RecyclerView.Widget
                 lp.Holder = holder;
                 AddView(holder.ItemView, lp);
                 _adapter.BindViewHolder(holder, position);
+                holder.Stale = false;
                 _adapter.OnViewAttachedToWindow(holder);
                 var outRect = new Rect();
                 foreach (var d in _decorations) d.GetItemOffsets(outRect, holder.ItemView, this, new State { ItemCount = count });
@@ -173,12 +190,24 @@ namespace AndroidX.RecyclerView.Widget
         {
             readonly RecyclerView _rv;
             public DataObserver(RecyclerView rv) { _rv = rv; }
-            public override void OnChanged() => _rv.RequestItemsLayout();
-            public override void OnItemRangeChanged(int positionStart, int itemCount) => _rv.RequestItemsLayout();
-            public override void OnItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => _rv.RequestItemsLayout();
-            public override void OnItemRangeInserted(int positionStart, int itemCount) => _rv.RequestItemsLayout();
-            public override void OnItemRangeRemoved(int positionStart, int itemCount) => _rv.RequestItemsLayout();
-            public override void OnItemRangeMoved(int fromPosition, int toPosition, int itemCount) => _rv.RequestItemsLayout();
+            public override void OnChanged() => Update(_ => true, 0);
+            public override void OnItemRangeChanged(int positionStart, int itemCount) => Update(p => p >= positionStart && p < positionStart + itemCount, 0);
+            public override void OnItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => OnItemRangeChanged(positionStart, itemCount);
+            public override void OnItemRangeInserted(int positionStart, int itemCount) => Update(_ => false, itemCount, positionStart);
+            public override void OnItemRangeRemoved(int positionStart, int itemCount) =>
+                Update(p => p >= positionStart && p < positionStart + itemCount, -itemCount, positionStart + itemCount);
+            public override void OnItemRangeMoved(int fromPosition, int toPosition, int itemCount) => Update(_ => true, 0);
+
+            // Holders of changed or removed items are bound again; the ones at or after `from` move by `shift`.
+            void Update(Func<int, bool> stale, int shift, int from = int.MaxValue)
+            {
+                foreach (var h in _rv._holders)
+                {
+                    if (stale(h.Position)) h.Stale = true;
+                    else if (h.Position >= from) h.Position += shift;
+                }
+                _rv.RequestItemsLayout();
+            }
         }
 
         public class ScrollEventArgs : EventArgs { }
@@ -243,6 +272,7 @@ namespace AndroidX.RecyclerView.Widget
         public abstract class ViewHolder : Java.Lang.Object
         {
             internal int Position = NoPosition;
+            internal bool Stale;
             internal RecyclerView Owner;
 
             protected ViewHolder(Android.Views.View itemView)

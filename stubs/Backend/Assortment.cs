@@ -8,7 +8,7 @@ namespace Backend;
 
 public static class Assortment
 {
-    static readonly string[] Internal = { "barcodes", "isAut", "trade", "market" };
+    static readonly string[] Internal = { "barcodes", "trade", "market" };
 
     public static JObject? FindGood(Store s, string code) =>
         s.A("products").OfType<JObject>().FirstOrDefault(p =>

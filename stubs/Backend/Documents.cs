@@ -79,7 +79,7 @@ public static class Documents
         if (errors.Count > 0) return Api.Error(400, "BAD_REQUEST_ERROR", "Some goods are invalid", errors);
         doc["items"] = lines;
         var amount = lines.Sum(l => (decimal)l["lineTotalNds"]!);
-        var ndsAmount = lines.Sum(l => (decimal)l["lineTotalNds"]! * (decimal)l["ndsValue"]! / (100 + (decimal)l["ndsValue"]!));
+        var ndsAmount = lines.Sum(l => (decimal)l["lineTotalNds"]! * (decimal)l["ndsValue"]! / (1 + (decimal)l["ndsValue"]!));
         doc["amount"] = amount;
         doc["amountNds"] = amount;
         doc["paid"] = amount;

@@ -183,7 +183,7 @@ namespace Assistant.ViewModel.Scan
             {
                 LoadingScanHistoryItemViewModel newHistory = viewModels.First();
                 int newPosition = args.Entities.IndexOf(histories.First());
-                LoadingScanHistoryItemViewModel temp = PaginatedItemsCollection.FirstOrDefault(item => item.Id < 0 && !item.IsProductSearchInProgress);
+                LoadingScanHistoryItemViewModel temp = PaginatedItemsCollection.FirstOrDefault(item => item.Id <= 0 && !item.IsProductSearchInProgress);
                 if (temp != null)
                 {
                     int position = PaginatedItemsCollection.IndexOf(temp);

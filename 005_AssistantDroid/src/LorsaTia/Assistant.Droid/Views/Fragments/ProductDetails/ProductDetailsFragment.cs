@@ -34,7 +34,7 @@ namespace Assistant.Droid.Views.Fragments.ProductDetails;
 using Assistant.Droid.Extensions;
 using Assistant.Resources;
 
-[MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.stickyTabLayout, ViewPagerResourceId = Resource.Id.viewPager,
+[MvxTabLayoutPresentation(TabLayoutResourceId = Resource.Id.tabLayout, ViewPagerResourceId = Resource.Id.pager,
     ViewModelType = typeof(ProductDetailsViewModel), ViewType = typeof(ProductDetailsFragment),
     ActivityHostViewModelType = typeof(ProductDetailsRootViewModel), Tag = nameof(ProductDetailsFragment),
     IsCacheableFragment = true, AddFragment = true)]

@@ -26,8 +26,8 @@ using Google.Android.Material.BottomSheet;
 namespace Assistant.Droid.Views.Fragments.ProductDetails
 {
     [MvxTabLayoutPresentation(
-        TabLayoutResourceId = Resource.Id.productDetailsTabLayout,
-        ViewPagerResourceId = Resource.Id.productDetailsContent,
+        TabLayoutResourceId = Resource.Id.tabLayout,
+        ViewPagerResourceId = Resource.Id.pager,
         ViewModelType = typeof(ProductLeftoverViewModel),
         ViewType = typeof(ProductLeftoverFragment),
         ActivityHostViewModelType = typeof(ProductDetailsRootViewModel),

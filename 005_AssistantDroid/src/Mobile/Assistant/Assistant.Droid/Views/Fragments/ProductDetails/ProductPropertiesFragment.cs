@@ -23,8 +23,8 @@ using RENRILIO.UI.Platforms.Droid.Views.Fragments;
 namespace Assistant.Droid.Views.Fragments.ProductDetails
 {
     [MvxTabLayoutPresentation(
-        TabLayoutResourceId = Resource.Id.productDetailsTabLayout,
-        ViewPagerResourceId = Resource.Id.productDetailsContent,
+        TabLayoutResourceId = Resource.Id.tabLayout,
+        ViewPagerResourceId = Resource.Id.pager,
         ViewModelType = typeof(ProductPropertiesViewModel),
         ViewType = typeof(ProductPropertiesFragment),
         ActivityHostViewModelType = typeof(ProductDetailsRootViewModel),
