@@ -1,0 +1,85 @@
+using System.Diagnostics;
+using System.Net.Sockets;
+using Xunit;
+
+namespace Assistant.Tests;
+
+/// <summary>
+/// The backend stand-in on a free loopback port, and the app's start (example/Start) run against it as a user runs
+/// it: each <see cref="Run"/> is a new process of the app, fed typed lines, answering the phone's screen.
+/// The app's data folder stays for the life of this object, so a later run starts with the session an earlier left.
+/// </summary>
+public sealed class RunningApp : IDisposable
+{
+    private readonly string dataDir = Directory.CreateTempSubdirectory("assistant-app-").FullName;
+    private readonly Process backend;
+    private readonly int port;
+
+    public RunningApp()
+    {
+        using (var listener = new TcpListener(System.Net.IPAddress.Loopback, 0))
+        {
+            listener.Start();
+            port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        backend = Start("Backend.dll", $"--urls http://127.0.0.1:{port}");
+        File.WriteAllText(Path.Combine(dataDir, "settings.json"),
+            $$"""{ "PROD_baseUrl": "http://127.0.0.1:{{port}}", "PROD_DroidMinVersion": "1.0.0", "PROD_ShouldDisplayOnboarding": false }""");
+        WaitForBackend();
+    }
+
+    /// <summary>Starts the app, types the lines, quits; answers what the phone showed.</summary>
+    public string Run(params string[] lines)
+    {
+        using var app = Start("Assistant.Start.dll", "", ("ASSISTANT_DATA_DIR", dataDir), ("ASSISTANT_SETTINGS", Path.Combine(dataDir, "settings.json")));
+        app.StandardInput.Write(string.Join("\n", lines.Append("quit")) + "\n");
+        app.StandardInput.Close();
+        var screen = app.StandardOutput.ReadToEndAsync();
+        Assert.True(app.WaitForExit(TimeSpan.FromSeconds(90)), "the app did not quit");
+        return screen.Result;
+    }
+
+    /// <summary>The lines that log the seeded user with all permissions in (+380501234567).</summary>
+    public static string[] LogIn(string phone = "+380501234567", string password = "Assist2026") =>
+        new[] { $"type loginEditText {phone}", $"type passwordEditText {password}", "tap signInButton" };
+
+    public void Dispose()
+    {
+        backend.Kill(true);
+        backend.Dispose();
+        Directory.Delete(dataDir, true);
+    }
+
+    private static Process Start(string program, string arguments, params (string Name, string Value)[] environment)
+    {
+        var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, program)}\" {arguments}")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            WorkingDirectory = AppContext.BaseDirectory,
+        };
+        foreach (var (name, value) in environment)
+            start.Environment[name] = value;
+        return Process.Start(start)!;
+    }
+
+    private void WaitForBackend()
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        while (DateTime.UtcNow < deadline)
+        {
+            try
+            {
+                using var client = new TcpClient("127.0.0.1", port);
+                return;
+            }
+            catch (SocketException)
+            {
+                Thread.Sleep(200);
+            }
+        }
+
+        throw new TimeoutException("the backend stand-in did not start");
+    }
+}
