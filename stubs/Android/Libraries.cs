@@ -56,7 +56,7 @@ namespace FFImageLoading.Cross
             get => _imagePath;
             set
             {
-                if (_imagePath == value) return;
+                if (_imagePath == value && (string.IsNullOrEmpty(value) || (Drawable as LoadedImage)?.Path == value)) return;
                 _imagePath = value;
                 if (string.IsNullOrEmpty(value))
                 {

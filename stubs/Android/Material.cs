@@ -55,7 +55,11 @@ namespace Google.Android.Material.Button
     public class MaterialButtonToggleGroup : LinearLayout
     {
         public MaterialButtonToggleGroup(Context context) : base(context) { }
-        public MaterialButtonToggleGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public MaterialButtonToggleGroup(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            SingleSelection = attrs?.GetAttributeBooleanValue(XmlAttributeSet.AppNs, "singleSelection", false) ?? false;
+            SelectionRequired = attrs?.GetAttributeBooleanValue(XmlAttributeSet.AppNs, "selectionRequired", false) ?? false;
+        }
         public MaterialButtonToggleGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected MaterialButtonToggleGroup(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -520,6 +524,7 @@ namespace Google.Android.Material.BottomSheet
                 lp.Behavior = b = new BottomSheetBehavior();
             }
             b._sheet = view;
+            b.ShowSheet();
             return b;
         }
 
@@ -531,6 +536,7 @@ namespace Google.Android.Material.BottomSheet
                 if (value == _state) return;
                 if (value == StateHidden && !Hideable) throw new Java.Lang.IllegalArgumentException("Cannot set state: " + value);
                 _state = value;
+                ShowSheet();
                 if (_sheet != null)
                 {
                     foreach (var c in _callbacks.ToArray()) c.OnSlide(_sheet, value == StateExpanded ? _sheet.Height : value == StateHidden ? -1 : PeekHeight);
@@ -543,8 +549,15 @@ namespace Google.Android.Material.BottomSheet
         public bool FitToContents { get; set; } = true;
         public float HalfExpandedRatio { get; set; } = 0.5f;
         public int PeekHeight { get; private set; }
-        public void SetPeekHeight(int peekHeight) => PeekHeight = peekHeight;
-        public void SetPeekHeight(int peekHeight, bool animate) => PeekHeight = peekHeight;
+        public void SetPeekHeight(int peekHeight) { PeekHeight = peekHeight; ShowSheet(); }
+        public void SetPeekHeight(int peekHeight, bool animate) => SetPeekHeight(peekHeight);
+
+        /// <summary>A hidden sheet, or one collapsed to no peek, is off the screen; otherwise it shows.</summary>
+        void ShowSheet()
+        {
+            if (_sheet != null)
+                _sheet.Visibility = _state == StateHidden || _state == StateCollapsed && PeekHeight <= 0 ? global::Android.Views.ViewStates.Invisible : global::Android.Views.ViewStates.Visible;
+        }
         public void AddBottomSheetCallback(BottomSheetCallback callback) => _callbacks.Add(callback);
 
         public abstract class BottomSheetCallback : Java.Lang.Object

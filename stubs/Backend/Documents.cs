@@ -9,7 +9,7 @@ namespace Backend;
 public static class Documents
 {
     public const int Sale = 8101, Order = 7001, Invoice = 5001, PriceLabel = 10201;
-    const int Created = 10000, Deleted = 10001, Rolled = 11000;
+    const int Created = 10000, Deleted = 10001, Rolled = 11000, Printed = 51001;
 
     static readonly Dictionary<string, int> Kinds = new() { ["sales"] = Sale, ["orders"] = Order, ["invoices"] = Invoice, ["pricelabels"] = PriceLabel };
     static readonly Dictionary<int, string> Titles = new() { [Sale] = "Продаж", [Order] = "Замовлення", [Invoice] = "Рахунок", [PriceLabel] = "Цінники" };
@@ -128,7 +128,7 @@ public static class Documents
             ["authorId"] = me["id"], ["authorName"] = $"{me["surname"]} {me["name"]}",
             ["documentState"] = new JObject { ["paid"] = 0, ["shipped"] = 0, ["isRolled"] = false, ["isDeleted"] = false, ["isVpl"] = false, ["compositeStatus"] = Created },
             ["documentLock"] = new JObject { ["documentId"] = id, ["status"] = 0 },
-            ["statusId"] = 0, ["items"] = new JArray(),
+            ["statusId"] = 0, ["items"] = new JArray(), ["documentCustomer"] = new JObject { ["phone"] = null, ["fullName"] = null },
         };
     }
 
@@ -155,8 +155,8 @@ public static class Documents
         }
         if ((int)doc["type"]! == Invoice)
         {
-            var agentId = (long?)Api.Get(req, "agentId") ?? 0;
-            var agent = s.Find("agents", agentId);
+            var agentId = (long?)Api.Get(req, "agentId") ?? 0; // the agent's potamusAgentId, as the app's agents and invoices carry it
+            var agent = s.A("agents").OfType<JObject>().FirstOrDefault(a => (long?)a["potamusAgentId"] == agentId);
             if (agent == null) return Api.Error(400, "BAD_REQUEST_ERROR", $"Agent {agentId} was not found", new JObject { ["agentId"] = new JArray("Agent was not found") });
             doc["agent"] = new JObject { ["potamusAgentId"] = agent["potamusAgentId"], ["title"] = agent["title"], ["inn"] = agent["inn"], ["edrpou"] = agent["edrpou"], ["phones"] = agent["phones"]?.DeepClone() };
             doc["agentId"] = agentId;
@@ -293,7 +293,8 @@ public static class Documents
             doc["pricelabelFormatId"] = formatId;
             doc["pricelabelType"] = format.DeepClone();
             doc["cnt"] = doc["items"]!.Sum(l => (decimal)l["quantity"]!);
-            SetState(doc, true, false);
+            SetState(doc, false, false);
+            State(doc)["compositeStatus"] = Printed; // sent to print; the app knows price labels as Created, Printed or Deleted
             s.A("documents").Add(doc);
             return Api.Json(doc);
         });
@@ -338,7 +339,7 @@ public static class Documents
             var number = Api.Str(q, "number");
             var doc = Docs(s).FirstOrDefault(d =>
                 !string.IsNullOrEmpty(barcode) ? (string?)d["barcode128"] == barcode
-                : (type == 0 || (int)d["type"]! == type) && (year == 0 || (int?)d["documentYear"] == year) && ((long)d["number"]!).ToString() == number);
+                : (type == 0 || (int)d["type"]! == type) && (year == 0 || (int?)d["documentYear"] == year) && long.TryParse(number, out var n) && (long)d["number"]! == n);
             return doc == null ? Api.Error(404, "NOT_FOUND_ERROR", "The document was not found") : Api.Json(Item(doc));
         });
 

@@ -112,7 +112,7 @@ public static class Services
                 },
                 new JObject
                 {
-                    ["id"] = AotFilter, ["name"] = "IsAot", ["valueType"] = "Bool", ["multiple"] = false, ["isHide"] = false,
+                    ["id"] = AotFilter, ["name"] = "IsAotOnly", ["valueType"] = "Bool", ["multiple"] = false, ["isHide"] = false,
                     ["value"] = new JObject { ["id"] = 1, ["value"] = true, ["isSelected"] = false },
                 },
                 new JObject
@@ -161,7 +161,7 @@ public static class Services
             if (statuses.Count > 0) orders = orders.Where(o => statuses.Contains((int)o["status"]!));
             var payments = q["PaymentStatuses"].Select(int.Parse).ToList();
             if (payments.Count > 0) orders = orders.Where(o => payments.Contains((int)o["paymentStatus"]!));
-            if (q["IsAot"].Count > 0) orders = orders.Where(o => (bool)o["isAot"]! == Flag(q["IsAot"]));
+            if (q["IsAotOnly"].Count > 0) orders = orders.Where(o => (bool)o["isAot"]! == Flag(q["IsAotOnly"]));
             if (DateTime.TryParse(q["DateFrom"], out var from)) orders = orders.Where(o => ((DateTimeOffset)o["dateOfCreation"]!).Date >= from.Date);
             if (DateTime.TryParse(q["DateTo"], out var to)) orders = orders.Where(o => ((DateTimeOffset)o["dateOfCreation"]!).Date <= to.Date);
             if (long.TryParse(q["AuthorId"], out var author)) orders = orders.Where(o => (long?)o["acceptedEmployeeId"] == author);
@@ -294,6 +294,9 @@ public static class Crm
             case "Location":
                 return s.A("locations").OfType<JObject>().FirstOrDefault(x => (long)x["id"]! == (long)v) is { } l
                     ? new JObject { ["id"] = l["id"], ["label"] = l["label"], ["name"] = l["label"] } : null;
+            case "Boolean":
+                // the app reads a yes/no answer as "1" or "0"
+                return (v.Type == JTokenType.Boolean ? (bool)v : v.ToString() == "1") ? "1" : "0";
             case "Company":
                 return s.A("agents").OfType<JObject>().FirstOrDefault(x => (long)x["id"]! == (long)v) is { } a
                     ? new JObject { ["id"] = a["id"], ["label"] = a["title"], ["name"] = a["edrpou"] } : null;
@@ -326,7 +329,7 @@ public static class Crm
                 {
                     ["NAME"] = client["NAME"] ?? customer?["name"], ["LAST_NAME"] = client["LAST_NAME"] ?? customer?["surname"],
                     ["SECOND_NAME"] = client["SECOND_NAME"] ?? customer?["patronymic"], ["BIRTHDATE"] = client["BIRTHDATE"],
-                    ["PHONE_WORK"] = client["PHONE_WORK"], ["EMAIL_WORK"] = client["EMAIL_WORK"], ["HAS_CAR"] = client["HAS_CAR"],
+                    ["PHONE_WORK"] = client["PHONE_WORK"] is { Type: not JTokenType.Null } work ? work : phone, ["EMAIL_WORK"] = client["EMAIL_WORK"], ["HAS_CAR"] = client["HAS_CAR"],
                     ["HAS_CHILDREN"] = client["HAS_CHILDREN"], ["GENDER"] = client["GENDER"], ["IS_LP_MEMBER"] = client["IS_LP_MEMBER"],
                     ["LP_TYPE"] = client["LP_TYPE"],
                     ["EXPERT"] = expert == null ? null : new JObject { ["POTAMUS_ID"] = expert["id"], ["NAME"] = $"{expert["surname"]} {expert["name"]}" },

@@ -91,6 +91,25 @@ public static class Transport
         };
     })));
 
+    /// <summary>
+    /// The market's delivery days and hours per delivery type (DeliveryTypeIntervalsDto[]): the seed's "deliveryIntervals"
+    /// says how many days from tomorrow, the hours and the step between the times offered.
+    /// </summary>
+    static JArray Intervals(Store s)
+    {
+        var plan = (JObject)s.Db["deliveryIntervals"]!;
+        var types = s.Db.SelectTokens("serviceMetadata[*].sections[*].properties[?(@.name == 'DeliveryTypeId')].values[*].id");
+        return new JArray(types.Select(id => new JObject
+        {
+            ["deliveryTypeId"] = id,
+            ["deliveryIntervals"] = new JArray(Enumerable.Range(1, (int)plan["days"]!).Select(i => new JObject
+            {
+                ["date"] = DateTime.Today.AddDays(i).ToString("yyyy-MM-dd"), ["deliveryTimeFrom"] = plan["timeFrom"],
+                ["deliveryTimeTo"] = plan["timeTo"], ["timeStep"] = plan["timeStep"],
+            })),
+        }));
+    }
+
     static JObject State(JObject d) => (JObject)d["documentState"]!;
 
     static JArray QuickActions(JObject d)
@@ -165,6 +184,8 @@ public static class Transport
                 },
             },
             ["DeliveryDocuments"] = d["deliveryDocuments"]!.DeepClone(),
+            // a document made in the store, not for an online order
+            ["Online"] = new JObject { ["stateId"] = 0, ["stateName"] = null, ["orderNum"] = null, ["moveToOnlineStoreDate"] = null, ["deliveryToBuyerDate"] = null, ["loadedToOnline"] = false },
             ["Shipment"] = new JObject { ["TransferToWarehouse"] = null, ["DeliveryToTheBuyer"] = P(d, "Date"), ["CurrentStatus"] = (bool)State(d)["isRolled"]! ? "Проведено" : "Створено" },
             ["CostOfServices"] = new JArray(goods.Select((g, i) => { var x = (JObject)g.DeepClone(); x["LineID"] = $"{d["id"]}-{i + 1}"; return x; })),
             ["Payment"] = new JObject
@@ -173,7 +194,9 @@ public static class Transport
                 ["discount"] = discount, ["toPay"] = cost - discount, ["servicePaymentMethodId"] = 0, ["servicePaymentMethodName"] = null,
                 ["isPaid"] = false, ["ServicePaymentTypeId"] = payment?["id"] ?? 0, ["ServicePaymentTypeName"] = payment?["name"],
             },
-            ["agent"] = agent?.DeepClone(), ["documentState"] = d["documentState"]!.DeepClone(), ["isOnline"] = false,
+            ["agent"] = agent?.DeepClone(), ["documentState"] = d["documentState"]!.DeepClone(),
+            // made through this (online) API, so the app may edit it while it is not rolled
+            ["isOnline"] = true,
         };
     }
 
@@ -187,7 +210,14 @@ public static class Transport
 
     public static void Map(WebApplication app, Store s)
     {
-        app.MapGet("/api/v1/documents/services/metadata/edit", () => Api.Json(s.A("serviceMetadata")));
+        app.MapGet("/api/v1/documents/services/metadata/edit", () =>
+        {
+            // the section with the delivery date carries the market's delivery intervals
+            var metadata = (JArray)s.A("serviceMetadata").DeepClone();
+            foreach (var section in metadata.SelectTokens("[*].sections[*]").OfType<JObject>().Where(x => x["properties"]!.Any(p => (string?)p["type"] == "date")))
+                section["marketDeliveryTypeIntervals"] = Intervals(s);
+            return Api.Json(metadata);
+        });
 
         app.MapGet("/api/v1/documents/services", (HttpContext c) =>
         {
@@ -281,7 +311,7 @@ public static class Transport
         });
 
         app.MapGet("/api/v1/documents/services/delivery/market/{marketId:long}/intervals", (long marketId) =>
-            Api.Json(s.Db["deliveryIntervals"]?.DeepClone() ?? new JArray()));
+            Api.Json(Intervals(s)));
 
         app.MapPost("/api/v1/documents/services", async (HttpContext c) =>
         {

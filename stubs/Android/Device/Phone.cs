@@ -2,6 +2,7 @@
 // does, and plays the user: it reads typed lines and writes the screen as text (see Screen.cs). Commands:
 //   screen                         the screen (top activity, its fragments, snackbars, dialogs, menus, toasts)
 //   tap <id>[#n]  long <id>[#n]    tap / long-press the (n-th) visible view with that id name, or a menu item by id
+//   tap "<text>"                   tap the visible text with no id of its own (e.g. an item of a menu built in code)
 //   item <list> <i>[.<j>] [<id>]   tap item i (group.child of an expandable list) of a list, tabs, spinner, pager,
 //                                  toggle group; with <id>: the view of that id inside the item; "item popup <i>": a menu
 //   type <id> <text>  enter <id>   type into a field (or set a rating/seek bar) / press the keyboard's action key
@@ -9,6 +10,7 @@
 //   scan <code>                    hold a code in front of the camera until a scanner reads it
 //   link <url> | push <url> [k=v]  open an https link / a push notification (the launcher activity with extras)
 //   swipe <list> <i> left|right | pull <id> | scroll <list> <i> | home | open | wait <ms> | quit
+//   gps <latitude> <longitude>     where the device's location fix puts it (none until set)
 using System.Collections.Concurrent;
 using System.Reflection;
 using Android.App;
@@ -93,6 +95,15 @@ namespace Android.Device
             }
         }
 
+        /// <summary>Gives the device a location fix (Microsoft.Maui.Devices.Sensors.Geolocation, found by name like MainThread).</summary>
+        static void SetLocation(double latitude, double longitude)
+        {
+            var types = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(SafeTypes).ToList();
+            var location = types.FirstOrDefault(t => t.FullName == "Microsoft.Maui.Devices.Sensors.Location") ?? throw new ArgumentException("the device has no location service");
+            types.First(t => t.FullName == "Microsoft.Maui.Devices.Sensors.Geolocation").GetProperty("DeviceLocation")!
+                .SetValue(null, Activator.CreateInstance(location, latitude, longitude));
+        }
+
         static void OnDeviceRequest<T>(object sender, T request)
         {
             var t = request?.GetType();
@@ -159,6 +170,7 @@ namespace Android.Device
                 case "home": ActivityThread.MoveToBack(); break;
                 case "open": if (ActivityThread.Top != null) Looper.MainLooper.Post(ActivityThread.BringToFront); else LaunchMain(); break;
                 case "wait": Need(args, 1); Looper.MainLooper.RunUntil(() => false, int.Parse(args[0])); break;
+                case "gps": Need(args, 2); SetLocation(double.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture), double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture)); break;
                 default: throw new ArgumentException($"unknown command '{cmd}' (screen, tap, long, item, type, enter, back, answer, scan, link, push, swipe, pull, scroll, home, open, wait, quit)");
             }
             Settle();
@@ -201,10 +213,14 @@ namespace Android.Device
             var looper = Looper.MainLooper;
             var end = Environment.TickCount64 + maxMillis;
             var quietSince = Environment.TickCount64;
+            var poolWorkDone = ThreadPool.CompletedWorkItemCount;
             while (Environment.TickCount64 < end)
             {
                 looper.RunUntil(() => looper.IsIdle, 50);
-                if (!looper.IsIdle || Volatile.Read(ref _httpInFlight) > 0) quietSince = Environment.TickCount64;
+                // Busy: the UI loop has work, a request is out, or the app's background work (thread pool) moved.
+                var poolBusy = ThreadPool.PendingWorkItemCount > 0 || ThreadPool.CompletedWorkItemCount != poolWorkDone;
+                poolWorkDone = ThreadPool.CompletedWorkItemCount;
+                if (!looper.IsIdle || Volatile.Read(ref _httpInFlight) > 0 || poolBusy) quietSince = Environment.TickCount64;
                 else if (Environment.TickCount64 - quietSince >= quietMillis) return;
                 looper.RunUntil(() => !looper.IsIdle, 20);
             }
@@ -278,7 +294,7 @@ namespace Android.Device
             var matches = new List<View>();
             foreach (var window in Windows())
             {
-                matches.AddRange(Screen.Visible(window).Where(v => Screen.IdName(v) == spec));
+                matches.AddRange(Screen.Visible(window).Where(v => Screen.IdName(v) == spec || Screen.IdName(v) == null && v is TextView t && t.Text == spec));
                 if (matches.Count > nth) return matches[nth];
             }
             throw new ArgumentException($"no view '{spec}'{(nth > 0 ? " #" + nth : "")} on the screen");
@@ -313,7 +329,8 @@ namespace Android.Device
         static void Tap(View view, bool longPress)
         {
             if (!view.Enabled) throw new ArgumentException($"'{Screen.IdName(view)}' is disabled");
-            if (longPress) { if (!view.PerformLongClick()) throw new ArgumentException("nothing happens on a long press there"); return; }
+            // a long press on a view without its own long-click handling reaches the list item or the view around it
+            if (longPress) { for (var v = view; v != null; v = v.Parent as View) if (v.PerformLongClick()) return; throw new ArgumentException("nothing happens on a long press there"); }
             if (view is AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout srl) { srl.PerformRefresh(); return; }
             if (view is Webkit.WebView) throw new ArgumentException("a web page: use 'link' or back");
             var loc = new int[2];
@@ -400,6 +417,7 @@ namespace Android.Device
                 var items = popup.VisibleItems;
                 var i = int.Parse(index);
                 if (i < 0 || i >= items.Count) throw new ArgumentException($"the menu has items 0..{items.Count - 1}");
+                if (!items[i].IsEnabled) throw new ArgumentException($"'{items[i].Title}' is disabled");
                 popup.Choose(items[i]);
                 return;
             }
@@ -468,6 +486,8 @@ namespace Android.Device
                     var children = group.Children.Where(c => c.Visibility == ViewStates.Visible).ToList();
                     if (position < 0 || position >= children.Count) throw new ArgumentException($"'{listSpec}' has items 0..{children.Count - 1}");
                     if (childId != null) Tap(FindIn(children[position], childId), false);
+                    // an item that is a frame around one radio button or check box (an item template): the tap lands on it
+                    else if (children[position] is ViewGroup { HasClickHandlers: false, ChildCount: 1 } frame && frame.GetChildAt(0) is CompoundButton button) Tap(button, false);
                     else Tap(children[position], false);
                     return;
                 }

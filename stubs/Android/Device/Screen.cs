@@ -76,7 +76,7 @@ namespace Android.Device
             {
                 sb.AppendLine("-- popup menu (item popup <i>) --");
                 var items = p.VisibleItems;
-                for (var i = 0; i < items.Count; i++) sb.AppendLine($"  [{i}] {(IdName(items[i].ItemId) is { } id ? "#" + id + " " : "")}{Clean(items[i].Title)}");
+                for (var i = 0; i < items.Count; i++) sb.AppendLine($"  [{i}] {(IdName(items[i].ItemId) is { } id ? "#" + id + " " : "")}{Clean(items[i].Title)}{(items[i].IsEnabled ? "" : " (disabled)")}");
             }
             foreach (var t in Phone.RecentToasts) sb.AppendLine($"-- toast: {Clean(t)}");
             foreach (var i in Phone.TakeOutside()) sb.AppendLine($"-- opened outside the app: {i.Action} {i.Data}");

@@ -1,7 +1,8 @@
 // Stand-in for MvvmCross's Android platform (MvvmCross.Platforms.Android.Binding.BindingContext, .Binding.Views,
 // .Binding.Binders): the Android binding context (a binding context with a layout inflater), binding inflation
 // (layouts are inflated through the Android LayoutInflater while the context is current, so the MvvmCross views created
-// from the layout - lists, spinners, frame controls - bind their items with it) and the layout inflater holders.
+// from the layout - lists, spinners, frame controls - bind their items with it; a view's MvxBind attribute binds it in
+// that context) and the layout inflater holders.
 using Android.Content;
 using Android.Views;
 using MvvmCross.Binding.BindingContext;
@@ -98,9 +99,47 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
 
         public virtual View BindingInflate(int resourceId, ViewGroup? viewGroup, bool attachToRoot)
         {
+            var inflater = LayoutInflater.CloneInContext(LayoutInflater.Context);
+            inflater.Factory2 = new MvxBindFactory(this, LayoutInflater);
             using (MvxBindingInflationScope.Enter(this))
-                return LayoutInflater.Inflate(resourceId, viewGroup, attachToRoot);
+                return inflater.Inflate(resourceId, viewGroup, attachToRoot);
         }
+    }
+
+    /// <summary>The views of a layout that carry an MvxBind attribute ("Target SourcePath; ..."): created as the layout
+    /// names them, each binding registered in the inflating context (other views are left to the inflater's own factories).</summary>
+    internal sealed class MvxBindFactory : Java.Lang.Object, LayoutInflater.IFactory2
+    {
+        private readonly IMvxBindingContext context;
+        private readonly LayoutInflater original;
+
+        public MvxBindFactory(IMvxBindingContext context, LayoutInflater original)
+        {
+            this.context = context;
+            this.original = original;
+        }
+
+        public View? OnCreateView(View? parent, string name, Context viewContext, global::Android.Util.IAttributeSet attrs)
+        {
+            var view = original.Factory2?.OnCreateView(parent, name, viewContext, attrs) ?? original.Factory?.OnCreateView(name, viewContext, attrs);
+            var bind = attrs?.GetAttributeValue(global::Android.Views.XmlAttributeSet.AppNs, "MvxBind");
+            if (string.IsNullOrWhiteSpace(bind))
+                return view;
+            view ??= LayoutInflater.Instantiate(LayoutInflater.ResolveViewType(name) ?? throw new InflateException("Error inflating class " + name), viewContext, attrs, name);
+            foreach (var description in bind.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                var parts = description.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                context.RegisterBinding(view, new MvvmCross.Binding.Bindings.MvxFullBinding(new MvvmCross.Binding.Bindings.MvxBindingRequest
+                {
+                    Target = view,
+                    TargetName = parts[0],
+                    SourcePaths = new List<string> { parts.Length > 1 ? parts[1] : string.Empty },
+                }));
+            }
+            return view;
+        }
+
+        public View? OnCreateView(string name, Context viewContext, global::Android.Util.IAttributeSet attrs) => OnCreateView(null, name, viewContext, attrs);
     }
 
     /// <summary>The binding context of the layout being inflated, for views created during the inflation.</summary>

@@ -414,11 +414,28 @@ namespace MvvmCross.Platforms.Android.Binding.Views
                 if (radioButton != null)
                 {
                     radioButton.Id = id;
-                    radioButton.Checked = Equals(item, selectedItem);
+                    if (Equals(item, selectedItem) || adapter.ItemTemplateId == 0)
+                        radioButton.Checked = Equals(item, selectedItem);
+                    if (radioButton != child)
+                        radioButton.CheckedChange += OnItemRadioButtonCheckedChange;
                 }
                 itemsById[id] = item;
                 AddView(child);
             }
+        }
+
+        /// <summary>A radio button inside an item template is no direct child of the group: checking it unchecks the
+        /// others here, as the group does for its own children.</summary>
+        private void OnItemRadioButtonCheckedChange(object? sender, CompoundButton.CheckedChangeEventArgs e)
+        {
+            if (!e.IsChecked || sender is not RadioButton checkedButton)
+                return;
+            for (var i = 0; i < ChildCount; i++)
+            {
+                if (FindRadioButton(GetChildAt(i)!) is { } other && other != checkedButton && other.Checked)
+                    other.Checked = false;
+            }
+            OnCheckedChange(this, new RadioGroup.CheckedChangeEventArgs(checkedButton.Id));
         }
 
         private static RadioButton? FindRadioButton(View view)

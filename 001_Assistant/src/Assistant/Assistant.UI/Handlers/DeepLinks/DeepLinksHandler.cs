@@ -361,7 +361,7 @@ public class DeepLinksHandler : IDeepLinksHandler
                 GoodsDomain => DeepLinkRedirectionType.Goods,
                 CustomersDomain => DeepLinkRedirectionType.Customers,
                 // Check that is a link to Home page.
-                _ => url.TrimEnd('/').Equals(host)
+                _ => url.TrimEnd('/').Equals($"{DeepLinksConstants.DeepLinkScheme}://{host}")
                     ? DeepLinkRedirectionType.Home
                     : DeepLinkRedirectionType.Unknown
             };

@@ -66,14 +66,14 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Details
         {
             itemSet.Bind(_documentNameTextView)
                 .For(v => v.BindTextFormatted())
-                .To(vm => vm.Name).WithConversion<StringToSpannableStringConverter>(_documentTypeSpan);
+                .To(vm => vm.Name).WithConversion<StringToSpannableStringConverter>(new Java.Lang.Object[] { _documentTypeSpan });
 
             itemSet.Bind(_clientTextView).To(vm => vm.DepartmentName);
             itemSet.Bind(_weightTextView).To(vm => vm.WeightStringPresentation);
 
             itemSet.Bind(_dateOfCreationTextView)
                 .For(v => v.BindTextFormatted())
-                .To(vm => vm.CreatedAt).WithConversion<StringToSpannableStringConverter>(_timeTextAppearanceSpanSpan);
+                .To(vm => vm.CreatedAt).WithConversion<StringToSpannableStringConverter>(new Java.Lang.Object[] { _timeTextAppearanceSpanSpan });
 
             itemSet.Bind(_statusTextView).For(v => v.Text).To(vm => vm.Status)
                 .WithConversion<EnumToStringPresentationConverter>();
@@ -83,7 +83,7 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Details
             itemSet.Bind(_priceTextView)
                 .For(v => v.BindTextFormatted())
                 .To(vm => vm.TotalPriceStringPresentation)
-                .WithConversion<StringToSpannableStringConverter>(_timeTextAppearanceSpanSpan);
+                .WithConversion<StringToSpannableStringConverter>(new Java.Lang.Object[] { _timeTextAppearanceSpanSpan });
 
             itemSet.Bind(_badgesRecycler.BindItem<RecyclerViewBindableAdapter, BadgeItemViewModel, BadgeItemViewHolder>(
                 BindingContext,

@@ -32,8 +32,8 @@ namespace Assistant.ViewModel.Crm.ClientForm.Items
             var location = await NavigationManager.NavigateAsync<ViewModel.Crm.ClientForm.Location.SelectClientLocationViewModel, string, ClientFormLocationEntity>(FieldTextValue);
             if (location != null)
             {
-                FieldTextValue = location.Label ?? string.Empty;
                 LocationId = location.Id;
+                FieldTextValue = location.Label ?? string.Empty;
                 await RaisePropertyChanged(nameof(CanClear));
             }
         }

@@ -110,9 +110,9 @@ namespace Assistant.ViewModel.Abstract.Documents.ContextActions
         {
             try
             {
-                var index = GetIndexFunc(documentItemEntity);
-
                 var documentNewState = await RequestDocumentStateAsync(documentItemEntity, type);
+
+                var index = GetIndexFunc(documentItemEntity);
 
                 await DocumentStateChangePostFunc(documentNewState, documentItemEntity, index);
             }

@@ -47,7 +47,7 @@ namespace Assistant.Droid.ViewHolders.OnlineOrders.Preview {
 			itemSet.Bind(_barcodeTitle)
 				.For(v => v.BindTextFormatted())
 				.To(vm => vm.BarcodeTitle)
-				.WithConversion<StringToSpannableStringConverter>(_documentNameSpan);
+				.WithConversion<StringToSpannableStringConverter>(new Java.Lang.Object[] { _documentNameSpan });
 			itemSet.Bind(_copyButton).For(v => v.BindClick()).To(vm => vm.CopyBarcodeTitleCommand);
 			itemSet.Bind(_barcodeImageView)
 				.For(v => v.BindBitmap())

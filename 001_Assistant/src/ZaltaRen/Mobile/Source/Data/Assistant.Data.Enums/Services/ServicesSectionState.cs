@@ -5,5 +5,6 @@ public enum ServicesSectionState
     Default,
     Enabled,
     Disabled,
-    Filled
+    // a section whose prerequisites (the chosen sale documents) are filled: it can be edited
+    Filled = Enabled
 }

@@ -72,45 +72,45 @@ public class EditClientFormActivity : AssistantBaseActivity<EditClientFormViewMo
 
         bindingSet.Bind(_bottomActionButton)
             .For(v => v.Text)
-            .ToLocalizationId(SR.SaveTitle);
+            .ToLocalizationId(nameof(SR.SaveTitle));
 
         bindingSet.Bind(_clientFormHeader.NameField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientName);
+            .ToLocalizationId(nameof(SR.DocumentClientName));
         bindingSet.Bind(_clientFormHeader.NameField.ValueTextView)
             .To(vm => vm.FullName);
 
         bindingSet.Bind(_clientFormHeader.PhoneField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientPhone);
+            .ToLocalizationId(nameof(SR.DocumentClientPhone));
         bindingSet.Bind(_clientFormHeader.PhoneField.ValueTextView)
             .To(vm => vm.Phone);
 
         bindingSet.Bind(_clientFormHeader.BirthDateField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientBirthDate);
+            .ToLocalizationId(nameof(SR.DocumentClientBirthDate));
         bindingSet.Bind(_clientFormHeader.BirthDateField.ValueTextView)
             .To(vm => vm.BirthDate);
 
         bindingSet.Bind(_clientFormHeader.EmailField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientEmail);
+            .ToLocalizationId(nameof(SR.DocumentClientEmail));
         bindingSet.Bind(_clientFormHeader.EmailField.ValueTextView)
             .To(vm => vm.Email);
 
         bindingSet.Bind(_clientFormHeader.GenderField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientGender);
+            .ToLocalizationId(nameof(SR.DocumentClientGender));
         bindingSet.Bind(_clientFormHeader.GenderField.ValueTextView)
             .To(vm => vm.Gender);
 
         bindingSet.Bind(_clientFormHeader.HasCarField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientHasCar);
+            .ToLocalizationId(nameof(SR.DocumentClientHasCar));
         bindingSet.Bind(_clientFormHeader.HasCarField.ValueTextView)
             .To(vm => vm.HasCar);
 
         bindingSet.Bind(_clientFormHeader.HasChildrenField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientHasChildren);
+            .ToLocalizationId(nameof(SR.DocumentClientHasChildren));
         bindingSet.Bind(_clientFormHeader.HasChildrenField.ValueTextView)
             .To(vm => vm.HasChildren);
 
         bindingSet.Bind(_clientFormHeader.ExpertField.TitleTextView)
-            .ToLocalizationId(SR.DocumentClientExpertName);
+            .ToLocalizationId(nameof(SR.DocumentClientExpertName));
         bindingSet.Bind(_clientFormHeader.ExpertField.ValueTextView)
             .To(vm => vm.Expert);
 

@@ -62,13 +62,13 @@ public class FindClientFormActivity : AssistantBaseActivity<FindClientFormViewMo
             .To(vm => vm.CloseCommand);
 
         bindingSet.Bind(_titleTextView)
-            .ToLocalizationId(SR.CrmFindClientForm);
+            .ToLocalizationId(nameof(SR.CrmFindClientForm));
 
         bindingSet.Bind(_descriptionTextView)
-            .ToLocalizationId(SR.CrmFindClientFormDescription);
+            .ToLocalizationId(nameof(SR.CrmFindClientFormDescription));
 
         bindingSet.Bind(_placeholderTextView)
-            .ToLocalizationId(SR.DocumentClientPhone);
+            .ToLocalizationId(nameof(SR.DocumentClientPhone));
 
         bindingSet.Bind(_phoneEditText)
             .To(vm => vm.PhoneNumber);
@@ -77,14 +77,14 @@ public class FindClientFormActivity : AssistantBaseActivity<FindClientFormViewMo
             .ByCombining(new MvxInvertedValueCombiner(), vm => vm.ProceedCommand.IsExecuting);
         bindingSet.Bind(_phoneEditText)
             .For(v => v.Hint)
-            .ToLocalizationId(SR.DocumentClientPhone);
+            .ToLocalizationId(nameof(SR.DocumentClientPhone));
 
         bindingSet.Bind(_findButton)
             .To(vm => vm.ProceedCommand)
             .OneWay();
         bindingSet.Bind(_findButton)
             .For(v => v.Text)
-            .ToLocalizationId(SR.SearchTitle);
+            .ToLocalizationId(nameof(SR.SearchTitle));
     }
 
     protected override void Dispose(bool disposing)

@@ -56,7 +56,7 @@ public class SelectClientLocationActivity : AssistantBaseActivity<SelectClientLo
             .To(vm => vm.CloseCommand);
 
         bindingSet.Bind(_titleTextView)
-            .ToLocalizationId(SR.CrmClientLocation);
+            .ToLocalizationId(nameof(SR.CrmClientLocation));
 
         bindingSet.Bind(_recyclerView
                 .BindItem<RecyclerViewBindableAdapter, ClientLocationItemViewModel, ClientLocationViewHolder>(BindingContext, Resource.Layout.item_clientform_location_select))
@@ -69,7 +69,7 @@ public class SelectClientLocationActivity : AssistantBaseActivity<SelectClientLo
 
         bindingSet.Bind(_emptyView)
             .For(v => v.Title)
-            .ToLocalizationId(SR.CrmClientLocationEmpty);
+            .ToLocalizationId(nameof(SR.CrmClientLocationEmpty));
 
         bindingSet.Bind(_emptyView)
             .For(v => v.BindVisible())
