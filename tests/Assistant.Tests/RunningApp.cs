@@ -14,8 +14,11 @@ public sealed class RunningApp : IDisposable
     private readonly string dataDir = Directory.CreateTempSubdirectory("assistant-app-").FullName;
     private readonly Process backend;
     private readonly int port;
+    private readonly System.Text.StringBuilder backendOutput = new();
 
-    public RunningApp()
+    /// <param name="showOnboarding">Remote Config's PROD_ShouldDisplayOnboarding.</param>
+    /// <param name="minMobileVersion">The backend's lowest accepted app version (its seed's settings.minMobileVersion).</param>
+    public RunningApp(bool showOnboarding = false, string? minMobileVersion = null)
     {
         using (var listener = new TcpListener(System.Net.IPAddress.Loopback, 0))
         {
@@ -23,21 +26,55 @@ public sealed class RunningApp : IDisposable
             port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
         }
 
-        backend = Start("Backend.dll", $"--urls http://127.0.0.1:{port}");
+        var seed = "";
+        if (minMobileVersion != null)
+        {
+            var json = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")))!;
+            json["settings"]!["minMobileVersion"] = minMobileVersion;
+            File.WriteAllText(seed = Path.Combine(dataDir, "seed.json"), json.ToJsonString());
+            seed = $" --seed \"{seed}\"";
+        }
+
+        backend = Start("Backend.dll", $"--urls http://127.0.0.1:{port}{seed}");
+        backend.OutputDataReceived += (_, e) => { lock (backendOutput) backendOutput.AppendLine(e.Data); };
+        backend.BeginOutputReadLine();
         File.WriteAllText(Path.Combine(dataDir, "settings.json"),
-            $$"""{ "PROD_baseUrl": "http://127.0.0.1:{{port}}", "PROD_DroidMinVersion": "1.0.0", "PROD_ShouldDisplayOnboarding": false }""");
+            $$"""{ "PROD_baseUrl": "http://127.0.0.1:{{port}}", "PROD_DroidMinVersion": "1.0.0", "PROD_ShouldDisplayOnboarding": {{(showOnboarding ? "true" : "false")}} }""");
         WaitForBackend();
     }
 
     /// <summary>Starts the app, types the lines, quits; answers what the phone showed.</summary>
-    public string Run(params string[] lines)
+    public string Run(params string[] lines) => Run((IEnumerable<string>)lines);
+
+    /// <summary>As <see cref="Run(string[])"/>, the lines typed one by one as they are made (a later one may wait for
+    /// what an earlier one caused, e.g. <see cref="WaitForBackendLine"/>).</summary>
+    public string Run(IEnumerable<string> lines)
     {
         using var app = Start("Assistant.Start.dll", "", ("ASSISTANT_DATA_DIR", dataDir), ("ASSISTANT_SETTINGS", Path.Combine(dataDir, "settings.json")));
-        app.StandardInput.Write(string.Join("\n", lines.Append("quit")) + "\n");
-        app.StandardInput.Close();
         var screen = app.StandardOutput.ReadToEndAsync();
+        foreach (var line in lines.Append("quit"))
+        {
+            app.StandardInput.Write(line + "\n");
+            app.StandardInput.Flush();
+        }
+        app.StandardInput.Close();
         Assert.True(app.WaitForExit(TimeSpan.FromSeconds(90)), "the app did not quit");
         return screen.Result;
+    }
+
+    /// <summary>The first line the backend printed (e.g. an SMS it sent) that matches the pattern, waiting for it.</summary>
+    public System.Text.RegularExpressions.Match WaitForBackendLine(string pattern)
+    {
+        var deadline = DateTime.UtcNow.AddSeconds(30);
+        while (true)
+        {
+            string output;
+            lock (backendOutput) output = backendOutput.ToString();
+            var match = System.Text.RegularExpressions.Regex.Match(output, pattern);
+            if (match.Success) return match;
+            if (DateTime.UtcNow > deadline) throw new TimeoutException($"the backend printed no line like '{pattern}'");
+            Thread.Sleep(100);
+        }
     }
 
     /// <summary>The lines that log the seeded user with all permissions in (+380501234567).</summary>

@@ -1,0 +1,134 @@
+using Assistant.Resources;
+using Xunit;
+
+namespace Assistant.Tests;
+
+// Jobs 26-32: transport (delivery) documents from the More tab, and the client (buyer) form. Expected values come from
+// the backend's seed: the customer +380661234500 (Гнатюк Ірина Миколаївна) has the rolled sale KV1-1 of 05.12.2026
+// weighing 4 kg, so its delivery to Київ costs 350 + 2.5 × 4 = 360 UAH; she has a client form, +380979876500 has none.
+public class TransportAndClientsTests
+{
+    // More > Transport services > pre-calculation: the customer by phone, her sale, the settlement; then the document's
+    // delivery address, date and time (then "tap saveButton" rolls it). The first transport document of a fresh backend gets id 8.
+    private static readonly string[] CreateTransportDocument =
+    {
+        "item tab_layout 4", "item recyclerView#3 0",
+        "type phone_number_edit_text 661234500", "item recyclerView 1", "long textView_documentName", "tap confirmButton", "answer 1",
+        "tap valueEditText", "type search_text Київ", "wait 2500", "item recycler_view 0",
+        "tap confirmButton", "tap categoryContainer#1",
+        "tap value_edit", "type search_text Хрещ", "wait 2500", "item recycler_view 0", "type value_edit#1 12", "tap saveButton", "wait 2500",
+    };
+
+    private const string Barcode = "1200100000008";
+
+    private static string Last(string screens, string activity) => screens[screens.LastIndexOf("== " + activity)..];
+
+    [Fact]
+    public void Job29_PreCalculatedDelivery_IsCreated_AndJob26_ListedAndUnrolledFromItsMenu()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(RunningApp.LogIn().Concat(CreateTransportDocument).Concat(new[]
+        {
+            "screen", "tap saveButton", "screen", "tap menuImageView", "item popup 4", "screen",
+        }).ToArray());
+
+        var preCalc = Last(screens, "TransportDocumentCreateActivity");
+        Assert.Contains("#customerNameTextView \"Гнатюк Ірина Миколаївна\"", preCalc);
+        Assert.Contains("#priceTextView \"360 ", preCalc);
+
+        var listed = screens[screens.IndexOf("#document_items_title_textview")..screens.LastIndexOf("#document_items_title_textview")];
+        Assert.Contains("#documentNameTextView \"ДОСТАВКА KV1-1 ВІД", listed);
+        Assert.Contains("#priceTextView \"360 ", listed);
+        Assert.Contains("#statusTextView \"Document state rolled\"", listed);
+        Assert.Contains("#statusTextView \"Document state created\"", screens[screens.LastIndexOf("#document_items_title_textview")..]);
+    }
+
+    [Fact]
+    public void Job27_TransportDocument_IsFoundByItsBarcode()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(RunningApp.LogIn().Concat(CreateTransportDocument).Concat(new[]
+        {
+            "tap saveButton", "tap document_items_search_button", $"scan {Barcode}", "screen",
+        }).ToArray());
+
+        var details = Last(screens, "TransportDocumentDetailsActivity");
+        Assert.Contains("#titleTextView \"ДОСТАВКА KV1-1 ВІД", details);
+        Assert.Contains("#tv_street \"Хрещатик\"", details);
+        Assert.Contains("#amountTextView \"360 ", details);
+    }
+
+    [Fact]
+    public void Job28_UnrolledTransportDocument_TakesTheCustomerAsReceiver()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(RunningApp.LogIn().Concat(CreateTransportDocument).Concat(new[]
+        {
+            "tap saveButton", "tap menuImageView", "item popup 4", "item recyclerView#4 0",
+            "tap actionImageView", "tap checkBox", "tap saveButton", "wait 2500", "screen",
+        }).ToArray());
+
+        var details = Last(screens, "TransportDocumentDetailsActivity");
+        var receiver = details[details.IndexOf("#tvTitle \"Client reciever\"")..];
+        Assert.Contains("#tvName \"Гнатюк Ірина Миколаївна\"", receiver);
+        Assert.Contains("#tvPhone0 \"380661234500\"", receiver);
+    }
+
+    [Fact]
+    public void Job30_ClientForm_IsOfferedForAnUnknownPhone_AndFoundForAKnownOne()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(RunningApp.LogIn().Concat(new[]
+        {
+            "item tab_layout 4", "item recyclerView#1 0", "type phoneEditText +380979876500", "tap findButton", "screen", "answer 2",
+            "item recyclerView#1 0", "type phoneEditText +380661234500", "tap findButton", "screen",
+        }).ToArray());
+
+        Assert.Contains(Strings.ClientFormNotFoundCanCreate, screens);
+        var form = Last(screens, "ClientInfoRootActivity");
+        Assert.Contains("MaterialButton \"Crm form\" [x]", form);
+        Assert.Contains("#valueTextView \"Гнатюк Ірина Миколаївна\"", form);
+        Assert.Contains("#fieldValueTextView \"Ремонт ванної\"", form);
+        Assert.Contains($"#fieldValueTextView \"{Strings.YesTitle}\"", form);
+    }
+
+    [Fact]
+    public void Job31_ClientCard_ShowsTheBonusCard_AndTheSalesToDeliver()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(RunningApp.LogIn().Concat(new[]
+        {
+            "item tab_layout 4", "item recyclerView#1 0", "type phoneEditText +380661234500", "tap findButton",
+            "item carouselTabsToggleGroup 0", "screen", "item carouselTabsToggleGroup 2", "screen",
+        }).ToArray());
+
+        var info = screens[..screens.LastIndexOf("== ClientInfoRootActivity")];
+        Assert.Contains("#textTextView \"7700123\"", info);
+        Assert.Contains("#textTextView \"Золота\"", info);
+        var documents = Last(screens, "ClientInfoRootActivity");
+        Assert.Contains("#textView_documentName \"ПРОДАЖ KV1-1 ВІД 05.12.2026\"", documents);
+    }
+
+    [Fact]
+    public void Job32_NewClientForm_IsSaved_AndFoundAfterwards()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(RunningApp.LogIn().Concat(new[]
+        {
+            "item tab_layout 4", "item recyclerView#1 0", "type phoneEditText +380979876500", "tap findButton", "answer 1",
+            "item tagsChipGroup 0", "tap formView", "type locationEditText Льв", "wait 2500", "item recyclerView 0", "tap doneButton",
+            "item recyclerView#1 0", "type phoneEditText +380979876500", "tap findButton", "screen",
+        }).ToArray());
+
+        var form = Last(screens, "ClientInfoRootActivity");
+        Assert.Contains("#valueTextView \"Ткаченко Сергій Андрійович\"", form);
+        Assert.Contains("#fieldValueTextView \"PRIVATE\"", form);
+        Assert.Contains("#fieldValueTextView \"Львів\"", form);
+    }
+}
