@@ -127,7 +127,7 @@ namespace Assistant.ViewModel.OnlineOrders.Preview.Refusing
             if (ProductEntity.ProvisionCancelTypeId > -1)
             {
                 var cancelType = CancelTypes.FirstOrDefault(kv => kv.Value.Id == ProductEntity.ProvisionCancelTypeId);
-                SelectedCancelTypeIndex = cancelType.Key;
+                if (cancelType.Value != null) SelectedCancelTypeIndex = cancelType.Key;
             }
         }
 
@@ -186,7 +186,7 @@ namespace Assistant.ViewModel.OnlineOrders.Preview.Refusing
 
         private bool CanRefuse()
         {
-            return SelectedCancelTypeIndex > 0;
+            return SelectedCancelTypeIndex > -1;
         }
 
         private Task ToggleCheckBoxAsync()

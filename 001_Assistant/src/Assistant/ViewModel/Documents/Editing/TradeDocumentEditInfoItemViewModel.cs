@@ -60,12 +60,13 @@ public class TradeDocumentEditInfoItemViewModel : MvxLocalizableItemViewModel
             _clientPhone = clientInfo.ClientPhone.ValueOfDefault(string.Empty).ToUntrimmedPhoneNumber();
         }
 
+        PaymentParts = new List<int>(AppHelper.GetPaymentParts());
+        FirstPaymentPart = PaymentParts.First();
+
         InitializeDocumentSpecificFields(documentEntity);
 
         NavigationManager = navigationManager;
         DocumentState = documentEntity.DocumentState;
-        PaymentParts = new List<int>(AppHelper.GetPaymentParts());
-        FirstPaymentPart = PaymentParts.First();
 
         if (documentEntity is OrderEntity orderEntity)
         {

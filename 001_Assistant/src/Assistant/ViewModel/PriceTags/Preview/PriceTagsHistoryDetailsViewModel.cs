@@ -62,6 +62,10 @@ namespace Assistant.ViewModel.PriceTags.Preview
             {
                 _priceLabelEntity = await _priceLabelsManager.GetDocumentAsync(DocumentId);
 
+                await RaisePropertyChanged(nameof(Title));
+                await RaisePropertyChanged(nameof(FullNumber));
+                await RaisePropertyChanged(nameof(CreatedAt));
+
                 var collection = new List<MvxItemViewModel>();
 
                 if (_priceLabelEntity.Items.IsNotEmpty())
