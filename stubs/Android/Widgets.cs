@@ -727,6 +727,40 @@ namespace Android.Widget
             else NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
         }
 
+        readonly Dictionary<string, View> _itemViews = new();
+
+        /// <summary>The layout pass: the adapter's views of the items stand as this list's children, as on Android, each
+        /// made anew from the one laid out before in its place (the convert view), so the screen and the user's taps and
+        /// typing reach the same views. Each item is keyed by its position ("g" and "g.c" in an expandable list); an item
+        /// the adapter fails to make stands with its error instead.</summary>
+        internal IReadOnlyList<(string Key, View View, string Error)> LayOutItems()
+        {
+            var laidOut = new List<(string Key, View View, string Error)>();
+            foreach (var (key, make) in ItemSlots())
+            {
+                try { laidOut.Add((key, make(_itemViews.GetValueOrDefault(key)), null)); }
+                catch (Exception e) { laidOut.Add((key, null, e.Message)); }
+            }
+            _itemViews.Clear();
+            foreach (var item in laidOut.Where(i => i.View != null)) _itemViews[item.Key] = item.View;
+            foreach (var child in Children.Where(c => !_itemViews.ContainsValue(c)).ToList()) RemoveView(child);
+            foreach (var view in _itemViews.Values.Where(v => v.Parent == null)) AddView(view);
+            return laidOut;
+        }
+
+        /// <summary>The key of an item view laid out in this list, else null.</summary>
+        internal string KeyOf(View itemView) => _itemViews.FirstOrDefault(i => i.Value == itemView).Key;
+
+        /// <summary>The items to lay out: their keys, and how each is made from the view laid out before in its place.</summary>
+        internal virtual IEnumerable<(string Key, Func<View, View> Make)> ItemSlots()
+        {
+            for (var i = 0; i < Count; i++)
+            {
+                var position = i;
+                yield return (position.ToString(), convertView => RawAdapter.GetView(position, convertView, this));
+            }
+        }
+
         public virtual bool PerformItemClick(View view, int position, long id)
         {
             var handled = false;
@@ -839,6 +873,23 @@ namespace Android.Widget
             _adapter?.OnGroupCollapsed(groupPosition);
             GroupCollapse?.Invoke(this, new GroupCollapseEventArgs(groupPosition));
             return true;
+        }
+
+        internal override IEnumerable<(string Key, Func<View, View> Make)> ItemSlots()
+        {
+            for (var g = 0; g < (_adapter?.GroupCount ?? 0); g++)
+            {
+                var group = g;
+                var expanded = IsGroupExpanded(group);
+                yield return (group.ToString(), convertView => _adapter.GetGroupView(group, expanded, convertView, this));
+                if (!expanded) continue;
+                var n = _adapter.GetChildrenCount(group);
+                for (var c = 0; c < n; c++)
+                {
+                    var child = c;
+                    yield return ($"{group}.{child}", convertView => _adapter.GetChildView(group, child, child == n - 1, convertView, this));
+                }
+            }
         }
 
         /// <summary>A tap on a group header: its click handlers, else expand/collapse.</summary>

@@ -95,7 +95,7 @@ public class EntryPointsTests
     }
 
     [Fact]
-    public void DeepLinks_OpenTheirPage_TheBareHostHome_AndOtherLinksTheBrowser()
+    public void DeepLinks_OpenTheirPage_TheBareHostHome_AndOtherHostsTheBrowser()
     {
         using var app = new RunningApp();
 
@@ -103,15 +103,18 @@ public class EntryPointsTests
         {
             "link https://assistant.example/goods/details?vendorCode=L-77001", "wait 3000", "screen",
             "link https://assistant.example/", "wait 3000", "screen",
-            "link https://example.com/page", "wait 500", "screen"
+            "link https://assistant.example/price.labels/details?id=6", "wait 3000", "screen",
+            "link https://other.example.net/sales/details?id=1", "wait 500", "screen"
         }).ToArray());
 
         var product = screens[screens.IndexOf("== ProductDetailsRootActivity")..];
         Assert.Contains("#vendorCode \"L-77001\"", product);
         var home = product[product.IndexOf("== TabsRootActivity")..];
         Assert.Contains("[0]* ", home);
+        Assert.Contains("#titleTextView \"ЦІННИКИ KV1-1 ВІД 09.12.2026\"", screens[screens.IndexOf("== PriceTagsHistoryDetailsActivity")..]);
         Assert.DoesNotContain("browser https://assistant.example", screens);
-        Assert.Contains("the app asked the phone: browser https://example.com/page", screens);
+        Assert.Contains("-- opened outside the app: android.intent.action.VIEW https://other.example.net/sales/details?id=1", screens);
+        Assert.DoesNotContain("== TradeDocumentDetailsActivity", screens);
     }
 
     [Fact]

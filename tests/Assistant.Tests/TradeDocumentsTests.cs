@@ -17,21 +17,34 @@ public class TradeDocumentsTests
     private static bool HasRow(string screen, string status, string name) =>
         Regex.IsMatch(screen, $"#statusTextView \"{Regex.Escape(status)}\"\\s+TextView #documentNameTextView \"{Regex.Escape(name)}");
 
+    // A product scanned, put in the cart, and the cart's checkout opened (from the Scanner tab).
+    private static readonly string[] ToCheckout =
+    {
+        "scan 4820000000011", "item recyclerView 0", "wait 1000", "tap toCartButton", "item tab_layout 1", "wait 1000",
+        "tap checkout_button", "wait 1000", "tap applyButton", "wait 1000",
+    };
+
+    // A sale, then (the tabs tapped by hand in between) an invoice: each checkout ends on the Docs tab.
     [Fact]
     public void Checkout_CreatesAnInvoiceForTheChosenAgent()
     {
         using var app = new RunningApp();
 
-        var screens = app.Run(Steps(
-            "scan 4820000000011", "item recyclerView 0", "wait 1000", "tap toCartButton", "item tab_layout 1", "wait 1000",
-            "tap checkout_button", "wait 1000", "tap applyButton", "wait 1000", "item documentTypesToggleGroup 2",
+        var screens = app.Run(Steps(ToCheckout.Concat(new[]
+        {
+            "type inputItemEditText Олег Бондар", "type inputItemEditText#1 501234567", "tap buyNowButton", "wait 1500", "item tab_layout 0",
+        }).Concat(ToCheckout).Concat(new[]
+        {
+            "item documentTypesToggleGroup 2",
             "tap inputItemEditText", "wait 1000", "type search_text Будм", "wait 1500", "item recyclerView 0", "wait 1000", "screen",
-            "tap buyNowButton", "wait 1000", "item tab_layout 2", "wait 1000", "screen"));
+            "tap buyNowButton", "wait 1500", "screen",
+        }).ToArray()));
 
         var checkout = Last(screens, "CartCheckoutActivity");
         Assert.Contains("\"31234567\"", checkout);
         Assert.Contains("Button #buyNowButton \"Checkout\"\n", checkout);
         var documents = Last(screens, "TabsRootActivity");
+        Assert.Contains("[2]* Docs", documents);
         Assert.True(HasRow(documents, Strings.DocumentStateRolledText, "РАХУНОК KV1-3 ВІД"), documents);
         Assert.Contains("#valueTextView \"2 399 ", documents);
     }
@@ -43,14 +56,14 @@ public class TradeDocumentsTests
 
         var screens = app.Run(Steps(
             "item tab_layout 2", "wait 1000", "tap document_items_filter_button", "wait 1000", "item expandableListView 1", "item expandableListView 1.2",
-            "tap applyButton", "wait 1000", "screen",
+            "item expandableListView 4", "type edtAmountFrom 1000", "type edtAmountTo 3000", "tap applyButton", "wait 1000", "screen",
             "tap document_items_sort_title_textview", "wait 1000", "item rgSortByItems 1", "item rgOrderItems 0", "back", "wait 1000", "screen"));
 
         var filtered = screens[screens.IndexOf("== TabsRootActivity")..screens.LastIndexOf("== TabsRootActivity")];
-        Assert.Contains("EndlessRecyclerView #recyclerView (3 items)", filtered);
+        Assert.Contains("EndlessRecyclerView #recyclerView (2 items)", filtered);
         Assert.DoesNotContain("ЗАМОВЛЕННЯ", filtered);
         var names = Regex.Matches(Last(screens, "TabsRootActivity"), "#documentNameTextView \"([^\"]*) ВІД").Select(m => m.Groups[1].Value);
-        Assert.Equal(new[] { "ПРОДАЖ KV1-2", "ПРОДАЖ KV1-1", "РАХУНОК KV1-1" }, names);
+        Assert.Equal(new[] { "ПРОДАЖ KV1-2", "ПРОДАЖ KV1-1" }, names);
     }
 
     [Fact]
@@ -91,13 +104,16 @@ public class TradeDocumentsTests
     {
         using var app = new RunningApp();
 
-        var screens = app.Run(Steps("item tab_layout 2", "wait 1000", "item recyclerView 3", "wait 1000", "screen"));
+        var screens = app.Run(Steps("item tab_layout 2", "wait 1000", "item recyclerView 3", "wait 1000", "screen",
+            "back", "wait 1000", "item recyclerView 1", "wait 1000", "screen"));
 
-        var details = Last(screens, "TradeDocumentDetailsActivity");
+        var details = screens[screens.IndexOf("== TradeDocumentDetailsActivity")..screens.LastIndexOf("== TradeDocumentDetailsActivity")];
         Assert.Contains("#titleTextView \"ПРОДАЖ KV1-1 ВІД 05.12.2026\"", details);
         Assert.Contains("#productBarcodeTextView \"D-12345\"", details);
         Assert.Contains("#productBarcodeTextView \"C-30025\"", details);
         Assert.Contains("#priceTextView \"2 623.75 ", details);
+        var order = Last(screens, "TradeDocumentDetailsActivity");
+        Assert.Contains("#first_payment_text_view \"50 %\"", order);
     }
 
     [Fact]

@@ -1,14 +1,16 @@
 // Stand-in for the Android platform: the phone itself. It runs the UI loop, starts activities the way the launcher
 // does, and plays the user: it reads typed lines and writes the screen as text (see Screen.cs). Commands:
 //   screen                         the screen (top activity, its fragments, snackbars, dialogs, menus, toasts)
-//   tap <id>[#n]  long <id>[#n]    tap / long-press the (n-th) visible view with that id name, or a menu item by id
+//   tap <id>[#n]  long <id>[#n]    tap / long-press the (n-th) visible view with that id name (list items' views too),
+//                                  or a menu item by id
 //   tap "<text>"                   tap the visible text with no id of its own (e.g. an item of a menu built in code)
 //   item <list> <i>[.<j>] [<id>]   tap item i (group.child of an expandable list) of a list, tabs, spinner, pager,
 //                                  toggle group; with <id>: the view of that id inside the item; "item popup <i>": a menu
 //   type <id> <text>  enter <id>   type into a field (or set a rating/seek bar) / press the keyboard's action key
 //   back | answer <n> [value]      the back key / press button n of the open dialog (value: a date prompt's date)
 //   scan <code>                    hold a code in front of the camera until a scanner reads it
-//   link <url> | push <url> [k=v]  open an https link / a push notification (the launcher activity with extras)
+//   link <url> | push <url> [k=v]  open an https link (the app's activity whose manifest filter takes it, else the
+//                                  browser) / a push notification (the launcher activity with extras)
 //   swipe <list> <i> left|right | pull <id> | scroll <list> <i> | home | open | wait <ms> | quit
 //   gps <latitude> <longitude>     where the device's location fix puts it (none until set)
 using System.Collections.Concurrent;
@@ -162,7 +164,7 @@ namespace Android.Device
                 case "back": Back(); break;
                 case "answer": Need(args, 1); Answer(int.Parse(args[0]), args.Length > 1 ? string.Join(' ', args.Skip(1)) : null); break;
                 case "scan": Need(args, 1); Scan(string.Join(' ', args)); break;
-                case "link": Need(args, 1); Launch(new Intent(Intent.ActionView, Android.Net.Uri.Parse(args[0])).AddCategory(Intent.CategoryBrowsable)); break;
+                case "link": Need(args, 1); Link(args[0]); break;
                 case "push": Need(args, 1); Push(args); break;
                 case "swipe": Need(args, 3); Swipe(args[0], int.Parse(args[1]), args[2]); break;
                 case "pull": Need(args, 1); Pull(Find(args[0])); break;
@@ -343,7 +345,7 @@ namespace Android.Device
             if (view is EditText) { view.RequestFocus(); view.PerformClick(); return; }
             if (view.PerformClick()) return;
             // a tap on a view without its own click handling reaches the list item or the clickable view around it
-            for (var p = view.Parent as View; p != null; p = p.Parent as View)
+            for (var p = view.Parent as View; p is not null and not AdapterView; p = p.Parent as View)
             {
                 if (p.Parent is AndroidX.RecyclerView.Widget.RecyclerView || p.HasClickHandlers) { p.PerformClick(); return; }
                 if (p.Parent is AdapterView list && Screen.ItemPosition(list, p) is { } pos) { list.PerformItemClick(p, pos, pos); return; }
@@ -440,17 +442,10 @@ namespace Android.Device
                 {
                     var adapter = elv.ExpandableListAdapter ?? throw new ArgumentException("the list has no adapter");
                     if (position < 0 || position >= adapter.GroupCount) throw new ArgumentException($"'{listSpec}' has groups 0..{adapter.GroupCount - 1}");
-                    if (dot < 0)
-                    {
-                        var gv = adapter.GetGroupView(position, elv.IsGroupExpanded(position), null, elv);
-                        if (childId != null) { Tap(FindIn(gv, childId), false); return; }
-                        elv.PerformGroupClick(gv, position);
-                        return;
-                    }
-                    var child = int.Parse(index[(dot + 1)..]);
-                    var cv = adapter.GetChildView(position, child, child == adapter.GetChildrenCount(position) - 1, null, elv);
-                    if (childId != null) { Tap(FindIn(cv, childId), false); return; }
-                    if (!elv.PerformChildClick(cv, position, child)) Tap(cv, false);
+                    var v = LaidOutItem(elv, index) ?? throw new ArgumentException($"'{listSpec}' shows no item {index} (group {position} is closed)");
+                    if (childId != null) { Tap(FindIn(v, childId), false); return; }
+                    if (dot < 0) elv.PerformGroupClick(v, position);
+                    else if (!elv.PerformChildClick(v, position, int.Parse(index[(dot + 1)..]))) Tap(v, false);
                     return;
                 }
                 case AbsSpinner spinner:
@@ -460,7 +455,7 @@ namespace Android.Device
                 case AdapterView av:
                 {
                     if (position < 0 || position >= av.Count) throw new ArgumentException($"'{listSpec}' has items 0..{av.Count - 1}");
-                    var v = av.RawAdapter.GetView(position, null, av);
+                    var v = LaidOutItem(av, index) ?? throw new ArgumentException($"item {index} of '{listSpec}' could not be shown");
                     if (childId != null) { Tap(FindIn(v, childId), false); return; }
                     av.PerformItemClick(v, position, av.RawAdapter.GetItemId(position));
                     return;
@@ -495,6 +490,8 @@ namespace Android.Device
                     throw new ArgumentException($"'{listSpec}' is not a list");
             }
         }
+
+        static View LaidOutItem(AdapterView list, string key) => list.LayOutItems().FirstOrDefault(i => i.Key == key).View;
 
         static View FindIn(View root, string id) =>
             Screen.Visible(root).FirstOrDefault(v => Screen.IdName(v) == id) ?? throw new ArgumentException($"no view '{id}' in that item");
@@ -546,6 +543,32 @@ namespace Android.Device
                 if (Xamarin.Google.MLKit.Vision.BarCode.BarcodeScanning.ReadCount > readBefore) return;
             }
             throw new ArgumentException(seen ? "the scanner didn't read the code" : "no camera is scanning on this screen");
+        }
+
+        /// <summary>A link opened on the phone goes, as Android resolves it, to the app's activity whose intent filter in
+        /// AndroidManifest.xml (beside res/) takes it: action VIEW, category BROWSABLE, the link's scheme and host; else to
+        /// the browser.</summary>
+        static void Link(string url)
+        {
+            var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)).AddCategory(Intent.CategoryBrowsable);
+            var manifest = Path.Combine(Application.ResourceDirectory, "..", "AndroidManifest.xml");
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            var activity = !File.Exists(manifest) ? null : System.Xml.Linq.XDocument.Load(manifest).Descendants("activity").FirstOrDefault(a =>
+                a.Elements("intent-filter").Any(filter =>
+                {
+                    bool Names(string element, string name) => filter.Elements(element).Any(e => (string)e.Attribute(android + "name") == name);
+                    bool Takes(string part, string value) => filter.Elements("data").Select(d => (string)d.Attribute(android + part)).Where(v => v != null)
+                        .DefaultIfEmpty(value).Any(v => string.Equals(v, value, StringComparison.OrdinalIgnoreCase));
+                    return Names("action", Intent.ActionView) && Names("category", Intent.CategoryBrowsable)
+                        && filter.Elements("data").Any() && Takes("scheme", intent.Data.Scheme) && Takes("host", intent.Data.Host);
+                }));
+            if (activity == null) { OpenExternal(intent); return; }
+            var name = (string)activity.Attribute(android + "name");
+            intent.Component = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(SafeTypes).FirstOrDefault(t =>
+                typeof(Activity).IsAssignableFrom(t) && (string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(t.GetCustomAttribute<Android.Runtime.RegisterAttribute>(false)?.Name.Replace('/', '.'), name, StringComparison.OrdinalIgnoreCase)))
+                ?? throw new ArgumentException($"the manifest names activity '{name}', which the app doesn't have");
+            Launch(intent);
         }
 
         static void Push(string[] args)

@@ -27,13 +27,19 @@ namespace Android.Device
             if (root == null || root.Visibility != ViewStates.Visible) yield break;
             yield return root;
             if (root is not ViewGroup g) yield break;
-            IEnumerable<View> children = root is AndroidX.ViewPager.Widget.ViewPager pager ? pager.CurrentPageViews : g.Children.ToList();
+            IEnumerable<View> children = root switch
+            {
+                AndroidX.ViewPager.Widget.ViewPager pager => pager.CurrentPageViews,
+                AdapterView list and not AbsSpinner => list.LayOutItems().Where(i => i.View != null).Select(i => i.View).ToList(),
+                _ => g.Children.ToList(),
+            };
             foreach (var c in children)
                 foreach (var v in Visible(c))
                     yield return v;
         }
 
-        public static int? ItemPosition(AdapterView list, View itemView) => null;
+        public static int? ItemPosition(AdapterView list, View itemView) =>
+            list is not ExpandableListView && int.TryParse(list.KeyOf(itemView), out var position) ? position : null;
 
         public static void Write(TextWriter w)
         {
@@ -120,13 +126,10 @@ namespace Android.Device
                     if (rv.Holders.Count > 0 && rv.Holders[^1].AdapterPosition < count - 1)
                         sb.Append(' ', childDepth * 2).AppendLine($"... {count - 1 - rv.Holders[^1].AdapterPosition} more (scroll {IdName(rv) ?? "<list>"} <i>)");
                     return;
-                case ExpandableListView elv:
-                    RenderExpandable(sb, elv, childDepth);
-                    return;
                 case AbsSpinner spinner:
                     return;
                 case AdapterView av:
-                    RenderAdapter(sb, av, childDepth);
+                    RenderItems(sb, av, childDepth);
                     return;
                 case Google.Android.Material.Tabs.TabLayout tabs:
                     foreach (var t in tabs.Tabs)
@@ -146,40 +149,19 @@ namespace Android.Device
                 sb.Append(' ', childDepth * 2).AppendLine("menu: " + string.Join(" | ", ((Menu)toolbar.Menu).Items.Where(i => i.IsVisible).Select(i => (IdName(i.ItemId) is { } id ? "#" + id + " " : "") + Clean(i.Title))));
         }
 
-        static void RenderAdapter(StringBuilder sb, AdapterView av, int depth)
+        /// <summary>A list's items as it lays them out: "[i]", or "[g]" and "[g.c]" under an open group of an expandable list.</summary>
+        static void RenderItems(StringBuilder sb, AdapterView av, int depth)
         {
-            var adapter = av.RawAdapter;
-            if (adapter == null) return;
-            for (var i = 0; i < Math.Min(adapter.Count, MaxListItems); i++)
+            var items = av.LayOutItems();
+            foreach (var (key, view, error) in items.Take(MaxListItems))
             {
-                sb.Append(' ', depth * 2).AppendLine($"[{i}]");
-                try { Render(sb, adapter.GetView(i, null, av), depth + 1); }
-                catch (Exception e) { sb.Append(' ', depth * 2 + 2).AppendLine("! " + e.Message); }
+                var d = depth + key.Count(c => c == '.');
+                var open = av is ExpandableListView elv && !key.Contains('.') && elv.IsGroupExpanded(int.Parse(key));
+                sb.Append(' ', d * 2).AppendLine($"[{key}]{(open ? " (open)" : "")}");
+                if (view != null) Render(sb, view, d + 1);
+                else sb.Append(' ', d * 2 + 2).AppendLine("! " + error);
             }
-            if (adapter.Count > MaxListItems) sb.Append(' ', depth * 2).AppendLine($"... {adapter.Count - MaxListItems} more");
-        }
-
-        static void RenderExpandable(StringBuilder sb, ExpandableListView elv, int depth)
-        {
-            var adapter = elv.ExpandableListAdapter;
-            if (adapter == null) return;
-            for (var g = 0; g < adapter.GroupCount; g++)
-            {
-                var expanded = elv.IsGroupExpanded(g);
-                sb.Append(' ', depth * 2).AppendLine($"[{g}]{(expanded ? " (open)" : "")}");
-                try
-                {
-                    Render(sb, adapter.GetGroupView(g, expanded, null, elv), depth + 1);
-                    if (!expanded) continue;
-                    var n = adapter.GetChildrenCount(g);
-                    for (var c = 0; c < n; c++)
-                    {
-                        sb.Append(' ', depth * 2 + 2).AppendLine($"[{g}.{c}]");
-                        Render(sb, adapter.GetChildView(g, c, c == n - 1, null, elv), depth + 2);
-                    }
-                }
-                catch (Exception e) { sb.Append(' ', depth * 2 + 2).AppendLine("! " + e.Message); }
-            }
+            if (items.Count > MaxListItems) sb.Append(' ', depth * 2).AppendLine($"... {items.Count - MaxListItems} more");
         }
 
         static string Describe(View v)

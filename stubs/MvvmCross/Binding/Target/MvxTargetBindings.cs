@@ -1,6 +1,8 @@
 // Stand-in for MvvmCross (MvvmCross.Binding, MvvmCross.Binding.Bindings.Target): binding modes and target bindings -
 // the view side of a binding: set a value on the view, report view changes (two-way). Generic fallbacks: a public
-// property set by reflection (two-way when the view has a "<Name>Changed" event) and an event that runs an ICommand.
+// property set by reflection (two-way when the view has a "<Name>Changed" event, or raises PropertyChanged for it) and
+// an event that runs an ICommand.
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -206,7 +208,8 @@ namespace MvvmCross.Binding.Bindings.Target
         protected void FireValueChanged(TValue value) => base.FireValueChanged(value);
     }
 
-    /// <summary>Sets a public property of the target by reflection; two-way when the target raises "&lt;Name&gt;Changed".</summary>
+    /// <summary>Sets a public property of the target by reflection; two-way when the target raises "&lt;Name&gt;Changed",
+    /// or else INotifyPropertyChanged.PropertyChanged for that property.</summary>
     public class MvxPropertyInfoTargetBinding : MvxConvertingTargetBinding
     {
         private readonly PropertyInfo targetPropertyInfo;
@@ -225,15 +228,31 @@ namespace MvvmCross.Binding.Bindings.Target
 
         public override Type TargetValueType => targetPropertyInfo.PropertyType;
 
-        public override MvxBindingMode DefaultMode => changeEvent != null && targetPropertyInfo.CanRead ? MvxBindingMode.TwoWay : MvxBindingMode.OneWay;
+        public override MvxBindingMode DefaultMode =>
+            (changeEvent != null || Target is INotifyPropertyChanged) && targetPropertyInfo.CanRead ? MvxBindingMode.TwoWay : MvxBindingMode.OneWay;
 
         public override void SubscribeToEvents()
         {
             var target = Target;
-            if (changeEvent == null || target == null || changeHandler != null)
+            if (target == null || changeHandler != null)
                 return;
-            changeHandler = MvxEventHandlers.Create(changeEvent.EventHandlerType!, this, nameof(OnTargetChanged));
-            changeEvent.AddEventHandler(target, changeHandler);
+            if (changeEvent != null)
+            {
+                changeHandler = MvxEventHandlers.Create(changeEvent.EventHandlerType!, this, nameof(OnTargetChanged));
+                changeEvent.AddEventHandler(target, changeHandler);
+            }
+            else if (target is INotifyPropertyChanged notifying)
+            {
+                PropertyChangedEventHandler handler = OnTargetPropertyChanged;
+                notifying.PropertyChanged += handler;
+                changeHandler = handler;
+            }
+        }
+
+        private void OnTargetPropertyChanged(object? sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == targetPropertyInfo.Name)
+                OnTargetChanged();
         }
 
         protected override void SetValueImpl(object target, object? value)
@@ -253,7 +272,12 @@ namespace MvvmCross.Binding.Bindings.Target
         protected override void Dispose(bool isDisposing)
         {
             if (isDisposing && changeHandler != null && Target != null)
-                changeEvent!.RemoveEventHandler(Target, changeHandler);
+            {
+                if (changeEvent != null)
+                    changeEvent.RemoveEventHandler(Target, changeHandler);
+                else
+                    ((INotifyPropertyChanged)Target).PropertyChanged -= (PropertyChangedEventHandler)changeHandler;
+            }
             changeHandler = null;
             base.Dispose(isDisposing);
         }
