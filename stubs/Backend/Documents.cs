@@ -71,6 +71,7 @@ public static class Documents
             {
                 ["id"] = s.NextId("documentLines"), ["quantity"] = quantity, ["rest"] = Assortment.Rest(s, id, marketId),
                 ["price"] = price, ["priceNds"] = price, ["lineTotal"] = price * quantity, ["lineTotalNds"] = price * quantity,
+                ["priceNew"] = price, ["lineTotalNew"] = price * quantity, // the names an invoice's lines are read by
                 ["discount"] = 0, ["discountAmount"] = 0, ["discountMax"] = 0, ["reserve"] = 0,
                 ["good"] = Assortment.GoodDto(good), ["ndsTypeId"] = good["trade"]?["ndsTypeId"], ["ndsValue"] = nds,
                 ["isForRequest"] = good["trade"]?["isForRequest"] ?? false,

@@ -248,11 +248,10 @@ app.MapPut("/api/portal/system/common/tokens/auth/password/change", async (HttpC
     var body = await Api.Body(c);
     var me = Api.Me(c);
     if ((string?)me["password"] != Api.Str(body, "oldPassword"))
-        return Api.Error(400, "BAD_REQUEST_ERROR", "Old password is wrong", new JObject { ["oldPassword"] = new JArray("Old password is wrong") });
+        return Api.PortalError(400, 10000, "app_err_default", "Old password is wrong");
     var newPassword = Api.Str(body, "newPassword") ?? "";
     if (newPassword.Length < 6 || newPassword != Api.Str(body, "confirmPassword"))
-        return Api.Error(400, "BAD_REQUEST_ERROR", "New password must be at least 6 characters and match its confirmation",
-            new JObject { ["newPassword"] = new JArray("New password must be at least 6 characters and match its confirmation") });
+        return Api.PortalError(400, 10000, "app_err_default", "New password must be at least 6 characters and match its confirmation");
     me["password"] = newPassword;
     return Results.Ok();
 });

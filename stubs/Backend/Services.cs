@@ -201,7 +201,6 @@ public static class Services
             {
                 case InProgress when current == New && (allowed.Contains(TakeTask) && employeeId == (long)me["id"]! || allowed.Contains(AssignEmployee)):
                 case InProgress when current == InProgress && allowed.Contains(ChangeEmployee):
-                case InProgress when current == CompletedNotPassed && allowed.Contains(TurnToWork):
                     if (s.Find("employees", employeeId) == null) return Api.Error(400, "BAD_REQUEST_ERROR", $"Employee {employeeId} was not found");
                     o["acceptedEmployeeId"] = employeeId;
                     o["dateOfAcception"] = now;
@@ -209,8 +208,11 @@ public static class Services
                     o["dateOfClosing"] = null;
                     break;
                 case New when current == InProgress && allowed.Contains(CancelProcessing):
+                case New when current == CompletedNotPassed && allowed.Contains(TurnToWork):
                     o["acceptedEmployeeId"] = null;
                     o["dateOfAcception"] = null;
+                    o["closedEmployeeId"] = null;
+                    o["dateOfClosing"] = null;
                     if ((bool?)Api.Get(body, "clearGoodsSelection") == true)
                         foreach (var i in o["items"]!.OfType<JObject>()) { i["acceptedQuantity"] = 0; i["refusedQuantity"] = 0; }
                     break;
@@ -298,8 +300,9 @@ public static class Crm
                 // the app reads a yes/no answer as "1" or "0"
                 return (v.Type == JTokenType.Boolean ? (bool)v : v.ToString() == "1") ? "1" : "0";
             case "Company":
-                return s.A("agents").OfType<JObject>().FirstOrDefault(x => (long)x["id"]! == (long)v) is { } a
-                    ? new JObject { ["id"] = a["id"], ["label"] = a["title"], ["name"] = a["edrpou"] } : null;
+                // the app keeps a company by its EDRPOU, and shows the value's text
+                return s.A("agents").OfType<JObject>().FirstOrDefault(x => (string?)x["edrpou"] == v.ToString()) is { } a
+                    ? new JObject { ["id"] = v, ["label"] = a["title"], ["name"] = a["title"] } : null;
             default:
                 return v.DeepClone();
         }
@@ -370,6 +373,8 @@ public static class Crm
             {
                 var def = FieldDef(s, p.Name);
                 if (def == null) return Fail($"Невідоме поле {p.Name}");
+                // the app sends -1 for a company field left empty
+                if ((string?)def["type"] == "Company" && p.Value.Type != JTokenType.Null && (long)p.Value == -1) p.Value = 0;
                 if ((string?)def["type"] is "Enumeration" or "Location" or "Company" && p.Value.Type != JTokenType.Null && (long)p.Value != 0 && Shown(s, def, p.Value) == null)
                     return Fail($"Невірне значення поля «{def["label"]}»");
                 answers[p.Name] = p.Value.DeepClone();

@@ -281,7 +281,8 @@ public static class Transport
         app.MapGet("/api/v1/documents/services/delivery/pre-cost", (HttpContext c) =>
         {
             var parameters = new JObject();
-            foreach (var (k, v) in c.Request.Query.Where(x => x.Key != "DocIds")) parameters[k] = v.ToString();
+            // a parameter the app sends twice (servicePaymentTypeId) counts once
+            foreach (var (k, v) in c.Request.Query.Where(x => x.Key != "DocIds")) parameters[k] = v.FirstOrDefault();
             if (Validate(s, parameters, "PreCalc") is { } error) return error;
             var docs = SaleDocs(s, c.Request.Query["DocIds"].Select(long.Parse));
             if (docs.Count == 0) return Api.Error(400, "ALL_GOODS_WITHOUT_WDC", "No documents with goods to deliver");
@@ -350,7 +351,11 @@ public static class Transport
             parameters.Remove("docName");
             doc["parameters"] = parameters;
             doc["goods"] = goods.DeepClone();
-            doc["wdcs"] = Api.Get(body, "wdcs")?.DeepClone() ?? new JArray();
+            // the request carries only the WDCs it changes (those of goods without them); the others stay
+            var wdcs = Api.Get(body, "wdcs") as JArray ?? new JArray();
+            var sent = wdcs.Select(w => (long?)Api.Get((JObject)w, "serviceGoodDimensionId")).ToHashSet();
+            doc["wdcs"] = new JArray((doc["wdcs"] as JArray ?? new JArray()).Where(w => !sent.Contains((long?)Api.Get((JObject)w, "serviceGoodDimensionId")))
+                .Concat(wdcs).Select(w => w.DeepClone()));
             doc["saleDocuments"] = new JArray(saleDocs.Select(x => new JObject { ["id"] = x["id"] }));
             doc["deliveryDocuments"] = new JArray(saleDocs.Select((x, i) => new JObject
             {

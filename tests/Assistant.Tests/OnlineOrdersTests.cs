@@ -7,7 +7,7 @@ using Strings = Assistant.Resources.Strings;
 namespace Assistant.Tests;
 
 // Jobs 21-25: the Online orders tab of the seeded user with all permissions in market 1 (seed.json: order 560001 new,
-// 560002 in work by Коваленко, 560003 completed).
+// 560002 in work by Коваленко, 560003 completed, 560005 completed but not passed).
 public class OnlineOrdersTests
 {
     static string From(string screens, string start) => screens[screens.LastIndexOf(start, StringComparison.Ordinal)..];
@@ -27,7 +27,7 @@ public class OnlineOrdersTests
         }).ToArray());
 
         var categories = screens[screens.IndexOf("#documentsCountTextView", StringComparison.Ordinal)..];
-        Assert.Contains("#documentsCountTextView \"3\"", categories);
+        Assert.Contains("#documentsCountTextView \"4\"", categories);
         Assert.Contains("#textView_CategoryCount \"1\"", categories);
 
         var list = screens[screens.IndexOf("#document_items_title_textview", StringComparison.Ordinal)..screens.IndexOf("-- dialog OnlineOrderFilteringDialogFragment", StringComparison.Ordinal)];
@@ -45,7 +45,8 @@ public class OnlineOrdersTests
         Assert.Contains("EndlessRecyclerView #recyclerView (0 items)", filtered);
     }
 
-    // Job 22: take a new order into work, then cancel its processing with the confirmation dialog.
+    // Job 22: take a new order into work, then cancel its processing with the confirmation dialog; an order completed
+    // but not passed (560005) is turned back to work, a new order again.
     [Fact]
     public void NewOrder_TakenIntoWork_ThenItsProcessingCancelled()
     {
@@ -56,6 +57,8 @@ public class OnlineOrdersTests
             "item tab_layout 3", "item recyclerView 0", "item recyclerView 0 menuImageView", "screen",
             "item popup 0", "wait 500", "item onlineOrdersTypeToggleGroup 0", "item recyclerView 1", "screen",
             "item recyclerView 1 menuImageView", "item popup 3", "screen", "tap mainButton", "wait 500", "screen",
+            "item onlineOrdersTypeToggleGroup 0", "item recyclerView 3", "item recyclerView 0", "tap primaryActionButton", "answer 2",
+            "wait 1000", "type commentEditText Клієнт передумав", "tap saveButton", "wait 1500", "screen",
         }).ToArray());
 
         Assert.Contains("-- popup menu", screens);
@@ -70,9 +73,13 @@ public class OnlineOrdersTests
         var confirm = From(screens, "-- dialog ConfirmOrderProcessingCancellationDialog");
         Assert.Contains(Strings.OnlineOrderCancelProcessing, confirm);
 
-        var cancelled = From(screens, "== TabsRootActivity");
+        var cancelled = From(screens[..screens.LastIndexOf("== OnlineOrderDocumentDetailsActivity", StringComparison.Ordinal)], "== TabsRootActivity");
         Assert.Contains("EndlessRecyclerView #recyclerView (1 items)", cancelled);
         Assert.DoesNotContain("560001", cancelled);
+
+        var turnedToWork = From(screens, "== OnlineOrderDocumentDetailsActivity");
+        Assert.Contains("#titleTextView \"ІНТЕРНЕТ-ЗАМОВЛЕННЯ 560005\"", turnedToWork);
+        Assert.Contains($"#primaryActionButton \"{OnlineOrderRequestQuickActions.TakeTask.GetDescription()}\"", turnedToWork);
     }
 
     // Job 23 (and 24, which it opens): an order found by the barcode the scanner reads.
@@ -113,7 +120,7 @@ public class OnlineOrdersTests
         Assert.Contains($"#primaryActionButton \"{OnlineOrderRequestQuickActions.Complete.GetDescription()}\" (disabled)", details);
     }
 
-    // Job 25: one good gathered by scanning it, the other refused with a reason; then the order can be completed.
+    // Job 25: one good gathered by scanning it, the other refused with the first reason; then the order can be completed.
     [Fact]
     public void Goods_GatheredByScanAndRefused_LetTheOrderComplete()
     {
@@ -124,12 +131,12 @@ public class OnlineOrdersTests
             "item tab_layout 3", "item recyclerView 1", "item recyclerView 0",
             "item recyclerView 3 scanImageButton", "scan 4820000000042", "wait 1000", "scan 4820000000042", "wait 1000",
             "scan 4820000000042", "wait 1000", "answer 1", "wait 500",
-            "item recyclerView 2 scanImageButton", "tap enterManuallyButton", "tap button_refuse", "item refuse_chipgroup 1", "screen",
+            "item recyclerView 2 scanImageButton", "tap enterManuallyButton", "tap button_refuse", "item refuse_chipgroup 0", "screen",
             "tap refuse_material_button", "wait 500", "screen", "tap primaryActionButton", "wait 500", "screen",
         }).ToArray());
 
         var refuse = From(screens, "== CreateOnlineOrderProductRefuseActivity");
-        Assert.Contains("Chip [x] \"Пошкоджений товар\"", refuse);
+        Assert.Contains("Chip [x] \"Немає в наявності\"", refuse);
 
         var gathered = screens[screens.LastIndexOf("== OnlineOrderDocumentDetailsActivity", screens.LastIndexOf("== OnlineOrderDocumentDetailsActivity", StringComparison.Ordinal) - 1, StringComparison.Ordinal)..screens.LastIndexOf("== OnlineOrderDocumentDetailsActivity", StringComparison.Ordinal)];
         Assert.Contains($"#collectTextView \"{OnlineOrderProductItemStatus.Collected.GetDescription()}\"", gathered);

@@ -144,7 +144,7 @@ public class PriceTagsAndMoreTests
         return code.ToString("D6");
     }
 
-    // Job 37: a new password is saved, the app returns to Login, and the new password signs in.
+    // Job 37: a wrong old password is refused; a new password is saved, the app returns to Login, and the new password signs in.
     [Fact]
     public void ChangedPassword_LeadsToLogin_AndSignsIn()
     {
@@ -153,10 +153,11 @@ public class PriceTagsAndMoreTests
         var screens = app.Run(LogIn().Concat(new[]
         {
             "item tab_layout 4", "item more_recyclerView 0 btnAdditionalOptions", $"tap \"{Strings.MoreChangePassword}\"",
-            "type oldPasswordEditText Assist2026", "type newPasswordEditText New-Pass2027", "type confirmPasswordEditText New-Pass2027",
-            "tap saveButton", "screen", "answer 1", "screen",
+            "type oldPasswordEditText Wrong2026", "type newPasswordEditText New-Pass2027", "type confirmPasswordEditText New-Pass2027",
+            "tap saveButton", "screen", "answer 1", "type oldPasswordEditText Assist2026", "tap saveButton", "screen", "answer 1", "screen",
         }).Concat(RunningApp.LogIn(password: "New-Pass2027")).Append("wait 1500").Append("screen").ToArray());
 
+        Assert.Contains(Strings.ChangePasswordInvalidOldPasswordMessage, screens);
         Assert.Contains(Strings.ChangePasswordSuccess, screens);
         Assert.Contains("== LoginActivity", screens);
         Assert.StartsWith("== TabsRootActivity", After(screens, "== "));

@@ -61,7 +61,7 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job28_UnrolledTransportDocument_TakesTheCustomerAsReceiver()
+    public void Job28_UnrolledTransportDocument_TakesTheCustomerAsReceiver_AndKeepsItsWdc()
     {
         using var app = new RunningApp();
 
@@ -75,6 +75,8 @@ public class TransportAndClientsTests
         var receiver = details[details.IndexOf("#tvTitle \"Client reciever\"")..];
         Assert.Contains("#tvName \"Гнатюк Ірина Миколаївна\"", receiver);
         Assert.Contains("#tvPhone0 \"380661234500\"", receiver);
+        // the edit sends no WDC (none is missing), so the server keeps the document's and rolls it again
+        Assert.Contains($"#document_payment_status_text_view \"{Strings.DocumentStateRolledText}\"", details);
     }
 
     [Fact]
@@ -115,20 +117,30 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job32_NewClientForm_IsSaved_AndFoundAfterwards()
+    public void Job32_NewClientForm_IsSavedWithItsCompany_AndAFormWithoutOneIsEdited()
     {
         using var app = new RunningApp();
 
         var screens = app.Run(RunningApp.LogIn().Concat(new[]
         {
             "item tab_layout 4", "item recyclerView#1 0", "type phoneEditText +380979876500", "tap findButton", "answer 1",
-            "item tagsChipGroup 0", "tap formView", "type locationEditText Льв", "wait 2500", "item recyclerView 0", "tap doneButton",
-            "item recyclerView#1 0", "type phoneEditText +380979876500", "tap findButton", "screen",
+            "item tagsChipGroup 0", "screen", "item tagsChipGroup 2", "tap formView", "type locationEditText Льв", "wait 2500", "item recyclerView 0",
+            "tap client_form_field_view", "type search_text Будм", "wait 1500", "item recyclerView 0", "wait 1000", "tap doneButton",
+            "item recyclerView#1 0", "type phoneEditText +380979876500", "tap findButton", "screen", "back",
+            "item recyclerView#1 0", "type phoneEditText +380661234500", "tap findButton", "wait 1000", "tap doneActionButton", "wait 1000",
+            "type fieldEditText Ремонт кухні", "tap doneButton", "wait 1000", "screen",
         }).ToArray());
 
-        var form = Last(screens, "ClientInfoRootActivity");
+        // the company field shows only for the client type its condition names
+        var privateClient = screens[screens.IndexOf("== EditClientFormActivity")..screens.IndexOf("== ClientInfoRootActivity")];
+        Assert.Contains("Chip [x] \"Приватна особа\"", privateClient);
+        Assert.DoesNotContain("#titleTextView \"Компанія\"", privateClient);
+        var form = screens[screens.IndexOf("== ClientInfoRootActivity")..screens.LastIndexOf("== ClientInfoRootActivity")];
         Assert.Contains("#valueTextView \"Ткаченко Сергій Андрійович\"", form);
-        Assert.Contains("#fieldValueTextView \"PRIVATE\"", form);
+        Assert.Contains("#fieldValueTextView \"Компанія\"", form);
+        Assert.Contains("#fieldValueTextView \"ТОВ 'Будмайстер'\"", form);
         Assert.Contains("#fieldValueTextView \"Львів\"", form);
+        // a form with no company is edited and saved
+        Assert.Contains("#fieldValueTextView \"Ремонт кухні\"", Last(screens, "ClientInfoRootActivity"));
     }
 }
