@@ -317,7 +317,7 @@ public class TransportDocumentDetailsViewModel : BaseServiceDocumentsViewModel<D
             ViewModelState = ViewModelState.Normal;
         }
 
-        return true;
+        return false;
     }
 
     private void AddRequiredUpdateParameters(List<KeyValuePair<string, object?>> parameters)
