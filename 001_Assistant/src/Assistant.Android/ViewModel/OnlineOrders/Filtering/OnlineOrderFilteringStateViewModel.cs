@@ -12,6 +12,7 @@ public class OnlineOrderFilteringStateViewModel : FilteringStateBaseViewModel
     public OnlineOrderFilteringStateViewModel()
     {
         PinnedFilters = Array.Empty<PinnedFilterEntity>();
+        AppliedFilters = new List<FilterPropertyEntity>();
         States = Enumerable.Empty<DocumentCompositeState>().ToList();
         Types = Enumerable.Empty<DocumentType>().ToList();
     }
@@ -26,7 +27,7 @@ public class OnlineOrderFilteringStateViewModel : FilteringStateBaseViewModel
         Types = Enumerable.Empty<DocumentType>().ToList();
     }
 
-    public IList<FilterPropertyEntity> AppliedFilters { get; }
+    public IList<FilterPropertyEntity> AppliedFilters { get; private set; }
 
     public OnlineOrderFiltersEntity OnlineOrderFilters { get; }
 
@@ -42,7 +43,9 @@ public class OnlineOrderFilteringStateViewModel : FilteringStateBaseViewModel
 
     public OnlineOrderFilteringStateViewModel DeepCopy()
     {
-        return (OnlineOrderFilteringStateViewModel)MemberwiseClone();
+        var copy = (OnlineOrderFilteringStateViewModel)MemberwiseClone();
+        copy.AppliedFilters = new List<FilterPropertyEntity>(AppliedFilters);
+        return copy;
     }
 
     protected override bool IsEquals(FilteringStateBaseViewModel other)
@@ -61,7 +64,7 @@ public class OnlineOrderFilteringStateViewModel : FilteringStateBaseViewModel
 
     private bool IsDateApplied()
     {
-        if (OnlineOrderFilters.Filters.FirstOrDefault(v => v.ValueType == FilterValueType.Date) is not RangeFilterItemEntity<
+        if (OnlineOrderFilters?.Filters?.FirstOrDefault(v => v.ValueType == FilterValueType.Date) is not RangeFilterItemEntity<
                 DateTime, TimeSpan> onlineOrderDateRange)
             return false;
 
