@@ -65,6 +65,7 @@ namespace Assistant.Data.Entities.Documents.Online
             OutstandedTimeCurrent = details.OutstandedTimeCurrent;
             OutstandedTimeMax = details.OutstandedTimeMax;
             SubDepartments = details.SubDepartments;
+            DocumentState = details.DocumentState;
 
             var primaryAction = details.DocumentState.QuickActions.FirstOrDefault();
             if (primaryAction != null)
