@@ -53,7 +53,7 @@ namespace Assistant.Data.Entities.Documents.Services
             DocumentState = documentState;
             IsOnline = isOnline;
 
-            TotalPrice = (decimal)payment.Cost - (decimal)(payment.Cost * 0.2);
+            TotalPrice = (decimal)payment.Cost / 1.2m;
             TotalPriceWithNds = (decimal)payment.Cost;
         }
 
