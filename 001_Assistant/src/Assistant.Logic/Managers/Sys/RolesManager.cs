@@ -23,6 +23,7 @@ public class RolesManager : IRolesManager
 
         foreach (var roleDto in result.AllRoles)
         {
+            permissions = UserAccessPermission.None;
             foreach (var permissionDto in roleDto.Permissions)
             {
                 switch (permissionDto.Name)
