@@ -153,18 +153,19 @@ namespace Assistant.Facades
 			}
 			else
 			{
-				var updatedProductId = updatedPriceTagEntities.First().ProductId;
+				var updatedProductIds = updatedPriceTagEntities.Select(entity => entity.ProductId).ToList();
 
 				// Cannot use backing field in linq expression
-				var priceTagFormats = await _databaseContext.Connection.TableToListAsync<MutablePriceTagFormat>(tag => tag.ProductId == updatedProductId);
-				var mutableFormatsToDelete = priceTagFormats.Select(format => format.Freeze()).ToList();
+				var priceTagFormats = await _databaseContext.Connection.TableToListAsync<MutablePriceTagFormat>();
+				var mutableFormatsToDelete = priceTagFormats.Where(format => updatedProductIds.Contains(format.ProductId))
+																	.Select(format => format.Freeze()).ToList();
 
 				realmFunction = () =>
 				{
 					foreach (var deleteFormat in mutableFormatsToDelete)
 						_databaseContext.Connection.DeleteAsync(deleteFormat);
 				};
-				descriptionEntry = $"Deleting price tag formats with ProductId {updatedProductId}";
+				descriptionEntry = $"Deleting price tag formats with ProductId {string.Join(", ", updatedProductIds)}";
 			}
 
 			await _databaseContext.Connection.RunQueriesInTransactionSafelyAsync(realmFunction, descriptionEntry);
