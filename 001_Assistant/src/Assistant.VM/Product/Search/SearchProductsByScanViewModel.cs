@@ -53,6 +53,8 @@ namespace Assistant.ViewModel.Product.Search
         private string _enterCodeManuallyString = Strings.EnterManuallyText;
         private bool _isProductCodeEnteredManually;
         private ProductDetailsInfo _productDetailsInfo;
+        private readonly List<KeyValuePair<string, ScanHistoryItemViewModel>> _tempHistoryItems =
+            new List<KeyValuePair<string, ScanHistoryItemViewModel>>();
 
         /// <summary>
         /// Создать экземпляр <see cref="SearchProductsByScanViewModel"/>
@@ -202,6 +204,24 @@ namespace Assistant.ViewModel.Product.Search
         {
             var tempScanHistoryItemViewModel = new LoadingScanHistoryItemViewModel(LocalizationFacade, productCode);
             ItemsCollection.Insert(0, tempScanHistoryItemViewModel);
+            _tempHistoryItems.Add(new KeyValuePair<string, ScanHistoryItemViewModel>(productCode, tempScanHistoryItemViewModel));
+        }
+
+        private void RemoveTempHistoryItem(string productCode)
+        {
+            var tempIndex = _tempHistoryItems.FindIndex(item => item.Key == productCode);
+            if (tempIndex < 0)
+            {
+                return;
+            }
+
+            var itemIndex = ItemsCollection.IndexOf(_tempHistoryItems[tempIndex].Value);
+            if (itemIndex >= 0)
+            {
+                ItemsCollection.RemoveAt(itemIndex);
+            }
+
+            _tempHistoryItems.RemoveAt(tempIndex);
         }
 
         private async Task ScanProductSafeAsync(string productCode)
@@ -221,7 +241,7 @@ namespace Assistant.ViewModel.Product.Search
                     historyProductEntity,
                     _productDetailsInfo?.CanAddToCart == true);
 
-                ItemsCollection.RemoveAt(0);
+                RemoveTempHistoryItem(productCode);
 
                 if (scanHistoryItemViewModel.Price > 0)
                 {
@@ -236,7 +256,7 @@ namespace Assistant.ViewModel.Product.Search
             }
             catch (ProductNotFoundException)
             {
-                ItemsCollection.RemoveAt(0);
+                RemoveTempHistoryItem(productCode);
                 await _dialog.ShowAsync(
                     Strings.Ops,
                     Strings.ProductNotFound,
@@ -244,7 +264,7 @@ namespace Assistant.ViewModel.Product.Search
             }
             catch (ProductIsAutException)
             {
-                ItemsCollection.RemoveAt(0);
+                RemoveTempHistoryItem(productCode);
                 await _dialog.ShowAsync(
                     Strings.Ops,
                     Strings.ProductScanIsAutWarningText,
@@ -252,7 +272,7 @@ namespace Assistant.ViewModel.Product.Search
             }
             catch (Exception)
             {
-                ItemsCollection.RemoveAt(0);
+                RemoveTempHistoryItem(productCode);
                 throw;
             }
         }
