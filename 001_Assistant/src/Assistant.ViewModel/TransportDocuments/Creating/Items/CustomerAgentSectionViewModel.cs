@@ -69,7 +69,7 @@ public class CustomerAgentSectionViewModel : MvxLocalizableItemViewModel
         get => _enteredPhoneNumber;
         set
         {
-            if (value.Length > 9 && _countryCodeRemoveRegex.IsMatch(value))
+            if (value?.Length > 9 && _countryCodeRemoveRegex.IsMatch(value))
             {
                 value = _countryCodeRemoveRegex.Replace(value, string.Empty, 1);
             }
