@@ -160,8 +160,8 @@ public class MutableProductEntity : MvxNotifyPropertyChanged, IMutableProductEnt
             return quantity > 0
                 ? quantity.TruncateIfInteger(Product.UnitEntity.IsInteger)
                 : _minQuantityStep == 0
-                    ? _minQuantityStep
-                    : 1;
+                    ? 1
+                    : _minQuantityStep;
 
         if (quantity < _minQuantityStep)
             return _minQuantityStep.Round(8).TruncateIfInteger(Product.UnitEntity.IsInteger);
