@@ -7,11 +7,11 @@ namespace Assistant.Wrappers
 {
 	public static class SafeExecutionWrapper
 	{
-		public static Task WrapAsync(Func<Task> wrappingFunc)
+		public static async Task WrapAsync(Func<Task> wrappingFunc)
 		{
 			try
 			{
-				return wrappingFunc();
+				await wrappingFunc();
 			}
 			catch (HandledException ex)
 			{
@@ -22,14 +22,14 @@ namespace Assistant.Wrappers
 				ex.Handle();
 			}
 
-			return Task.CompletedTask;
+			return;
 		}
 
-		public static Task<TResult> WrapAsync<TResult>(Func<Task<TResult>> wrappingFunc)
+		public static async Task<TResult> WrapAsync<TResult>(Func<Task<TResult>> wrappingFunc)
 		{
 			try
 			{
-				return wrappingFunc();
+				return await wrappingFunc();
 			}
 			catch (HandledException ex)
 			{
@@ -40,7 +40,7 @@ namespace Assistant.Wrappers
 				ex.Handle();
 			}
 
-			return Task.FromResult<TResult>(default(TResult));
+			return default(TResult);
 		}
 
 		public static void Wrap(Action action)
