@@ -22,6 +22,7 @@ public class MutablePriceTagFormatEntity(long? id, long productId, long? formatT
         if (result >= 0)
         {
             Quantity = result;
+            RaisePropertyChanged(nameof(Quantity));
         }
     }
 }
