@@ -90,17 +90,19 @@ public class CartSyncFacade : ICartSyncFacade, IRemovableItemsFacade
 			}
 			else
 			{
-				await RemoveProductFromDbAsync(itemToDelete.ProductId);
+				await RemoveProductFromDbAsync(itemToDelete.ProductId, itemToDelete.BarCode);
 				onItemRemoved();
 			}
 		}
 	}
 	
-	private async Task RemoveProductFromDbAsync(long productId)
+	private Task RemoveProductFromDbAsync(long productId) => RemoveProductFromDbAsync(productId, null);
+
+	private async Task RemoveProductFromDbAsync(long productId, string barCode)
 	{
 		var products = await _databaseContext.Connection.TableToListAsync<MutableProduct>();
 		var units = await _databaseContext.Connection.TableToListAsync<ProductUnit>();
-		var productToDelete = products.First(p => p.ProductId == productId);
+		var productToDelete = products.First(p => p.ProductId == productId && (barCode == null || p.BarCode == barCode));
 		var unitToDelete = units.First(u => u.Id == productToDelete.UnitId);
 		await _databaseContext.Connection.RunQueriesInTransactionSafelyAsync(() =>
 		{
