@@ -106,7 +106,7 @@ namespace Assistant.ViewModel.Cart.CartItem
 
         private void UpdateQuantity(decimal quantityToSet)
         {
-            var newQuantity = decimal.Round(Quantity ?? 1M) != quantityToSet
+            var newQuantity = (Quantity ?? 1M) != quantityToSet
                 ? quantityToSet
                 : Quantity;
 
