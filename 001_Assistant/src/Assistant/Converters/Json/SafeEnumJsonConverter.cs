@@ -36,7 +36,7 @@ namespace Assistant.Converters.Json
 				}
 			}
 
-			return (Enum.TryParse(stringValue, true, out T result)) ? result : _defaultValue;
+			return (Enum.TryParse(stringValue, true, out T result) && Enum.IsDefined(typeof(T), result)) ? result : _defaultValue;
 		}
 
 		public override bool CanConvert(Type objectType)
