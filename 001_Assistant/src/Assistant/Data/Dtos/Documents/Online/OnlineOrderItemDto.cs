@@ -52,7 +52,7 @@ public class OnlineOrderItemDto
     [JsonProperty("statusCvz")]
     public OnlineOrderCvzStatus StatusCvz { get; set; }
 
-    public OnlineOrderCategory Category { get; }
+    public OnlineOrderCategory Category { get; set; }
 
     [JsonProperty("isAot")]
     public bool IsAot { get; set; }
