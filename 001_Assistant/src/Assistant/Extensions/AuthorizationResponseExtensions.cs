@@ -42,7 +42,9 @@ namespace Assistant.Extensions
 
             var payload = token.Split('.')
                 .Skip(1)
-                .First();
+                .First()
+                .Replace('-', '+')
+                .Replace('_', '/');
 
             var unshifted = payload.Length % 4;
 
