@@ -120,7 +120,7 @@ namespace Assistant.Facades
 
                 if (anomaliesList.IsNotEmpty())
                 {
-                    validatedProducts.Add(notValidatedProduct.ProductId, anomaliesList);
+                    validatedProducts[notValidatedProduct.ProductId] = anomaliesList;
                 }
             }
 
