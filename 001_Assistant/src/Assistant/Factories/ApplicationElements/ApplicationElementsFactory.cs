@@ -241,7 +241,7 @@ namespace Assistant.Factories.ApplicationElements
             var permissions = _userContext.GetCurrentUserPermissions();
             if (permissions.UserAccessPermissions.HasValue)
             {
-                if (permissions.UserAccessPermissions.Value.HasFlag(UserAccessPermission.DocumentWrite))
+                if (permissions.UserAccessPermissions.Value.HasFlag(UserAccessPermission.ServiceDocumentWrite))
                 {
                     contextActions = new List<ActionType>
                     {
