@@ -73,7 +73,7 @@ public static class ClientFormMapper
                     field.Code,
                     field.Required,
                     field.Label,
-                    field.Value is ClientFormEditFieldDto.Value v ? v.Label : field.Value.ToString(),
+                    field.Value is ClientFormEditFieldDto.Value v ? v.Label : field.Value?.ToString(),
                     field.Value is ClientFormEditFieldDto.Value quickActionDto ? quickActionDto.Id : -1)
             );
         }
