@@ -129,7 +129,7 @@ public class TradeDocumentEditInfoItemViewModel : MvxLocalizableItemViewModel
         get => _clientPhone;
         set
         {
-            if (value == "-")
+            if (value == "-" || value.IsEmpty())
             {
                 _clientPhone = value;
             }
