@@ -166,7 +166,7 @@ public class SelectMarketViewModel : PageViewModel<SelectMarketEventArgs, Market
             var isPermissionsGranted = locationPermissionsStatus is PermissionStatus.Granted or PermissionStatus.Limited;
             
             if (!isPermissionsGranted
-                & Permissions.ShouldShowRationale<Permissions.LocationWhenInUse>())
+                || Permissions.ShouldShowRationale<Permissions.LocationWhenInUse>())
             {
                 await Task.Delay(100);
 
