@@ -42,7 +42,9 @@ namespace Assistant.ViewModel.TransportDocuments.Editing.Items
         {
             if (PropertyEntity.Value == null || string.IsNullOrWhiteSpace(PropertyEntity.Value.ToString()))
             {
-                return PropertyEntity.Values.FirstOrDefault();
+                var firstValue = PropertyEntity.Values.FirstOrDefault();
+                PropertyEntity.Value = firstValue?.Id;
+                return firstValue;
             }
 
             return PropertyEntity.Values.FirstOrDefault(x => x.Id.ToString() == PropertyEntity.Value.ToString());
