@@ -175,9 +175,12 @@ namespace Assistant.ViewModel.Scan
             if (addedEntities.Count == 1 && args.Entities.Contains(addedEntities.First()))
             {
                 var entityIndex = args.Entities.IndexOf(addedEntities.First());
-                var precedingTitlesCount = PaginatedItemsCollection.Count(item => item is DateTitleItemViewModel && PaginatedItemsCollection.IndexOf(item) <= entityIndex);
+                var precedingTitlesCount = PaginatedItemsCollection.OfType<DateTitleItemViewModel>().Count(title => title.Date.Date >= addedEntities.First().DateOfCreation.Date);
                 var targetInsertPosition = precedingTitlesCount == 0 ? entityIndex : entityIndex + precedingTitlesCount;
-                PaginatedItemsCollection.Insert(targetInsertPosition, vmCollection.First());
+                for (var i = 0; i < vmCollection.Count; i++)
+                {
+                    PaginatedItemsCollection.Insert(targetInsertPosition + i, vmCollection[i]);
+                }
                 return;
             }
 
