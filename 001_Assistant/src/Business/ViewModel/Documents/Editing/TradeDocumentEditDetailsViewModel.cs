@@ -148,7 +148,7 @@ public class TradeDocumentEditDetailsViewModel :
             return;
         }
 
-        if (SaveCommand.IsExecuting)
+        if (SaveCommand.IsExecuting || CanSave() is false)
         {
             return;
         }
@@ -536,7 +536,7 @@ public class TradeDocumentEditDetailsViewModel :
                  clientPhone,
                  shipmentDate,
                  firstPaymentPart,
-                 docEntity?.StoreId,
+                 _editableHeaderItemViewModel?.SelectedMarketStoreId ?? docEntity?.StoreId,
                  products);
              
              return order;
