@@ -246,7 +246,7 @@ public class DateSectionPropertyItemViewModel : SectionPropertyItemViewModel
         bool ignoreEmptyConditionsBeforeFirstUpdate = false) : base(propertyEntity, localizationFacade, messenger, conditions, ignoreEmptyConditionsBeforeFirstUpdate)
     {
         _categorySectionEntity = categorySectionEntity;
-        var defaultDate = PropertyEntity.Value == null ? null : (DateTimeOffset?) DateTimeOffset.Parse(PropertyEntity.Value.ToString());
+        var defaultDate = PropertyEntity.Value == null || string.IsNullOrWhiteSpace(PropertyEntity.Value.ToString()) ? null : (DateTimeOffset?) DateTimeOffset.Parse(PropertyEntity.Value.ToString());
         _selectedValue = defaultDate == null ? null : new DateTimeOffsetRange(defaultDate.Value.Date, defaultDate.Value.Date, "dd.MM.yyyy");
         Values = new List<DateTimeOffsetRange>();
         UpdateDefaultValues();
@@ -285,7 +285,7 @@ public class DateSectionPropertyItemViewModel : SectionPropertyItemViewModel
 
         _deliveryTypeId = deliveryTypeId;
 
-        var defaultDate = PropertyEntity.Value == null ? null : (DateTimeOffset?) DateTimeOffset.Parse(PropertyEntity.Value.ToString());
+        var defaultDate = PropertyEntity.Value == null || string.IsNullOrWhiteSpace(PropertyEntity.Value.ToString()) ? null : (DateTimeOffset?) DateTimeOffset.Parse(PropertyEntity.Value.ToString());
         _selectedValue = defaultDate == null ? null : new DateTimeOffsetRange(defaultDate.Value.Date, defaultDate.Value.Date, "dd.MM.yyyy");
 
         UpdateValues();
