@@ -317,6 +317,7 @@ namespace Assistant.ViewModel.Crm.ClientForm.Editing
                                     clientFormCompanyFieldItemViewModel.SelectedAgentId.HasValue,
                             ClientFormStringFieldItemViewModel stringFieldItemViewModel =>
                                     !string.IsNullOrWhiteSpace(stringFieldItemViewModel.FieldTextValue),
+                            ClientFormBooleanFieldItemViewModel => true,
                             _ => false
                         })
                    && _hasChanges;
