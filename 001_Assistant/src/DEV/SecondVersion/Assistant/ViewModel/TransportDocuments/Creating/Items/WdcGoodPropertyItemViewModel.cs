@@ -33,8 +33,9 @@ namespace Assistant.ViewModel.TransportDocuments.Creating.Items
 			get => Entity.WeightGrossKg.ToString();
 			set
 			{
-				value = value.ToInvariantCultureStringPresentation();
-				var weight = double.Parse(value, CultureInfo.InvariantCulture);
+				value = value?.ToInvariantCultureStringPresentation() ?? string.Empty;
+				var weight = double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands,
+					CultureInfo.InvariantCulture, out var parsedWeight) ? parsedWeight : default;
 				if (Entity.WeightGrossKg.Equals(weight))
 				{
 					return;
