@@ -128,7 +128,7 @@ namespace Assistant.ViewModel.Documents.Filtering.New
                 CancelText = Strings.CancelText
             };
             var result = await _dialog.DatePromptAsync(config);
-            return result.Ok ? DateTime.SpecifyKind(result.SelectedDate.Date, DateTimeKind.Utc) : initDateTime.Date;
+            return result.Ok ? DateTime.SpecifyKind(result.SelectedDate.Date, DateTimeKind.Local) : initDateTime.Date;
         }
     }
 }
