@@ -111,7 +111,7 @@ public class ProductPropertiesViewModel : ProductChildViewModel<HistoryProductEn
     {
         foreach (var propertyGroup in _productEntity?.Properties)
         {
-            if (propertyGroup.GroupProperties?.Count == 0)
+            if (propertyGroup.GroupProperties is null || propertyGroup.GroupProperties.Count == 0)
                 continue;
 
             var groupTitle = new ProductPropertiesGroupTitleViewModel(propertyGroup.GroupName);
