@@ -90,7 +90,7 @@ public static class StringExtensions
         var queryParameterQueryForm = queryParameterName + "=" + queryParameterValue;
         if (str.Contains(QueryParametersIdentification))
         {
-            if (str.Contains(queryParameterName))
+            if (HttpUtility.ParseQueryString(str.Substring(str.IndexOf(QueryParametersIdentification, StringComparison.Ordinal))).Get(queryParameterName) != null)
             {
                 var queryParameterQueryFormOld = HttpUtility.ParseQueryString(str.Substring(str.IndexOf(QueryParametersIdentification, StringComparison.Ordinal))).Get(queryParameterName);
                 var currentQueryParamForm = queryParameterName + "=" + queryParameterQueryFormOld;
@@ -135,10 +135,10 @@ public static class StringExtensions
             if (!oldImageSource.StartsWith("http") && !oldImageSource.StartsWith("https"))
             {
                 var newImageSource = domain + oldImageSource;
-                if (!str.Contains(newImageSource))
-                {
-                    str = str.Replace(oldImageSource, newImageSource);
-                }
+                var urlGroup = match.Groups["url"];
+                var offset = urlGroup.Index - match.Index;
+                var newImageTag = match.Value.Substring(0, offset) + newImageSource + match.Value.Substring(offset + urlGroup.Length);
+                str = str.Replace(match.Value, newImageTag);
             }
         }
 
@@ -241,7 +241,7 @@ public static string ToValidatedPhoneNumber(this string phone, bool throwOnError
 {
     try
     {
-        var rgx = new Regex(@"(\+?3?8?0)(?!\d{10})?");
+        var rgx = new Regex(@"^(\+?3?8?0)(?!\d{10})?");
         var phone2 = rgx.Replace(phone, string.Empty, 1);
         return $"+380{phone2}";
     }
