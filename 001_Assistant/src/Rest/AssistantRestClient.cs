@@ -146,7 +146,7 @@ public class AssistantRestClient : IRestClient
 
     private HttpClient GetClient()
     {
-        if (_httpClient?.BaseAddress is not null) return _httpClient;
+        if (_httpClient?.BaseAddress is not null && _httpClient.BaseAddress == _baseUri) return _httpClient;
 
         _httpClient = new HttpClient(
             new RetryDelegatingHandler(_nativeHttpClientHandlerFactory.Create(false), _exceptionAnalyzer))
