@@ -232,6 +232,11 @@ namespace Assistant.ViewModel.OnlineOrders
                 OnlineOrderFilteringStateViewModel,
                 OnlineOrderFilteringStateViewModel>(FilteringStateViewModel.DeepCopy());
 
+            if (result == null)
+            {
+                return result;
+            }
+
             var filters = GetSavedFilters();
             filters[_categoryEntity.Category] = result.AppliedFilters;
             Preferences.Set("OnlineOrderFiltersKey", JsonConvert.SerializeObject(filters));
