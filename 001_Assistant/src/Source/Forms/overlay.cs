@@ -309,9 +309,10 @@ namespace GarteVo
                                 {
                                     // if an offset for the notification was defined, use it otherwise use the notification timer
                                     input_offset = 0;
-                                    if ((args.Length == 3) && (Information.IsNumeric(args[2])))
+                                    double parsedOffset;
+                                    if ((args.Length == 3) && (Information.IsNumeric(args[2])) && double.TryParse(args[2], out parsedOffset))
                                     {
-                                        input_offset = Convert.ToInt32(args[2]);
+                                        input_offset = (int)Math.Round(Math.Max(-500d, Math.Min(1000d, parsedOffset)));
 
                                         // don't allow overages
                                         if (input_offset > 1000)
