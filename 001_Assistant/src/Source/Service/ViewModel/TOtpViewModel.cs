@@ -31,16 +31,28 @@ public class TOtpViewModel : PageViewModel, IOverridePresentationAttribute
 
     private async void InitOtpObject()
     {
-        var otpEntity = await _userContext.GetOtpSecretFromStorageAsync();
+        try
+        {
+            var otpEntity = await _userContext.GetOtpSecretFromStorageAsync();
+            if (otpEntity == null)
+            {
+                System.Diagnostics.Debug.WriteLine("OTP secret not found in storage.");
+                return;
+            }
 
-        OtpLifetime = otpEntity.TotpLifetime;
-        RaisePropertyChanged(() => OtpLifetime);
+            OtpLifetime = otpEntity.TotpLifetime;
+            RaisePropertyChanged(() => OtpLifetime);
 
-        OtpObject = new Totp(
-            Encoding.UTF8.GetBytes(otpEntity.SecretHash),
-            otpEntity.TotpLifetime,
-            OtpHashMode.Sha512,
-            otpEntity.TotpSize);
-        RaisePropertyChanged(() => OtpObject);
+            OtpObject = new Totp(
+                Encoding.UTF8.GetBytes(otpEntity.SecretHash),
+                otpEntity.TotpLifetime,
+                OtpHashMode.Sha512,
+                otpEntity.TotpSize);
+            RaisePropertyChanged(() => OtpObject);
+        }
+        catch (Exception ex)
+        {
+            System.Diagnostics.Debug.WriteLine($"Failed to initialise OTP object: {ex}");
+        }
     }
 }
