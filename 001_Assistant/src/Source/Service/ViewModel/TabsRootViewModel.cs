@@ -100,8 +100,15 @@ public class TabsRootViewModel
 
         if (marketChangedMessage.PreviousMarketId.HasValue)
         {
-            await _authorizationFacade.ProceedAfterLoginAndCheckAccessAsync();
-            await NavigationManager.NavigateWithClearStackAsync<TabsRootViewModel, RootViewModelLoadedParameter>(new RootViewModelLoadedParameter());
+            try
+            {
+                await _authorizationFacade.ProceedAfterLoginAndCheckAccessAsync();
+                await NavigationManager.NavigateWithClearStackAsync<TabsRootViewModel, RootViewModelLoadedParameter>(new RootViewModelLoadedParameter());
+            }
+            catch (System.Exception exception)
+            {
+                exception.Handle();
+            }
         }
     }
 }
