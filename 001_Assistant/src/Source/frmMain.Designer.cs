@@ -1962,7 +1962,18 @@ namespace GarteVo
             {
                 MyProject.Computer.FileSystem.DeleteFile("tmp_version.txt");
             }
-            MyProject.Computer.Network.DownloadFile(VersionURL, "tmp_version.txt");
+            try
+            {
+                MyProject.Computer.Network.DownloadFile(VersionURL, "tmp_version.txt");
+            }
+            catch (Exception ex)
+            {
+                ProjectData.SetProjectError(ex);
+                var ex2 = ex;
+                Interaction.MsgBox("There was an error while downloading the version file. The app will now close.\r\nError: '" + ex2.Message.ToString() + "'", MsgBoxStyle.Critical, "Error!");
+                ProjectData.EndApp();
+                ProjectData.ClearProjectError();
+            }
             var availableVersionText = System.IO.File.ReadAllLines("tmp_version.txt");
             MyProject.Computer.FileSystem.DeleteFile("tmp_version.txt");
             Version availableVersion = null;
@@ -2114,7 +2125,16 @@ namespace GarteVo
         private void btnForceChampionListDownload_Click(object sender, EventArgs e)
         {
             btnForceChampionListDownload.Enabled = false;
-            DownloadPasteBin(txtboxChampionListURL.Text, ref championListFileName);
+            try
+            {
+                DownloadPasteBin(txtboxChampionListURL.Text, ref championListFileName);
+            }
+            catch (Exception ex)
+            {
+                Interaction.MsgBox("There was an error while downloading the champion list.\r\nError: '" + ex.Message + "'", MsgBoxStyle.Critical, "Error!");
+                btnForceChampionListDownload.Enabled = true;
+                return;
+            }
             panelDownloadChampionList.BackColor = Color.Green;
             timerChampionListDownloadAction.Enabled = true;
             timerChampionListDownloadAction.Start();
@@ -2235,7 +2255,17 @@ namespace GarteVo
         {
             btnForceCooldownListDownload.Enabled = false;
             panelCooldownListDownload.BackColor = Color.Green;
-            DownloadPasteBin(txtboxCooldownListURL.Text, ref cooldownListFileName);
+            try
+            {
+                DownloadPasteBin(txtboxCooldownListURL.Text, ref cooldownListFileName);
+            }
+            catch (Exception ex)
+            {
+                Interaction.MsgBox("There was an error while downloading the cooldown list.\r\nError: '" + ex.Message + "'", MsgBoxStyle.Critical, "Error!");
+                panelCooldownListDownload.BackColor = Color.Transparent;
+                btnForceCooldownListDownload.Enabled = true;
+                return;
+            }
             timerCooldownListDownloadAction.Enabled = true;
             timerCooldownListDownloadAction.Start();
             lblCooldownListDownloadAction.Text = "DONE!";
