@@ -51,6 +51,8 @@ public class TransportDocumentsSelectCityViewModel : PageViewModel<Assistant.Dat
         try
         {
             List<Data.Entities.Documents.Services.Delivery.CityEntity> cities = await _transportServicesManager.GetDeliveryCitiesAsync(SearchController.SearchString, _polygonSettlementIds);
+            if (cancellationToken.IsCancellationRequested)
+                return;
             if (!SearchController.IsFilterApplicable)
             {
                 await Items.ClearAsync();
@@ -67,7 +69,8 @@ public class TransportDocumentsSelectCityViewModel : PageViewModel<Assistant.Dat
         }
         finally
         {
-            ViewModelState = ViewModelState.Loaded;
+            if (!cancellationToken.IsCancellationRequested)
+                ViewModelState = ViewModelState.Loaded;
         }
     }
 
