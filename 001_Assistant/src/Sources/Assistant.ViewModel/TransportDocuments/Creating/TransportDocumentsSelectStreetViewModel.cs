@@ -51,6 +51,8 @@ public class TransportDocumentsSelectStreetViewModel : PageViewModel<(string Cit
         try
         {
             List<Data.Entities.Documents.Services.Delivery.StreetEntity> streets = await _transportServicesManager.GetDeliveryStreetsAsync(_selectedCityId, SearchController.SearchString);
+            if (cancellationToken.IsCancellationRequested)
+                return;
             if (!SearchController.IsFilterApplicable)
             {
                 await Items.ClearAsync();
