@@ -352,7 +352,10 @@ public class MoreViewModel : PageViewModel<ApplicationStartType>
     private void OnMarketChanged(MarketChangedMessage marketChangedMessage)
     {
         RenrilioLogger.Trace<MoreViewModel>(("marketChangedMessage", marketChangedMessage.MarketId.ToString()));
-        _marketOptionItemViewModel.Market = marketChangedMessage.MarketName;
+        if (_marketOptionItemViewModel != null)
+        {
+            _marketOptionItemViewModel.Market = marketChangedMessage.MarketName;
+        }
     }
 
     private async Task ChangeSelectedMarketAsync()
