@@ -256,7 +256,7 @@ namespace Assistant.Mappers
                 ServiceGoodDimensionId = entity.ServiceGoodDimensionId,
                 StackingFactor = entity.StackingFactor,
                 WeightGrossKg = entity.WeightGrossKg,
-                WeightNetKg = entity.WeightGrossKg,
+                WeightNetKg = entity.WeightNetKg,
                 Width = entity.Width
             };
         }
@@ -392,9 +392,9 @@ namespace Assistant.Mappers
                 dto.Articul,
                 dto.GoodName,
                 dto.Barcode,
-                (decimal)dto.Cost!,
-                (decimal)dto.Discount!,
-                (decimal)dto.ToPay!);
+                (decimal?)dto.Cost,
+                (decimal?)dto.Discount,
+                (decimal?)dto.ToPay);
 
         private static ServicesPaymentInfoEntity Map(this ServicesPaymentInfoDto dto)
             => new ServicesPaymentInfoEntity(
