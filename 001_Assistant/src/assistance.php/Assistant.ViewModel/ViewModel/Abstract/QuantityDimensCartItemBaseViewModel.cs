@@ -94,7 +94,7 @@ namespace Assistant.ViewModel.Abstract
             if (_maxClampValue is { } maxClampValue &&
                 maxClampValue != 0)
             {
-                quantityStep = Math.Clamp(quantityStep, 0, _maxClampValue.Value);
+                quantityStep = Math.Clamp(quantityStep, 0, Math.Max(0, maxClampValue - (Quantity ?? 0)));
             }
 
             ChangeQuantity(quantityStep);
