@@ -17,6 +17,7 @@ public abstract class ChipGroupItemsBaseBinding<T> : MvxConvertingTargetBinding<
     where T : ChipItemViewModel
 {
     List<MvxWeakEventSubscription<Chip>> _chipClickSubscriptions = new();
+    List<System.EventHandler> _chipClickHandlers = new();
 
     protected ChipGroupItemsBaseBinding(ChipGroup target)
         : base(target)
@@ -28,11 +29,12 @@ public abstract class ChipGroupItemsBaseBinding<T> : MvxConvertingTargetBinding<
 
     protected override void SetValueImpl(ChipGroup target, Dictionary<int, T> value)
     {
+        _chipClickSubscriptions.Clear();
+        _chipClickHandlers.Clear();
+        target.RemoveAllViews();
+
         if (!value.IsEmpty())
         {
-            _chipClickSubscriptions.Clear();
-            target.RemoveAllViews();
-
             var chips = value.Select(pair => CreateChip(pair.Key, pair.Value));
             
             foreach (var chip in chips)
@@ -50,10 +52,12 @@ public abstract class ChipGroupItemsBaseBinding<T> : MvxConvertingTargetBinding<
         chip.ShapeAppearanceModel = new ShapeAppearanceModel().WithCornerSize(7.ToDp());
         chip.Checked = itemViewModel.IsSelected;
 
-        _chipClickSubscriptions.Add(chip.WeakSubscribe(nameof(chip.Click), delegate
+        System.EventHandler handler = delegate
         {
             itemViewModel.ItemSelectedCommand?.Execute(index);
-        }));
+        };
+        _chipClickHandlers.Add(handler);
+        _chipClickSubscriptions.Add(chip.WeakSubscribe(nameof(chip.Click), handler));
 
         return chip;
     }
