@@ -21,17 +21,18 @@ public class NotifiableBottomSheetCallback : BottomSheetBehavior.BottomSheetCall
     {
         float maxState = _maxHeight ?? bottomSheet.Height;
 
-        if (newState == maxState)
+        if (newState >= 1f)
         {
             StateChanged?.Invoke(bottomSheet, new BottomSheetStateEventArgs(BottomSheetBehavior.StateExpanded));
         }
-
-        if (newState == _minHeight)
+        else if (newState == _minHeight)
         {
             StateChanged?.Invoke(bottomSheet, new BottomSheetStateEventArgs(BottomSheetBehavior.StateCollapsed));
         }
-
-        StateChanged?.Invoke(bottomSheet, new BottomSheetStateEventArgs(BottomSheetBehavior.StateSettling));
+        else
+        {
+            StateChanged?.Invoke(bottomSheet, new BottomSheetStateEventArgs(BottomSheetBehavior.StateSettling));
+        }
     }
 
     public override void OnStateChanged(View p0, int p1)
