@@ -176,7 +176,7 @@ namespace Assistant.Droid.Presenter
             }
             else if (CurrentActivity is TradeDocumentEditDetailsActivity)
             {
-                Fragment? topFragment = CurrentActivity.SupportFragmentManager.Fragments.Last();
+                Fragment? topFragment = CurrentActivity.SupportFragmentManager.Fragments.LastOrDefault();
                 fragmentType = topFragment is null
                     ? typeof(SearchProductsByScanFragment)
                     : topFragment.GetType();
@@ -282,7 +282,7 @@ namespace Assistant.Droid.Presenter
 
                 foreach (Fragment nestedFragment in childFragments.Reverse())
                 {
-                    return CloseFragment(nestedFragment);
+                    CloseFragment(nestedFragment);
                 }
 
                 return true;
