@@ -158,6 +158,8 @@ namespace Assistant.Droid.Views.Activities.Abstract
             else
             {
                 _snackbar.SetText(snackbarTitleText);
+                _snackbar.RemoveCallback(_snackbarCallback);
+                SetupSnackbar(undoPosition);
             }
 
             if (_timer != null)
