@@ -129,7 +129,7 @@ namespace Assistant.Droid.Views.Controls.Scan
 
                 if (_barcodeAnalyzer != null)
                 {
-                    _barcodeAnalyzer.IsAnalyzing = _isAnalyzing;
+                    _barcodeAnalyzer.IsAnalyzing = _isAnalyzing && !_isScanStopped;
                 }
             }
         }
