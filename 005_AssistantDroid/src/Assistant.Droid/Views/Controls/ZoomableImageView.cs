@@ -71,7 +71,7 @@ namespace Assistant.Droid.Views.Controls
 
         public override void SetScaleType(ScaleType scaleType)
         {
-            base.SetScaleType(scaleType);
+            base.SetScaleType(ScaleType.Matrix);
 
             if (_attacher == null)
             {
