@@ -17,9 +17,9 @@ namespace Assistant.Droid.Converters
         {
             return inputType switch
             {
-                PropertyInputType.Amount => PropertyType.ClassText,
-                PropertyInputType.Quantity => PropertyType.ClassText,
-                PropertyInputType.Text => PropertyType.ClassNumber,
+                PropertyInputType.Amount => PropertyType.ClassNumber,
+                PropertyInputType.Quantity => PropertyType.ClassNumber,
+                PropertyInputType.Text => PropertyType.ClassText,
                 PropertyInputType.DateTime => PropertyType.NumberFlagDecimal,
                 PropertyInputType.CheckBox => PropertyType.ClassPhone,
                 _ => throw new ArgumentOutOfRangeException(nameof(inputType), inputType, null),
