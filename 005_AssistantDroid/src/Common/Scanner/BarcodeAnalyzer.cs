@@ -91,7 +91,7 @@ namespace Assistant.Droid.Common.Scanner
                 var displayText = barCode.DisplayValue;
                 var rawText = barCode.RawValue;
 
-                Log.Warn("DETECTED", $"Diplay: {displayText}, Raw: {rawText}");
+                Log.Warn("DETECTED", $"Diplay length: {displayText?.Length ?? 0}, Raw length: {rawText?.Length ?? 0}");
                 yield return barCode;
             }
         }
