@@ -120,7 +120,6 @@ namespace Android.App
         public virtual LayoutInflater LayoutInflater => Views.LayoutInflater.From(this);
         public virtual IMenuInflater MenuInflater => new MenuInflater(this);
         public IWindowManager WindowManager => Views.WindowManager.Instance;
-        public Context CreateConfigurationContext(Content.Res.Configuration overrideConfiguration) => this;
         public Activity Parent => null;
         public ComponentName ComponentName => new(GetType());
 

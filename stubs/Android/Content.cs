@@ -28,6 +28,7 @@ namespace Android.Content
         public virtual PM.PackageManager PackageManager => PM.PackageManager.Instance;
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
         public virtual Resources.Theme Theme => Resources.NewTheme();
+        public virtual Context CreateConfigurationContext(Res.Configuration overrideConfiguration) => this;
 
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);

@@ -111,7 +111,7 @@ namespace Assistant.Droid.Views.Activities.Abstract
         protected override void AttachBaseContext(Context baseContext)
         {
             var configuration = new Configuration(baseContext.Resources?.Configuration) { FontScale = 1 };
-            var currentContext = BaseCompositionRoot.Container.Resolve<IMvxAndroidCurrentTopActivity>()?.Activity?.CreateConfigurationContext(configuration);
+            var currentContext = baseContext.CreateConfigurationContext(configuration);
 
             base.AttachBaseContext(currentContext ?? baseContext);
         }
