@@ -64,7 +64,12 @@ namespace Assistant.Droid.Presenter.NodeFactory
                 return;
             var fragments = fragmentNode.Fragment.ChildFragmentManager.Fragments;
             
-                FillFragmentsInViewNodeRecursive(fragments, activityNode);
+                foreach (AndroidX.Fragment.App.Fragment fragment in fragments)
+                {
+                    var frag = new FragmentNode(fragment, GetViewModelTypeFromViewType(fragment.GetType()), activityNode);
+                    fragmentNode.ChildFragmentsNodes.Add(frag);
+                    FillFragmentInFragmentNodeRecursive(frag, activityNode);
+                }
                 
         }
         catch (Exception e)
