@@ -57,12 +57,13 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
             itemSet.Bind(_categoryContainer).For(v => v.BindClick()).To(vm => vm.EditCommand);
             //Customer name and custometer type
             itemSet.Bind(_customerTitleTextView).To(vm => vm.ClientTypeStringPresentation);
-            itemSet.Bind(_customerTitleTextView)
-                .For(v => v.CurrentTextColor)
+            Assistant.Extensions.BindingDescriptionExtensions.WithBoolConversion(itemSet.Bind(_customerTitleTextView)
+                .For(v => v.BindTextColor())
                 .ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
                     vm => vm.IsCustomerNameFilled,
-                    vm => vm.IsCustomerPhoneFilled)
-                .WithBoolConversion(2131034246, 2131034187);
+                    vm => vm.IsCustomerPhoneFilled),
+                2131034246.GetColor(),
+                2131034187.GetColor());
             itemSet.Bind(_customerNameTextView).To(vm => vm.ClientNameStringPresentation);
             itemSet.Bind(_customerNameTextView).For(v => v.BindVisible()).To(vm => vm.IsCustomerNameFilled);
             //Customer edrpou
