@@ -32,9 +32,10 @@ public class JobScheduler : IJobScheduler
                 }
             }
             
+            tcs.TrySetCanceled(cancellationToken);
             return tcs.Task;
             
-        }, cancellationToken).ConfigureAwait(false);
+        }).ConfigureAwait(false);
 
         return tcs.Task;
     }
@@ -107,6 +108,11 @@ public class JobScheduler : IJobScheduler
                 finally
                 {
                     completedHandler?.Invoke(exception);
+                }
+
+                if (exception is null || (exception is TimeoutException && DateTimeOffset.Now - startTimestamp >= timeout))
+                {
+                    break;
                 }
             }
 
