@@ -140,7 +140,9 @@ namespace RENRILIO.UI.Platforms.Droid.Views.Activities
             }
 
             var activityResultArgs = new ActivityResultEventArgs(requestCode, resultCode, data);
-            activityResultCancellationTokenSource.SetResult(activityResultArgs);
+            var completionSource = activityResultCancellationTokenSource;
+            activityResultCancellationTokenSource = null;
+            completionSource.SetResult(activityResultArgs);
         }
 
         private void CreateBindings()
