@@ -65,6 +65,11 @@ namespace RENRILIO.UI.Platforms.Droid.Views.Controls
             base.OnAttachedToWindow();
 
             SetOnScrollChangeListener(this);
+            if (loadNextPageCommand is not null)
+            {
+                loadNextPageCommand.PropertyChanged -= OnLoadNextPageCommandPropertyChanged;
+                loadNextPageCommand.PropertyChanged += OnLoadNextPageCommandPropertyChanged;
+            }
             progressBar = FindViewById<ProgressBar>(ProgressBarResourceId);
             if (ChildCount > 0)
             {
