@@ -99,11 +99,17 @@ public class PermissionsManager : IPermissionsManager
 
 			if (DeviceInfo.Current.Platform == DevicePlatform.iOS && DeviceInfo.Current.Version.Major >= 14)
 			{
-				_ = Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<TPermission>();
+				var requestTask = Microsoft.Maui.ApplicationModel.Permissions.RequestAsync<TPermission>();
 
-				while ((status = await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<TPermission>()) is PermissionStatus.Unknown)
+				while ((status = await Microsoft.Maui.ApplicationModel.Permissions.CheckStatusAsync<TPermission>()) is PermissionStatus.Unknown
+					&& !requestTask.IsCompleted)
 				{
 					await Task.Delay(50);
+				}
+
+				if (status is PermissionStatus.Unknown)
+				{
+					status = await requestTask;
 				}
 			} else
 			{
