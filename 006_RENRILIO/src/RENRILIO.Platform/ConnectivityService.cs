@@ -90,6 +90,7 @@ public abstract class ConnectivityService : IConnectivityService, IDisposable
 		RenrilioLogger.Trace<ConnectivityService>(("currentNetworkAccess", currentNetworkAccess.ToString()));
 		if (currentNetworkAccess == NetworkAccess.Internet)
 		{
+			tryReachInternetCts?.Cancel();
 			tryReachInternetCts = new CancellationTokenSource();
 			jobScheduler.ScheduleRepetitiveWithInterval(TryReachInternetAsync, reachInternetInterval,
 				OnReachInternetCompleted, tryReachInternetCts.Token);
