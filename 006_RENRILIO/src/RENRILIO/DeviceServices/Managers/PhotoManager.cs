@@ -28,14 +28,17 @@ public class PhotoManager : IPhotoManager
                 Title = photoFileName,
             });
 
+            if (photo == null)
+                return null;
+
             var localFilePath = Path.Combine(photoFileFolderName, photo.FileName);
             await using var sourceStream = await photo.OpenReadAsync();
 
-            await using var localFileStream = File.OpenWrite(localFilePath);
-            await sourceStream.CopyToAsync(localFileStream);
+            await using (var localFileStream = File.OpenWrite(localFilePath))
+                await sourceStream.CopyToAsync(localFileStream);
             OnPhotoMade();
 
-            return localFileStream;
+            return File.OpenRead(localFilePath);
         });
 
         return photoStream;
