@@ -22,7 +22,7 @@ public static class ExceptionHandlersRegistration
         if (dictionary.ContainsKey(exceptionType) && dictionary[exceptionType].ExceptionHandlerType == exceptionHandlerType)
             throw new ArgumentException("Can't register more than one exception handler of the same type to handle the exception!");
 
-        var function = exceptionHandlerFabricMethod as Func<HandledException, IExceptionHandler>;
+        var function = exceptionHandlerFabricMethod is null ? null : new Func<HandledException, IExceptionHandler>(e => exceptionHandlerFabricMethod((TException)e));
         dictionary.TryAdd(exceptionType, (exceptionHandlerType, function!));
     }
 
@@ -32,7 +32,7 @@ public static class ExceptionHandlersRegistration
     {
         var exceptionType = typeof(TException);
         var exceptionHandlerType = typeof(TExceptionHandler);
-        var function = exceptionHandlerFabricMethod as Func<HandledException, IExceptionHandler>;
+        var function = exceptionHandlerFabricMethod is null ? null : new Func<HandledException, IExceptionHandler>(e => exceptionHandlerFabricMethod((TException)e));
 
         if (dictionary.ContainsKey(exceptionType) && dictionary[exceptionType].ExceptionHandlerType.IsAssignableFrom(exceptionHandlerType))
         {
