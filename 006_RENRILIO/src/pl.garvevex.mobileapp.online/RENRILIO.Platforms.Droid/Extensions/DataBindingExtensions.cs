@@ -656,7 +656,7 @@ public static class DataBindingExtensions
         return dataBinding.BindPropertyWithConverter(propertyNameExpression, sourcePropertyGetterFunc, UpdateTargetProperty, bindingConverter);
     }
 
-    /// <inheritdoc cref="BindTextColorProperty{TSource,TSourceValue,TProperty}(RENRILIO.DataBindings.Bindings.DataBinding{TSource,Android.Widget.TextView},System.Linq.Expressions.Expression{System.Func{TSource,TProperty}},System.Func{TSource,TSourceValue},RENRILIO.DataBindings.Bindings.Converters.Abstract.IDataBindingValueConverter{TSourceValue,Android.Graphics.Color})"/>
+    /// <inheritdoc cref="BindBackgroundTintColorProperty{TSource,TSourceValue,TTarget,TProperty}(RENRILIO.DataBindings.Bindings.DataBinding{TSource,TTarget},System.Linq.Expressions.Expression{System.Func{TSource,TProperty}},System.Func{TSource,TSourceValue},RENRILIO.DataBindings.Bindings.Converters.Abstract.IDataBindingValueConverter{TSourceValue,Android.Graphics.Color})"/>
     public static DataBinding<TSource, Android.Widget.TextView> BindBackgroundTintColorProperty<TSource, TSourceValue, TProperty, TConverter>(
         this DataBinding<TSource, Android.Widget.TextView> dataBinding,
         Expression<Func<TSource, TProperty>> propertyNameExpression,
@@ -666,8 +666,7 @@ public static class DataBindingExtensions
     {
         void UpdateTargetProperty(Android.Widget.TextView target, Color value)
         {
-            var colors = ColorStateList.ValueOf(value);
-            target.SetTextColor(colors);
+            target.BackgroundTintList = ColorStateList.ValueOf(value);
         }
 
         return dataBinding.BindPropertyWithConverter<TProperty, TSourceValue, Color, TConverter>(propertyNameExpression, sourcePropertyGetterFunc, UpdateTargetProperty);
