@@ -103,7 +103,7 @@ namespace RENRILIO.Commands
             catch (InvalidCastException ex)
             {
                 var handledException = new HandledException(ex, $"Can't cast {parameter.GetType().Name} parameter type to {typeof(TParameter).Name} type!");
-                throw handledException;
+                handledException.Handle();
             }
             catch (HandledException ex)
             {
