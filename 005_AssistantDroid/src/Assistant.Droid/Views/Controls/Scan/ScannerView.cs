@@ -378,7 +378,7 @@ namespace Assistant.Droid.Views.Controls.Scan
                     .SetTargetResolution(targetResolution)
                     .Build();
 
-                _barcodeAnalyzer = new BarcodeAnalyzer(_barcodeScanner, OnBarcodeDetected);
+                _barcodeAnalyzer = new BarcodeAnalyzer(_barcodeScanner, OnBarcodeDetected) { IsAnalyzing = _isAnalyzing && !_isScanStopped };
                 imageAnalysis.SetAnalyzer(_cameraExecutor, _barcodeAnalyzer);
 
                 CameraSelector cameraToUse = SelectCamera(cameraProvider);
