@@ -26,12 +26,12 @@ namespace Assistant.Droid.Bindings
 
         protected override void SetValueImpl(MaterialButtonToggleGroup target, Dictionary<int, string> value)
         {
+            target?.RemoveAllViews();
             if (target == null || !value.IsNotEmpty())
             {
                 return;
             }
             var layoutWeight = 1f / value.Count;
-            target.RemoveAllViews();
             foreach (var pair in value)
             {
                 var button = CreateButton(pair.Key, pair.Value, layoutWeight);
