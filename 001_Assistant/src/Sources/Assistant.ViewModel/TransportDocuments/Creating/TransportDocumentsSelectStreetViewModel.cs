@@ -69,7 +69,8 @@ public class TransportDocumentsSelectStreetViewModel : PageViewModel<(string Cit
         }
         finally
         {
-            ViewModelState = ViewModelState.Loaded;
+            if (!cancellationToken.IsCancellationRequested)
+                ViewModelState = ViewModelState.Loaded;
         }
     }
 
