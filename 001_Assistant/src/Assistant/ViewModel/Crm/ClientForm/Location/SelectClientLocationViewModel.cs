@@ -53,6 +53,8 @@ public class SelectClientLocationViewModel : PageViewModel<string?, ClientFormLo
         try
         {
             var clientForms = await _clientFormManager.GetLocationsAsync(SearchController.SearchString);
+            if (cancellationToken.IsCancellationRequested)
+                return;
             var items = clientForms.Select(entity =>
                 new ClientLocationItemViewModel(entity)).ToList();
 
@@ -78,7 +80,8 @@ public class SelectClientLocationViewModel : PageViewModel<string?, ClientFormLo
         }
         finally
         {
-            ViewModelState = RENRILIO.ViewModel.ViewModelState.Default;
+            if (!cancellationToken.IsCancellationRequested)
+                ViewModelState = RENRILIO.ViewModel.ViewModelState.Default;
         }
     }
 
