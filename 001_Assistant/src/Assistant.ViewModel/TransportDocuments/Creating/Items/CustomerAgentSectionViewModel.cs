@@ -54,7 +54,7 @@ public class CustomerAgentSectionViewModel : MvxLocalizableItemViewModel
 
         _phoneRegex = new Regex("^\\+380\\d{0,9}$");
         _fullPhoneRegex = new Regex("^\\+380\\d{9}$");
-        _countryCodeRemoveRegex = new Regex("(\\+?3?8?0)(?!\\d{10})?");
+        _countryCodeRemoveRegex = new Regex("^(\\+?3?8?0)(?!\\d{10})?");
 
         ScanForCustomerCommand = new SafeAsyncCommand(ScanForCustomerAsync);
         SelectAgentCommand = new SafeAsyncCommand(SelectAgentAsync);
