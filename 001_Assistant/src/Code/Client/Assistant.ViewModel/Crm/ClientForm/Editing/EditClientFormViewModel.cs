@@ -92,7 +92,7 @@ namespace Assistant.ViewModel.Crm.ClientForm.Editing
                     case ClientFormFieldType.Double:
                         BaseClientFormFieldItemViewModel<ClientFormEditFieldEntity> doubleFieldItemViewModel;
 
-                        if (fieldEntity is null)
+                        if (fieldEntity?.Value is null)
                         {
                             doubleFieldItemViewModel =
                                 new ClientFormDoubleFieldItemViewModel(Messenger, field, conditions);
@@ -118,7 +118,7 @@ namespace Assistant.ViewModel.Crm.ClientForm.Editing
 
                         if (fieldEntity is not null)
                         {
-                            var isSelected = fieldEntity.Value.Equals("1", StringComparison.InvariantCultureIgnoreCase);
+                            var isSelected = string.Equals(fieldEntity.Value, "1", StringComparison.InvariantCultureIgnoreCase);
 
                             booleanFieldItemViewModel =
                                 new ClientFormBooleanFieldItemViewModel(Messenger, field, conditions, isSelected);
@@ -268,7 +268,7 @@ namespace Assistant.ViewModel.Crm.ClientForm.Editing
                             : fieldEntity.Value),
                     ClientFormBooleanFieldItemViewModel booleanFieldItemViewModel => booleanFieldItemViewModel.IsSelected
                         .NotEquals(fieldEntity is not null &&
-                                   fieldEntity.Value.Equals("1", StringComparison.InvariantCultureIgnoreCase)),
+                                   string.Equals(fieldEntity.Value, "1", StringComparison.InvariantCultureIgnoreCase)),
                     _ => throw new ArgumentOutOfRangeException(nameof(formField), formField, null)
                 };
             });
