@@ -24,7 +24,7 @@ namespace Assistant.ViewModel.Crm.ClientForm.Items
             {
                 if (Entity.Type == ClientFormFieldType.Boolean)
                 {
-                    return Entity.Value.Equals("1", StringComparison.InvariantCultureIgnoreCase) ? Strings.YesTitle : Strings.NoTitle;
+                    return string.Equals(Entity.Value, "1", StringComparison.InvariantCultureIgnoreCase) ? Strings.YesTitle : Strings.NoTitle;
                 }
                 else
                 {
