@@ -1,5 +1,7 @@
 using Acr.UserDialogs;
 using Assistant.ExceptionHandlers;
+using Assistant.Wrappers;
+using RENRILIO.Application;
 using RENRILIO.Commands;
 using RENRILIO.DeviceServices.Managers;
 using RENRILIO.Dialog;
@@ -28,6 +30,41 @@ public class ExceptionRoutingTests
         var shown = await dialog.Shown.Task.WaitAsync(TimeSpan.FromSeconds(5));
         Assert.Equal((Resources.Strings.AppServiceUnavailableErrorTitle, Resources.Strings.AppServiceUnavailableErrorText), shown);
         Assert.False(command.IsExecuting);
+    }
+
+    // The splash screen's start runs wrapped: what its work throws after an await still reaches the handler.
+    [Fact]
+    public async Task ServerErrorAfterAnAwait_InAWrappedStart_IsRoutedToItsHandler_NotThrown()
+    {
+        var dialog = new RecordingDialog();
+        BaseCompositionRoot.Container.RegisterSingleton<IDialog>(() => dialog);
+        BaseCompositionRoot.Container.RegisterSingleton<IOnUiThreadRunner>(() => new InlineUiThreadRunner());
+
+        await SafeExecutionWrapper.WrapAsync(async () =>
+        {
+            await Task.Yield();
+            throw new ApiException("Service Unavailable") { StatusCode = 503 };
+        });
+
+        var shown = await dialog.Shown.Task.WaitAsync(TimeSpan.FromSeconds(5));
+        Assert.Equal(Resources.Strings.AppServiceUnavailableErrorTitle, shown.Title);
+    }
+
+    // A database transaction that failed is retried until it succeeds once, then no more.
+    [Fact]
+    public async Task RetriedTransaction_RunsAgainOnlyUntilItSucceeds()
+    {
+        var runs = 0;
+        var completed = new TaskCompletionSource<Exception>();
+        new JobScheduler().ScheduleRepetitiveWithTimeout(() =>
+        {
+            if (Interlocked.Increment(ref runs) < 3) throw new IOException("database is locked");
+            return Task.CompletedTask;
+        }, TimeSpan.FromSeconds(5), exception => { if (exception is null) completed.TrySetResult(exception); });
+
+        await completed.Task.WaitAsync(TimeSpan.FromSeconds(5));
+        await Task.Delay(300);
+        Assert.Equal(3, runs);
     }
 
     [Fact]
