@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Job 32 (create or edit a client form): a field's condition shows or hides another field from the value typed in.
+// Creating or editing a client form: a field's condition shows or hides another field from the value typed in.
 public class ClientFormConditionTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Jobs 3, 4, 5, 8, 43 and 44: password reset, onboarding, the access-denied screen, scan history, deep links, pushes.
+// Password reset, onboarding, the access-denied screen, scan history, deep links, pushes.
 public class EntryPointsTests
 {
     [Fact]

@@ -6,13 +6,13 @@ using Strings = Assistant.Resources.Strings;
 
 namespace Assistant.Tests;
 
-// Jobs 21-25: the Online orders tab of the seeded user with all permissions in market 1 (seed.json: order 560001 new,
+// The Online orders tab of the seeded user with all permissions in market 1 (seed.json: order 560001 new,
 // 560002 in work by Коваленко, 560003 completed, 560005 completed but not passed).
 public class OnlineOrdersTests
 {
     static string From(string screens, string start) => screens[screens.LastIndexOf(start, StringComparison.Ordinal)..];
 
-    // Job 21: the categories with their counts, a category's list sorted by number, and filtered by a colleague.
+    // The categories with their counts, a category's list sorted by number, and filtered by a colleague.
     [Fact]
     public void Categories_OpenTheirList_SortedAndFilteredByColleague()
     {
@@ -45,7 +45,7 @@ public class OnlineOrdersTests
         Assert.Contains("EndlessRecyclerView #recyclerView (0 items)", filtered);
     }
 
-    // Job 22: take a new order into work, then cancel its processing with the confirmation dialog; an order completed
+    // Take a new order into work, then cancel its processing with the confirmation dialog; an order completed
     // but not passed (560005) is turned back to work, a new order again.
     [Fact]
     public void NewOrder_TakenIntoWork_ThenItsProcessingCancelled()
@@ -82,7 +82,7 @@ public class OnlineOrdersTests
         Assert.Contains($"#primaryActionButton \"{OnlineOrderRequestQuickActions.TakeTask.GetDescription()}\"", turnedToWork);
     }
 
-    // Job 23 (and 24, which it opens): an order found by the barcode the scanner reads.
+    // An order found by the barcode the scanner reads.
     [Fact]
     public void OrderBarcode_Scanned_OpensThatOrder()
     {
@@ -99,7 +99,7 @@ public class OnlineOrdersTests
         Assert.Contains("Дриль ударний Bosch GSB 13 RE", details);
     }
 
-    // Job 24: an order opened from its list shows its state, comment and goods, and the actions its state allows.
+    // An order opened from its list shows its state, comment and goods, and the actions its state allows.
     [Fact]
     public void OrderInWork_OpensWithItsCommentGoodsAndActions()
     {
@@ -120,7 +120,7 @@ public class OnlineOrdersTests
         Assert.Contains($"#primaryActionButton \"{OnlineOrderRequestQuickActions.Complete.GetDescription()}\" (disabled)", details);
     }
 
-    // Job 25: one good gathered by scanning it, the other refused with the first reason; then the order can be completed.
+    // One good gathered by scanning it, the other refused with the first reason; then the order can be completed.
     [Fact]
     public void Goods_GatheredByScanAndRefused_LetTheOrderComplete()
     {

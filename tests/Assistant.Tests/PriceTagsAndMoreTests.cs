@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Jobs 17-20 (price-label documents) and 33-42 (the More tab: profile, market, passcode, password, settings, log out, pages).
+// Price-label documents, and the More tab: profile, market, passcode, password, settings, log out, pages.
 public class PriceTagsAndMoreTests
 {
     // The product (seed: good 1, D-12345) goes to the price-tag draft from its screen; More -> Create price tag -> one
@@ -22,7 +22,7 @@ public class PriceTagsAndMoreTests
     // The phone calls the app settled after a short quiet spell; on a busy machine the tabs may come a little later.
     private static IEnumerable<string> LogIn() => RunningApp.LogIn().Append("wait 1500");
 
-    // Jobs 17 and 20: the draft becomes a document sent to print, found by its number in the history and viewed.
+    // The draft becomes a document sent to print, found by its number in the history and viewed.
     [Fact]
     public void PriceTagDraft_IsSentToPrint_AndTheDocumentOpensByItsNumber()
     {
@@ -44,7 +44,7 @@ public class PriceTagsAndMoreTests
         Assert.Contains("#productBarcodeTextView \"D-12345\"", details);
     }
 
-    // Job 18: a format chosen as preferred stays so when the screen opens again (seed: only format 1 is preferred).
+    // A format chosen as preferred stays so when the screen opens again (seed: only format 1 is preferred).
     [Fact]
     public void PreferredFormat_IsSaved()
     {
@@ -63,7 +63,7 @@ public class PriceTagsAndMoreTests
         Assert.Equal(2, after.Split('\n').Count(l => l.Contains(chosen)));
     }
 
-    // Job 19: the history filtered by the Printed state lists the new document, sorts oldest first; it is deleted and restored.
+    // The history filtered by the Printed state lists the new document, sorts oldest first; it is deleted and restored.
     [Fact]
     public void PriceLabelHistory_FiltersByState_AndDeletesAndRestores()
     {
@@ -85,7 +85,7 @@ public class PriceTagsAndMoreTests
         Assert.Contains($"[1] {Strings.ContextActionMarkToDeleteDocumentTitle}", parts[^1]);
     }
 
-    // Jobs 33 and 34: the profile card (seed: employee 101 in market 1), the options by permission, the barcode full-screen.
+    // The profile card (seed: employee 101 in market 1), the options by permission, the barcode full-screen.
     [Fact]
     public void MoreTab_ShowsTheProfileAndOptions_AndTheBarcodeFullScreen()
     {
@@ -101,7 +101,7 @@ public class PriceTagsAndMoreTests
         Assert.Contains("ImageView #barcode_imageView (picture)", After(screens, "== FullScreenBarcodeActivity"));
     }
 
-    // Job 35: the device is in Odesa: the closest market is offered and confirmed; then the market is changed back to Kyiv.
+    // The device is in Odesa: the closest market is offered and confirmed; then the market is changed back to Kyiv.
     [Fact]
     public void ClosestMarket_IsConfirmed_ThenTheMarketIsChanged()
     {
@@ -120,7 +120,7 @@ public class PriceTagsAndMoreTests
         Assert.Contains("#addressTextView \"Гіпермаркет Київ Центр\"", After(changed, "== TabsRootActivity"));
     }
 
-    // Job 36: the passcode shown is the TOTP of the employee's secret (seed: K7Q2M9X4P1ZL8R3T; SHA-512, 30 s, 6 digits).
+    // The passcode shown is the TOTP of the employee's secret (seed: K7Q2M9X4P1ZL8R3T; SHA-512, 30 s, 6 digits).
     [Fact]
     public void OneTimePasscode_IsTheTotpOfTheEmployeesSecret()
     {
@@ -144,7 +144,7 @@ public class PriceTagsAndMoreTests
         return code.ToString("D6");
     }
 
-    // Job 37: a wrong old password is refused; a new password is saved, the app returns to Login, and the new password signs in.
+    // A wrong old password is refused; a new password is saved, the app returns to Login, and the new password signs in.
     [Fact]
     public void ChangedPassword_LeadsToLogin_AndSignsIn()
     {
@@ -163,7 +163,7 @@ public class PriceTagsAndMoreTests
         Assert.StartsWith("== TabsRootActivity", After(screens, "== "));
     }
 
-    // Job 38: a notification setting switched on stays on (seed: "Надіслані документи" is off).
+    // A notification setting switched on stays on (seed: "Надіслані документи" is off).
     [Fact]
     public void NotificationSetting_IsSaved()
     {
@@ -178,7 +178,7 @@ public class PriceTagsAndMoreTests
         Assert.DoesNotContain("SwitchCompat #notificationsSwitch [ ]", After(screens, "== NotificationSettingsActivity"));
     }
 
-    // Job 39: the scanner-animation setting switched on stays on.
+    // The scanner-animation setting switched on stays on.
     [Fact]
     public void ScannerAnimationSetting_IsSaved()
     {
@@ -192,7 +192,7 @@ public class PriceTagsAndMoreTests
         Assert.Contains("SwitchCompat #notificationsSwitch [x]", After(screens, "== SettingsActivity"));
     }
 
-    // Job 41: log out asks first; "No" stays, "Yes" goes to Login, and the next start is at Login too.
+    // Log out asks first; "No" stays, "Yes" goes to Login, and the next start is at Login too.
     [Fact]
     public void LogOut_AsksForConfirmation_ThenGoesToLogin()
     {
@@ -207,7 +207,7 @@ public class PriceTagsAndMoreTests
         Assert.StartsWith("== LoginActivity", app.Run("wait 1500", "screen"));
     }
 
-    // Job 42: vacancies and the manual open in the app's web view; help opens the browser.
+    // Vacancies and the manual open in the app's web view; help opens the browser.
     [Fact]
     public void WebPages_OpenInTheAppOrTheBrowser()
     {

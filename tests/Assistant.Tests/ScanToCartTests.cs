@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Jobs 7, 9 and 10: a scanned product lands in the scan history, opens with its details, and goes to the cart.
+// A scanned product lands in the scan history, opens with its details, and goes to the cart.
 public class ScanToCartTests
 {
     [Fact]

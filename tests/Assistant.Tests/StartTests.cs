@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Jobs 1, 2 and 6, as a user runs them: the app's start on the phone stand-in against the backend stand-in.
+// The app's start on the phone stand-in against the backend stand-in.
 public class StartTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Jobs 11-16: trade documents (sales, orders, invoices) from the cart's checkout to the Documents tab, its filter,
+// Trade documents (sales, orders, invoices) from the cart's checkout to the Documents tab, its filter,
 // context menu, search, preview and editing. The seeded market KV1 has sales KV1-1 (rolled, client Ірина Гнатюк) and
 // KV1-2 (created, no client), order KV1-1 and invoice KV1-1 of this week.
 public class TradeDocumentsTests

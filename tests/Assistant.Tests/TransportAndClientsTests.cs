@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Assistant.Tests;
 
-// Jobs 26-32: transport (delivery) documents from the More tab, and the client (buyer) form. Expected values come from
+// Transport (delivery) documents from the More tab, and the client (buyer) form. Expected values come from
 // the backend's seed: the customer +380661234500 (Гнатюк Ірина Миколаївна) has the rolled sale KV1-1 of 05.12.2026
 // weighing 4 kg, so its delivery to Київ costs 350 + 2.5 × 4 = 360 UAH; she has a client form, +380979876500 has none.
 public class TransportAndClientsTests
@@ -24,7 +24,7 @@ public class TransportAndClientsTests
     private static string Last(string screens, string activity) => screens[screens.LastIndexOf("== " + activity)..];
 
     [Fact]
-    public void Job29_PreCalculatedDelivery_IsCreated_AndJob26_ListedAndUnrolledFromItsMenu()
+    public void PreCalculatedDelivery_IsCreated_ListedAndUnrolledFromItsMenu()
     {
         using var app = new RunningApp();
 
@@ -45,7 +45,7 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job27_TransportDocument_IsFoundByItsBarcode()
+    public void TransportDocument_IsFoundByItsBarcode()
     {
         using var app = new RunningApp();
 
@@ -61,7 +61,7 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job28_UnrolledTransportDocument_TakesTheCustomerAsReceiver_AndKeepsItsWdc()
+    public void UnrolledTransportDocument_TakesTheCustomerAsReceiver_AndKeepsItsWdc()
     {
         using var app = new RunningApp();
 
@@ -80,7 +80,7 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job30_ClientForm_IsOfferedForAnUnknownPhone_AndFoundForAKnownOne()
+    public void ClientForm_IsOfferedForAnUnknownPhone_AndFoundForAKnownOne()
     {
         using var app = new RunningApp();
 
@@ -99,7 +99,7 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job31_ClientCard_ShowsTheBonusCard_AndTheSalesToDeliver()
+    public void ClientCard_ShowsTheBonusCard_AndTheSalesToDeliver()
     {
         using var app = new RunningApp();
 
@@ -117,7 +117,7 @@ public class TransportAndClientsTests
     }
 
     [Fact]
-    public void Job32_NewClientForm_IsSavedWithItsCompany_AndAFormWithoutOneIsEdited()
+    public void NewClientForm_IsSavedWithItsCompany_AndAFormWithoutOneIsEdited()
     {
         using var app = new RunningApp();
 
