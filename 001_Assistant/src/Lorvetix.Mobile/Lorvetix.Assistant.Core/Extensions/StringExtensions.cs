@@ -90,9 +90,9 @@ public static class StringExtensions
         var queryParameterQueryForm = queryParameterName + "=" + queryParameterValue;
         if (str.Contains(QueryParametersIdentification))
         {
-            if (HttpUtility.ParseQueryString(str.Substring(str.IndexOf(QueryParametersIdentification, StringComparison.Ordinal))).Get(queryParameterName) != null)
+            var queryParameterQueryFormOld = HttpUtility.ParseQueryString(str.Substring(str.IndexOf(QueryParametersIdentification, StringComparison.Ordinal))).Get(queryParameterName);
+            if (queryParameterQueryFormOld != null)
             {
-                var queryParameterQueryFormOld = HttpUtility.ParseQueryString(str.Substring(str.IndexOf(QueryParametersIdentification, StringComparison.Ordinal))).Get(queryParameterName);
                 var currentQueryParamForm = queryParameterName + "=" + queryParameterQueryFormOld;
                 str = str.Replace(currentQueryParamForm, queryParameterQueryForm);
             }
