@@ -21,8 +21,6 @@ namespace Assistant.Wrappers
 			{
 				ex.Handle();
 			}
-
-			return;
 		}
 
 		public static async Task<TResult> WrapAsync<TResult>(Func<Task<TResult>> wrappingFunc)
