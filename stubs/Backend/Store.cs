@@ -27,6 +27,11 @@ public sealed class Store
     public Store(string seedPath)
     {
         Db = JObject.Parse(File.ReadAllText(seedPath));
+        // The seed is written as of its settings.seededOn day: its dates move by the days since, so its documents
+        // stay as recent (today's, this week's) as they were written.
+        var shift = DateTime.Today - ((DateTime?)Settings["seededOn"] ?? DateTime.Today).Date;
+        foreach (var date in Db.Descendants().OfType<JValue>().Where(v => v.Type == JTokenType.Date).ToList())
+            date.Value = date.Value is DateTimeOffset offset ? offset + shift : (DateTime)date.Value! + shift;
     }
 
     public JObject Settings => (JObject)Db["settings"]!;

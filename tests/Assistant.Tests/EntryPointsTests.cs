@@ -111,7 +111,7 @@ public class EntryPointsTests
         Assert.Contains("#vendorCode \"L-77001\"", product);
         var home = product[product.IndexOf("== TabsRootActivity")..];
         Assert.Contains("[0]* ", home);
-        Assert.Contains("#titleTextView \"ЦІННИКИ KV1-1 ВІД 09.12.2026\"", screens[screens.IndexOf("== PriceTagsHistoryDetailsActivity")..]);
+        Assert.Contains($"#titleTextView \"ЦІННИКИ KV1-1 ВІД {RunningApp.SeedDay(1)}\"", screens[screens.IndexOf("== PriceTagsHistoryDetailsActivity")..]);
         Assert.DoesNotContain("browser https://assistant.example", screens);
         Assert.Contains("-- opened outside the app: android.intent.action.VIEW https://other.example.net/sales/details?id=1", screens);
         Assert.DoesNotContain("== TradeDocumentDetailsActivity", screens);

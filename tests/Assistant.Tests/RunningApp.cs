@@ -81,6 +81,10 @@ public sealed class RunningApp : IDisposable
     public static string[] LogIn(string phone = "+380501234567", string password = "Assist2026") =>
         new[] { $"type loginEditText {phone}", $"type passwordEditText {password}", "tap signInButton" };
 
+    /// <summary>How the app shows a seed date written <paramref name="daysBefore"/> days before the seed's settings.seededOn
+    /// (the backend moves the seed's dates by the days since).</summary>
+    public static string SeedDay(int daysBefore) => DateTime.Today.AddDays(-daysBefore).ToString("dd.MM.yyyy");
+
     public void Dispose()
     {
         backend.Kill(true);

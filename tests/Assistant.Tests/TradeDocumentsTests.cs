@@ -6,7 +6,7 @@ namespace Assistant.Tests;
 
 // Trade documents (sales, orders, invoices) from the cart's checkout to the Documents tab, its filter,
 // context menu, search, preview and editing. The seeded market KV1 has sales KV1-1 (rolled, client Ірина Гнатюк) and
-// KV1-2 (created, no client), order KV1-1 and invoice KV1-1 of this week.
+// KV1-2 (created, no client), order KV1-1 and invoice KV1-1 of the last week (the seed's dates move with today).
 public class TradeDocumentsTests
 {
     private static string[] Steps(params string[] steps) => RunningApp.LogIn().Append("wait 1000").Concat(steps).ToArray();
@@ -76,9 +76,9 @@ public class TradeDocumentsTests
             "item recyclerView 2 menuImageView", "screen"));
 
         var before = screens[screens.IndexOf("== TabsRootActivity")..screens.LastIndexOf("== TabsRootActivity")];
-        Assert.True(HasRow(before, Strings.DocumentStateCreatedText, "ПРОДАЖ KV1-2 ВІД 06.12.2026"), before);
+        Assert.True(HasRow(before, Strings.DocumentStateCreatedText, $"ПРОДАЖ KV1-2 ВІД {RunningApp.SeedDay(4)}"), before);
         var after = Last(screens, "TabsRootActivity");
-        Assert.True(HasRow(after, Strings.DocumentStateRolledText, "ПРОДАЖ KV1-2 ВІД 06.12.2026"), after);
+        Assert.True(HasRow(after, Strings.DocumentStateRolledText, $"ПРОДАЖ KV1-2 ВІД {RunningApp.SeedDay(4)}"), after);
         // a rolled sale can be unrolled, but not marked deleted
         var menu = after[after.IndexOf("-- popup menu")..];
         Assert.Contains($"[2] {Strings.ContextActionUnrollDocumentTitle}\n", menu);
@@ -95,7 +95,7 @@ public class TradeDocumentsTests
             $"type docSearchByNumberEditText {Strings.DocumentTypeSaleText}/KV1-0000001", "tap searchingButton", "wait 1000", "screen"));
 
         var details = Last(screens, "TradeDocumentDetailsActivity");
-        Assert.Contains("#titleTextView \"ПРОДАЖ KV1-1 ВІД 05.12.2026\"", details);
+        Assert.Contains($"#titleTextView \"ПРОДАЖ KV1-1 ВІД {RunningApp.SeedDay(5)}\"", details);
         Assert.Contains("#clientNameTextView \"Ірина Гнатюк\"", details);
     }
 
@@ -108,7 +108,7 @@ public class TradeDocumentsTests
             "back", "wait 1000", "item recyclerView 1", "wait 1000", "screen"));
 
         var details = screens[screens.IndexOf("== TradeDocumentDetailsActivity")..screens.LastIndexOf("== TradeDocumentDetailsActivity")];
-        Assert.Contains("#titleTextView \"ПРОДАЖ KV1-1 ВІД 05.12.2026\"", details);
+        Assert.Contains($"#titleTextView \"ПРОДАЖ KV1-1 ВІД {RunningApp.SeedDay(5)}\"", details);
         Assert.Contains("#productBarcodeTextView \"D-12345\"", details);
         Assert.Contains("#productBarcodeTextView \"C-30025\"", details);
         Assert.Contains("#priceTextView \"2 623.75 ", details);

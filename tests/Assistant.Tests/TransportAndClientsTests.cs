@@ -4,7 +4,7 @@ using Xunit;
 namespace Assistant.Tests;
 
 // Transport (delivery) documents from the More tab, and the client (buyer) form. Expected values come from
-// the backend's seed: the customer +380661234500 (Гнатюк Ірина Миколаївна) has the rolled sale KV1-1 of 05.12.2026
+// the backend's seed: the customer +380661234500 (Гнатюк Ірина Миколаївна) has the rolled sale KV1-1 of five days before the seed's day
 // weighing 4 kg, so its delivery to Київ costs 350 + 2.5 × 4 = 360 UAH; she has a client form, +380979876500 has none.
 public class TransportAndClientsTests
 {
@@ -113,7 +113,7 @@ public class TransportAndClientsTests
         Assert.Contains("#textTextView \"7700123\"", info);
         Assert.Contains("#textTextView \"Золота\"", info);
         var documents = Last(screens, "ClientInfoRootActivity");
-        Assert.Contains("#textView_documentName \"ПРОДАЖ KV1-1 ВІД 05.12.2026\"", documents);
+        Assert.Contains($"#textView_documentName \"ПРОДАЖ KV1-1 ВІД {RunningApp.SeedDay(5)}\"", documents);
     }
 
     [Fact]
