@@ -116,6 +116,23 @@ public class TradeDocumentsTests
         Assert.Contains("#first_payment_text_view \"50 %\"", order);
     }
 
+    // A new invoice from KV1-1 (agent ТОВ "Будмайстер") for another agent: the choice stays marked and is the one saved.
+    [Fact]
+    public void NewInvoiceFromAnother_IsSavedForTheNewlyChosenAgent()
+    {
+        using var app = new RunningApp();
+
+        var screens = app.Run(Steps(
+            "item tab_layout 2", "wait 1000", "item recyclerView 0 menuImageView", "item popup 3", "wait 1500",
+            "tap edit_text#1", "wait 1000", "type search_text Ремонт", "wait 1500", "item recyclerView 0", "wait 1000",
+            "tap edit_text#1", "wait 1000", "type search_text Ремонт", "wait 1500", "screen", "back", "wait 500",
+            "tap saveButton", "wait 1500", "screen"));
+
+        Assert.Contains("#tvTitle \"ПП 'Ремонт Плюс'\"\n      ImageView #ivChecked", Last(screens, "SelectAgentActivity"));
+        Assert.Matches("#documentNameTextView \"РАХУНОК KV1-3 [^\n]*\n[^\n]*\n[^\n]*\n\\s*TextView #authorTextView \"ПП 'Ремонт Плюс'\"",
+            Last(screens, "TabsRootActivity"));
+    }
+
     [Fact]
     public void EditingASaleWithoutClient_SavesTheNewQuantity()
     {

@@ -323,7 +323,7 @@ public class TradeDocumentEditInfoItemViewModel : MvxLocalizableItemViewModel
 
         if (agentEntity != null)
         {
-            AgentId = agentEntity.Id;
+            AgentId = agentEntity.PotamusAgentId;
             AgentTitle = agentEntity.Title;
             Edrpou = agentEntity.Edrpou;
             Inn = agentEntity.Inn;
