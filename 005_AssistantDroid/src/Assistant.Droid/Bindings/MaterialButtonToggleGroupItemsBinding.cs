@@ -46,7 +46,7 @@ namespace Assistant.Droid.Bindings
                 Id = tag,
                 Tag = tag,
                 Text = title,
-                CornerRadius = 2131099768.GetIntDimen(),
+                CornerRadius = Resource.Dimension.toggle_button_corner_radius.GetIntDimen(),
                 StrokeWidth = 2,
                 LayoutParameters = new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.MatchParent)
                 {

@@ -41,7 +41,7 @@ namespace Assistant.Droid.ViewHolders.Abstract
             ProductNameTextView = itemView.FindViewById<TextView>(Resource.Id.productNameTextView);
             ProductBarcodeTextView = itemView.FindViewById<TextView>(Resource.Id.productBarcodeTextView);
 
-            ProductImageView.SetBackgroundDrawable(2131100518);
+            ProductImageView.SetBackgroundDrawable(Resource.Dimension.item_corner_radius);
             InitBottomContentView(itemView);
             InitBadgesRecyclerView();
         }

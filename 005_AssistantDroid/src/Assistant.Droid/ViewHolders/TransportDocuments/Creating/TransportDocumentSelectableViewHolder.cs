@@ -82,7 +82,7 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating
             itemSet.Bind(_selectionImageView)
                 .For(v => v.BindVisible())
                 .To(vm => vm.IsSelected);
-            itemSet.Bind(_badgesRecyclerView.BindItem<RecyclerViewBindableAdapter, BadgeItemViewModel, BadgeItemViewHolder>(BindingContext, 2131493048))
+            itemSet.Bind(_badgesRecyclerView.BindItem<RecyclerViewBindableAdapter, BadgeItemViewModel, BadgeItemViewHolder>(BindingContext, Resource.Layout.item_transport_document_badge))
                 .For(v => v.ItemsSource)
                 .To(vm => vm.Badges);
             itemSet.Bind(_statusTextView)

@@ -53,12 +53,12 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating
             itemSet.Bind(_titleTextView)
                 .For(v => v.BindTextColor())
                 .To(vm => vm.HasEmptyWdcs)
-                .WithConversion<BoolToColorConverter>((2131034900.GetColor(), Resource.Color.tertiary.GetColor()));
+                .WithConversion<BoolToColorConverter>((Resource.Color.color_red.GetColor(), Resource.Color.tertiary.GetColor()));
             itemSet.Bind(_articulTextView)
                 .To(vm => vm.Articul);
             itemSet.Bind(_partsTextView)
                 .To(vm => vm.ConsistsOfPartsString);
-            itemSet.Bind(_recyclerView.BindItem<RecyclerViewBindableAdapter, WdcGoodPropertyItemViewModel, WdcPropertyViewHolder>(BindingContext, 2131493099))
+            itemSet.Bind(_recyclerView.BindItem<RecyclerViewBindableAdapter, WdcGoodPropertyItemViewModel, WdcPropertyViewHolder>(BindingContext, Resource.Layout.wdc_property_item))
                 .For(v => v.ItemsSource)
                 .To(vm => vm.Properties);
         }

@@ -38,7 +38,7 @@ namespace Assistant.Droid.Views.Activities.Abstract
         {
         }
 
-        protected override int? LoadingViewLayoutId => 2131296813;
+        protected override int? LoadingViewLayoutId => Resource.Id.loadingLayout;
 
         protected sealed override void OnCreate(Bundle bundle)
         {

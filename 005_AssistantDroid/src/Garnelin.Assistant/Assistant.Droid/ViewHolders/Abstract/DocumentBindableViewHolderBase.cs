@@ -38,7 +38,7 @@ namespace Assistant.Droid.ViewHolders.Abstract
         {
             InitResources();
             _documentNameTextView = itemView.FindViewById<TextView>(Resource.Id.documentNameTextView);
-            _clientPhoneTextView = itemView.FindViewById<TextView>(2131296385);
+            _clientPhoneTextView = itemView.FindViewById<TextView>(Resource.Id.authorTextView);
             _dateOfCreationTextView = itemView.FindViewById<TextView>(Resource.Id.dateTextView);
             MenuImageView = itemView.FindViewById<ImageButton>(Resource.Id.menuImageView);
         }

@@ -61,7 +61,7 @@ namespace Assistant.Droid.ViewHolders.Abstract
         {
             var timeSize = (int)Resource.Dimension.smallTime.GetIntDimen();
             TimeTextAppearanceSpanSpan = new TextAppearanceSpan("@font/roboto", TypefaceStyle.Normal, timeSize, ColorStateList.ValueOf(Resource.Color.secondTextColor.GetColor()), null);
-            BarcodeContainerLayout.SetBackgroundDrawable(2131100538, Resource.Color.concrete, 0, 0);
+            BarcodeContainerLayout.SetBackgroundDrawable(Resource.Dimension.barcode_corner_radius, Resource.Color.concrete, 0, 0);
         }
     }
 }

@@ -27,7 +27,7 @@ public class SelectMarketStoreActivity : AssistantBaseActivity<SelectMarketStore
     private EditText _searchEditText;
     private EndlessRecyclerView _recyclerView;
     
-    public SelectMarketStoreActivity() : base(2131492912)
+    public SelectMarketStoreActivity() : base(Resource.Layout.activity_select_market_store)
     {
     }
 
@@ -40,15 +40,15 @@ public class SelectMarketStoreActivity : AssistantBaseActivity<SelectMarketStore
     {
         base.InitView();
         
-        _backButton = FindViewById<ImageButton>(2131296395);
-        _titleTextView = FindViewById<TextView>(2131297205);
-        _searchEditText = FindViewById<EditText>(2131297288);
-        _recyclerView = FindViewById<EndlessRecyclerView>(2131297069);
+        _backButton = FindViewById<ImageButton>(Resource.Id.back_button);
+        _titleTextView = FindViewById<TextView>(Resource.Id.title);
+        _searchEditText = FindViewById<EditText>(Resource.Id.search_text);
+        _recyclerView = FindViewById<EndlessRecyclerView>(Resource.Id.recyclerView);
         
-        var drawable = ResourcesCompat.GetDrawable(Resources, 2131165489, null);
-        drawable.SetTint(2131034147.GetColor());
+        var drawable = ResourcesCompat.GetDrawable(Resources, Resource.Drawable.icon_search, null);
+        drawable.SetTint(Resource.Color.gray_1.GetColor());
         
-        _searchEditText.CompoundDrawablePadding = 2131100499.GetIntDimen();
+        _searchEditText.CompoundDrawablePadding = Resource.Dimension.spacing100.GetIntDimen();
         _searchEditText.SetCompoundDrawablesWithIntrinsicBounds(drawable, null, null, null);
     }
 
@@ -66,7 +66,7 @@ public class SelectMarketStoreActivity : AssistantBaseActivity<SelectMarketStore
             .ToLocalizationId(nameof(Strings.SearchTitle));
 
         bindingSet.Bind(_recyclerView
-                .BindItem<RecyclerViewBindableAdapter, MarketStoreItemViewModel, MarketStoreViewHolder>(BindingContext, 2131493058))
+                .BindItem<RecyclerViewBindableAdapter, MarketStoreItemViewModel, MarketStoreViewHolder>(BindingContext, Resource.Layout.item_market_store))
             .For(v => v.ItemsSource)
             .To(vm => vm.Items);
         bindingSet.Bind(_recyclerView).For(v => v.ItemClick)

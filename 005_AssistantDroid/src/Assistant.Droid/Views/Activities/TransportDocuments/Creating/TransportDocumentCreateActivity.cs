@@ -39,7 +39,7 @@ public class TransportDocumentCreateActivity : AssistantBaseActivity<TransportDo
     private TextView _discountTextView;
     private MaterialButton _saveButton;
 
-    public TransportDocumentCreateActivity() : base(2131492928)
+    public TransportDocumentCreateActivity() : base(Resource.Layout.activity_transport_document_create)
     {
     }
     
@@ -47,16 +47,16 @@ public class TransportDocumentCreateActivity : AssistantBaseActivity<TransportDo
     {
         base.InitView();
 
-        _backButton = FindViewById<ImageButton>(2131296392);
-        _titleTextView = FindViewById<TextView>(2131297252);
-        _moreButton = FindViewById<ImageButton>(2131296865);
+        _backButton = FindViewById<ImageButton>(Resource.Id.backButton);
+        _titleTextView = FindViewById<TextView>(Resource.Id.titleTextView);
+        _moreButton = FindViewById<ImageButton>(Resource.Id.moreButton);
         _moreButton.Visibility = ViewStates.Visible;
-        _recyclerView = FindViewById<MvxRecyclerView>(2131297069);
-        _totalPriceTextView = FindViewById<TextView>(2131297265);
-        _priceTextView = FindViewById<TextView>(2131297027);
-        _totalDiscountTextView = FindViewById<TextView>(2131297263);
-        _discountTextView = FindViewById<TextView>(2131296592);
-        _saveButton = FindViewById<MaterialButton>(2131297092);
+        _recyclerView = FindViewById<MvxRecyclerView>(Resource.Id.recyclerView);
+        _totalPriceTextView = FindViewById<TextView>(Resource.Id.totalPriceTextView);
+        _priceTextView = FindViewById<TextView>(Resource.Id.priceTextView);
+        _totalDiscountTextView = FindViewById<TextView>(Resource.Id.totalDiscountTextView);
+        _discountTextView = FindViewById<TextView>(Resource.Id.discountTextView);
+        _saveButton = FindViewById<MaterialButton>(Resource.Id.saveButton);
 
         SetupRecyclerView();
     }
@@ -73,20 +73,20 @@ public class TransportDocumentCreateActivity : AssistantBaseActivity<TransportDo
         bindingSet.Bind(_recyclerView
                 .BindMultiItems<RecyclerViewBindableAdapter,
                     TransportDocumentCategoryItemViewModel, TransportDocumentCategoryViewHolder>(BindingContext,
-                    2131493066)
+                    Resource.Layout.transport_document_category_item)
                 .BindItem<DocumentsSelectionSectionViewModel,
-                    TransportDocumentsSalesCategoryViewHolder>(2131493085)
+                    TransportDocumentsSalesCategoryViewHolder>(Resource.Layout.transport_document_sales_category_item)
                 .BindItem<DeliveryDocumentsCarouselItemViewModel,
-                    DeliveryDocumentsCarouselViewHolder>(2131493072)
-                .BindItem<ServiceDocumentsCarouselItemViewModel, ServicesCarouselViewHolder>(2131493097)
+                    DeliveryDocumentsCarouselViewHolder>(Resource.Layout.item_delivery_documents_carousel)
+                .BindItem<ServiceDocumentsCarouselItemViewModel, ServicesCarouselViewHolder>(Resource.Layout.item_services_carousel)
                 .BindItem<FilledCustomerCategoryItemViewModel,
-                    FilledCustomerCategoryViewHolder>(2131493076)
+                    FilledCustomerCategoryViewHolder>(Resource.Layout.transport_document_filled_customer_category)
                 .BindItem<FilledDeliveryCategoryItemViewModel,
-                    FilledDeliveryCategoryViewHolder>(2131493077)
+                    FilledDeliveryCategoryViewHolder>(Resource.Layout.transport_document_filled_delivery_category)
                 .BindItem<FilledPaymentCategoryItemViewModel,
-                    FilledPaymentCategoryViewHolder>(2131493078)
+                    FilledPaymentCategoryViewHolder>(Resource.Layout.transport_document_filled_payment_category)
                 .BindItem<WdcSectionItemViewModel,
-                    WdcSectionViewHolder>(2131493100))
+                    WdcSectionViewHolder>(Resource.Layout.section_item_wdc))
             .For(v => v.ItemsSource).To(vm => vm.Items);
 
         bindingSet.Bind(_totalPriceTextView).ToLocalizationId(nameof(Strings.PriceWithPdv));
@@ -101,7 +101,7 @@ public class TransportDocumentCreateActivity : AssistantBaseActivity<TransportDo
     }
     private void SetupRecyclerView()
     {
-        var verticalPadding = 2131100491.GetIntDimen();
+        var verticalPadding = Resource.Dimension.list_vertical_padding.GetIntDimen();
         _recyclerView.SetPadding(0, verticalPadding, 0, 0);
 
         var layoutManager = new DisabledItemsAnimationLinearLayoutManager(_recyclerView.Context);

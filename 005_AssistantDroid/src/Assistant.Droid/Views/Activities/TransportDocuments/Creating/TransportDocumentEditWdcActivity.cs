@@ -33,7 +33,7 @@ public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportD
     private TextView _volumeTextView;
     private MaterialButton _saveButton;
 
-    public TransportDocumentEditWdcActivity() : base(2131492927)
+    public TransportDocumentEditWdcActivity() : base(Resource.Layout.activity_transport_document_edit_wdc)
     {
     }
 
@@ -41,14 +41,14 @@ public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportD
     {
         base.InitView();
 
-        _backButton = FindViewById<ImageButton>(2131296392);
-        _titleTextView = FindViewById<TextView>(2131297252);
-        _recyclerView = FindViewById<MvxRecyclerView>(2131297069);
-        _weightTitleTextView = FindViewById<TextView>(2131297315);
-        _weightTextView = FindViewById<TextView>(2131297314);
-        _volumeTitleTextView = FindViewById<TextView>(2131297309);
-        _volumeTextView = FindViewById<TextView>(2131297308);
-        _saveButton = FindViewById<MaterialButton>(2131297092);
+        _backButton = FindViewById<ImageButton>(Resource.Id.backButton);
+        _titleTextView = FindViewById<TextView>(Resource.Id.titleTextView);
+        _recyclerView = FindViewById<MvxRecyclerView>(Resource.Id.recyclerView);
+        _weightTitleTextView = FindViewById<TextView>(Resource.Id.weightTitleTextView);
+        _weightTextView = FindViewById<TextView>(Resource.Id.weightTextView);
+        _volumeTitleTextView = FindViewById<TextView>(Resource.Id.volumeTitleTextView);
+        _volumeTextView = FindViewById<TextView>(Resource.Id.volumeTextView);
+        _saveButton = FindViewById<MaterialButton>(Resource.Id.saveButton);
 
         SetupRecyclerView();
     }
@@ -69,7 +69,7 @@ public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportD
         
         bindingSet.Bind(_recyclerView
                 .BindItem<RecyclerViewBindableAdapter, WdcGoodItemViewModel, WdcGoodViewHolder>(BindingContext,
-                    2131493098))
+                    Resource.Layout.wdc_good_item))
             .For(v => v.ItemsSource).To(vm => vm.Goods);
         
         bindingSet.Bind(_saveButton).For(v => v.Text).ToLocalizationId(nameof(Strings.SaveTitle));
@@ -78,7 +78,7 @@ public class TransportDocumentEditWdcActivity : AssistantBaseActivity<TransportD
     
     private void SetupRecyclerView()
     {
-        var verticalPadding = 2131100491.GetIntDimen();
+        var verticalPadding = Resource.Dimension.list_vertical_padding.GetIntDimen();
         _recyclerView.SetPadding(0, verticalPadding, 0, 0);
 
         var layoutManager = new DisabledItemsAnimationLinearLayoutManager(_recyclerView.Context);

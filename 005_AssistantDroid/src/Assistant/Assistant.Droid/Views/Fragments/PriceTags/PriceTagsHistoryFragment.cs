@@ -49,7 +49,7 @@ namespace Assistant.Droid.Views.Fragments.PriceTags
             base.CreateBindings(bindingSet);
             bindingSet.Bind(_backImageButton).To(vm => vm.CloseCommand);
             bindingSet.Bind(RecyclerView.BindItem<EndlessRecyclerViewBindableAdapter, PriceTagsHistoryItemViewModel, PriceTagsHistoryViewHolder>(BindingContext,
-                2131493046)).For(v => v.ItemsSource).To(vm => vm.PaginatedItemsCollection);
+                Resource.Layout.price_tags_history_item)).For(v => v.ItemsSource).To(vm => vm.PaginatedItemsCollection);
 
             bindingSet.Bind(EmptyView)
                 .For(v => v.Title)

@@ -50,8 +50,8 @@ namespace Assistant.Droid.Views.Fragments.ProductDetails
             bindingSet.Bind(HistoryImageButton).To(vm => vm.NavigateToScanHistoryCommand);
 
             bindingSet.Bind(RecyclerView.BindMultiItems<AutoScrollableToTopRecyclerAdapter<LoadingScanHistoryItemViewModel>,
-                LoadingScanHistoryItemViewModel, LoadingScanHistoryViewHolder>(BindingContext, 2131493017)
-                .BindItem<ScanHistoryItemViewModel, ScanHistoryViewHolder>(2131493056)).For(v => v.ItemsSource).To(vm => vm.ItemsCollection);
+                LoadingScanHistoryItemViewModel, LoadingScanHistoryViewHolder>(BindingContext, Resource.Layout.item_scan_history)
+                .BindItem<ScanHistoryItemViewModel, ScanHistoryViewHolder>(Resource.Layout.scan_history_item)).For(v => v.ItemsSource).To(vm => vm.ItemsCollection);
             
             bindingSet.Bind(RecyclerView.Adapter).For(v => v.ItemClick).To(vm => vm.SelectItemCommand);
 

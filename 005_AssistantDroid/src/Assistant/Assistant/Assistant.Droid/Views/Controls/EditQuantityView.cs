@@ -84,7 +84,7 @@ namespace Assistant.Droid.Views.Controls
             DecreaseButton = FindViewById<ImageButton>(Resource.Id.ib_decrease);
 
             var quantityContainerLayout = FindViewById<ConstraintLayout>(Resource.Id.cl_quantity_container);
-            quantityContainerLayout.SetBackgroundDrawable(2131100518, 0, 2131034922, 2131100484);
+            quantityContainerLayout.SetBackgroundDrawable(Resource.Dimension.item_corner_radius, 0, Resource.Color.SecondaryViewBorder, Resource.Dimension.border_stroke_small);
         }
     }
 }

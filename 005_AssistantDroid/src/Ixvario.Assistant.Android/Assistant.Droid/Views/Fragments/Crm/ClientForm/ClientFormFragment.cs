@@ -20,8 +20,8 @@ namespace Assistant.Droid.Views.Fragments.Crm.ClientForm
      ActivityHostViewModelType = typeof(ClientInfoRootViewModel),
      ViewModelType = typeof(ClientFormViewModel),
      ViewType = typeof(ClientFormFragment),
-     TabLayoutResourceId = 2131297211,
-     ViewPagerResourceId = 2131296964,
+     TabLayoutResourceId = Resource.Id.tabLayout,
+     ViewPagerResourceId = Resource.Id.pager,
      IsCacheableFragment = true,
      AddFragment = true,
      Tag = nameof(ClientFormFragment)

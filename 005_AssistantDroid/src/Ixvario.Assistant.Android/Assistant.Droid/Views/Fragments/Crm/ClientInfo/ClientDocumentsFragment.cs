@@ -20,8 +20,8 @@ namespace Assistant.Droid.Views.Fragments.Crm.ClientInfo
         ActivityHostViewModelType = typeof(ClientInfoRootViewModel),
         ViewModelType = typeof(ClientDocumentsViewModel),
         ViewType = typeof(ClientDocumentsFragment),
-        TabLayoutResourceId = 2131297211,
-        ViewPagerResourceId = 2131296964,
+        TabLayoutResourceId = Resource.Id.tabLayout,
+        ViewPagerResourceId = Resource.Id.pager,
         IsCacheableFragment = true,
         AddFragment = true,
         Tag = nameof(ClientDocumentsFragment)
@@ -42,7 +42,7 @@ namespace Assistant.Droid.Views.Fragments.Crm.ClientInfo
         #region Constructors
 
 
-        public ClientDocumentsFragment() : base(2131492955)
+        public ClientDocumentsFragment() : base(Resource.Layout.fragment_client_documents)
         {
 
         }
@@ -67,7 +67,7 @@ namespace Assistant.Droid.Views.Fragments.Crm.ClientInfo
             base.CreateBindings(bindingSet);
             bindingSet.Bind(_swipeRefreshLayout).For(v => v.RefreshCommand).To(vm => vm.RefreshCommand);
             bindingSet.Bind(_swipeRefreshLayout).For(v => v.Refreshing).To(vm => vm.RefreshCommand.IsExecuting);
-            bindingSet.Bind(_recyclerView.BindMultiItems<RENRILIO.UI.Platforms.Droid.Adapters.RecyclerViewBindableAdapter, ViewModel.DateTitleItemViewModel, ViewHolders.DateTitleViewHolder>(BindingContext, 2131493000).BindItem<ViewModel.TransportDocuments.Creating.Items.TransportDocumentsSelectableItemViewModel, ViewHolders.TransportDocuments.Creating.TransportDocumentSelectableViewHolder>(2131493059)).For(v => v.ItemsSource).To(vm => vm.Items);
+            bindingSet.Bind(_recyclerView.BindMultiItems<RENRILIO.UI.Platforms.Droid.Adapters.RecyclerViewBindableAdapter, ViewModel.DateTitleItemViewModel, ViewHolders.DateTitleViewHolder>(BindingContext, Resource.Layout.date_title_item).BindItem<ViewModel.TransportDocuments.Creating.Items.TransportDocumentsSelectableItemViewModel, ViewHolders.TransportDocuments.Creating.TransportDocumentSelectableViewHolder>(Resource.Layout.list_item_transport_document_selectable)).For(v => v.ItemsSource).To(vm => vm.Items);
             bindingSet.Bind(_recyclerView).For(v => v.ItemClick).To(vm => vm.SelectDocumentCommand);
             bindingSet.Bind(_recyclerView).For(v => v.ItemLongClick).To(vm => vm.LongSelectDocumentCommand);
             bindingSet.Bind(_bottomActionButton).To(vm => vm.ConfirmSelectedCommand);

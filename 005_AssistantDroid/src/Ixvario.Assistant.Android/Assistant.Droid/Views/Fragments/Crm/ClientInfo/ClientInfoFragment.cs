@@ -20,8 +20,8 @@ namespace Assistant.Droid.Views.Fragments.Crm.ClientInfo
     ActivityHostViewModelType = typeof(ClientInfoRootViewModel),
     ViewModelType = typeof(ClientInfoViewModel),
     ViewType = typeof(ClientInfoFragment),
-    TabLayoutResourceId = 2131297211,
-    ViewPagerResourceId = 2131296964,
+    TabLayoutResourceId = Resource.Id.tabLayout,
+    ViewPagerResourceId = Resource.Id.pager,
     IsCacheableFragment = true,
     AddFragment = true,
     Tag = nameof(ClientInfoFragment)

@@ -29,7 +29,7 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
         private EditText _organisationTitleEditText;
         private EndlessRecyclerView _recyclerView;
 
-        public SelectAgentActivity() : base(2131492913)
+        public SelectAgentActivity() : base(Resource.Layout.activity_select_organisation)
         {
         }
         
@@ -44,14 +44,14 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
         {
             base.InitView();
             
-            _backButton = FindViewById<ImageButton>(2131296395);
-            _titleTextView = FindViewById<TextView>(2131297205);
-            View organisationTitleView = FindViewById<View>(2131296957);
-            _organisationTitleTextView = organisationTitleView.FindViewById<TextView>(2131296784);
-            _organisationTitleEditText = organisationTitleView.FindViewById<EditText>(2131297288);
-            _recyclerView = FindViewById<EndlessRecyclerView>(2131297069);
+            _backButton = FindViewById<ImageButton>(Resource.Id.back_button);
+            _titleTextView = FindViewById<TextView>(Resource.Id.title);
+            View organisationTitleView = FindViewById<View>(Resource.Id.organisationTitleLayout);
+            _organisationTitleTextView = organisationTitleView.FindViewById<TextView>(Resource.Id.label);
+            _organisationTitleEditText = organisationTitleView.FindViewById<EditText>(Resource.Id.search_text);
+            _recyclerView = FindViewById<EndlessRecyclerView>(Resource.Id.recyclerView);
 
-            _organisationTitleEditText.SetCompoundDrawablesWithIntrinsicBounds(ResourcesCompat.GetDrawable(Resources, 2131165489, null),
+            _organisationTitleEditText.SetCompoundDrawablesWithIntrinsicBounds(ResourcesCompat.GetDrawable(Resources, Resource.Drawable.icon_search, null),
                 null, null, null);
         }
 
@@ -77,7 +77,7 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
                 .ToLocalizationId(nameof(Strings.OrganisationPlaceholder));
 
             bindingSet.Bind(_recyclerView.BindItem<EndlessRecyclerViewBindableAdapter, AgentItemViewModel, AgentItemViewHolder>(
-                    BindingContext, 2131492983))
+                    BindingContext, Resource.Layout.item_agent))
                 .For(v => v.ItemsSource)
                 .To(vm => vm.PaginatedItemsCollection);
             

@@ -42,7 +42,7 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
         private TextView _totalDiscountTextView;
         private TextView _discountTextView;
 
-        public TradeDocumentDetailsActivity() : base(2131492923)
+        public TradeDocumentDetailsActivity() : base(Resource.Layout.activity_trade_document_details)
         {
         }
         
@@ -71,15 +71,15 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
         {
             base.InitView();
 
-            _titleTextView = FindViewById<TextView>(2131297252);
-            _backButton = FindViewById<ImageButton>(2131296392);
-            _editDocumentButton = FindViewById<ImageButton>(2131296621);
-            _recyclerView = FindViewById<MvxRecyclerView>(2131297069);
-            _totalPriceTextView = FindViewById<TextView>(2131297265);
-            _priceTextView = FindViewById<TextView>(2131297027);
-            _discountConstraintLayout = FindViewById<ConstraintLayout>(2131296591);
-            _totalDiscountTextView = FindViewById<TextView>(2131297263);
-            _discountTextView = FindViewById<TextView>(2131296592);
+            _titleTextView = FindViewById<TextView>(Resource.Id.titleTextView);
+            _backButton = FindViewById<ImageButton>(Resource.Id.backButton);
+            _editDocumentButton = FindViewById<ImageButton>(Resource.Id.editDocumentButton);
+            _recyclerView = FindViewById<MvxRecyclerView>(Resource.Id.recyclerView);
+            _totalPriceTextView = FindViewById<TextView>(Resource.Id.totalPriceTextView);
+            _priceTextView = FindViewById<TextView>(Resource.Id.priceTextView);
+            _discountConstraintLayout = FindViewById<ConstraintLayout>(Resource.Id.discountLayout);
+            _totalDiscountTextView = FindViewById<TextView>(Resource.Id.totalDiscountTextView);
+            _discountTextView = FindViewById<TextView>(Resource.Id.discountTextView);
 
             InitResources();
             SetupRecyclerView(_recyclerView);
@@ -106,8 +106,8 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
                 .To(vm => vm.IsEditingEnabled);
             
             bindingSet.Bind(_recyclerView.BindMultiItems<RecyclerViewBindableAdapter, TradeDocumentDetailsItemViewModel, TradeDocumentDetailsItemViewHolder>( 
-                    BindingContext, 2131493063)
-                .BindItem<TradeDocumentInfoItemViewModel, TradeDocumentInfoItemViewHolder>(2131493062))
+                    BindingContext, Resource.Layout.trade_document_details_item)
+                .BindItem<TradeDocumentInfoItemViewModel, TradeDocumentInfoItemViewHolder>(Resource.Layout.trade_document_info_item))
                 .For(v => v.ItemsSource)
                 .To(vm => vm.ItemsCollection);
             
@@ -146,7 +146,7 @@ namespace Assistant.Droid.Views.Activities.TradeDocuments
         
         private void InitResources()
         {
-            _documentNameSpan = new TextAppearanceSpan("@font/roboto_medium", TypefaceStyle.Bold, 2131099848.GetIntDimen(), null, null);
+            _documentNameSpan = new TextAppearanceSpan("@font/roboto_medium", TypefaceStyle.Bold, Resource.Dimension.document_name_text_size.GetIntDimen(), null, null);
         }
 
         private void DisposePhoneCopiedInteractionSubscription()

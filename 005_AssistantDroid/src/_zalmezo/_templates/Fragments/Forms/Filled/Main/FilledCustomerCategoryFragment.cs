@@ -38,16 +38,16 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
 
         protected override void InitView(View itemView)
         {
-            _titleTextView = itemView.FindViewById<TextView>(2131297252);
-            _customerTitleTextView = itemView.FindViewById<TextView>(2131296551);
-            _customerNameTextView = itemView.FindViewById<TextView>(2131296549);
-            _customerEdrpouTextView = itemView.FindViewById<TextView>(2131296547);
-            _customerInnTextView = itemView.FindViewById<TextView>(2131296548);
-            _customerPhonesTextView = itemView.FindViewById<TextView>(2131296550);
-            _recepientTitleTextView = itemView.FindViewById<TextView>(2131297067);
-            _recepientNameTextView = itemView.FindViewById<TextView>(2131297065);
-            _recepientPhonesTextView = itemView.FindViewById<TextView>(2131297066);
-            _categoryContainer = itemView.FindViewById<ViewGroup>(2131296455);
+            _titleTextView = itemView.FindViewById<TextView>(Resource.Id.titleTextView);
+            _customerTitleTextView = itemView.FindViewById<TextView>(Resource.Id.customerTitleTextView);
+            _customerNameTextView = itemView.FindViewById<TextView>(Resource.Id.customerNameTextView);
+            _customerEdrpouTextView = itemView.FindViewById<TextView>(Resource.Id.customerEdrpouTextView);
+            _customerInnTextView = itemView.FindViewById<TextView>(Resource.Id.customerInnTextView);
+            _customerPhonesTextView = itemView.FindViewById<TextView>(Resource.Id.customerPhonesTextView);
+            _recepientTitleTextView = itemView.FindViewById<TextView>(Resource.Id.recepientTitleTextView);
+            _recepientNameTextView = itemView.FindViewById<TextView>(Resource.Id.recepientNameTextView);
+            _recepientPhonesTextView = itemView.FindViewById<TextView>(Resource.Id.recepientPhonesTextView);
+            _categoryContainer = itemView.FindViewById<ViewGroup>(Resource.Id.categoryContainer);
             
         }
 
@@ -62,8 +62,8 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
                 .ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
                     vm => vm.IsCustomerNameFilled,
                     vm => vm.IsCustomerPhoneFilled),
-                2131034246.GetColor(),
-                2131034187.GetColor());
+                Resource.Color.tertiary.GetColor(),
+                Resource.Color.secondary.GetColor());
             itemSet.Bind(_customerNameTextView).To(vm => vm.ClientNameStringPresentation);
             itemSet.Bind(_customerNameTextView).For(v => v.BindVisible()).To(vm => vm.IsCustomerNameFilled);
             //Customer edrpou
@@ -81,8 +81,8 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
             Assistant.Extensions.BindingDescriptionExtensions.WithBoolConversion(itemSet.Bind(_recepientTitleTextView).For(v => v.BindTextColor()).ByCombining(new MvvmCross.Binding.Combiners.MvxOrValueCombiner(),
                     vm => vm.IsRecipientNameFilled,
                     vm => vm.IsRecipientPhoneFilled),
-                2131034246.GetColor(),
-                2131034187.GetColor());
+                Resource.Color.tertiary.GetColor(),
+                Resource.Color.secondary.GetColor());
             itemSet.Bind(_recepientNameTextView).To(vm => vm.RecipientNameStringPresentation);
             itemSet.Bind(_recepientPhonesTextView).To(vm => vm.RecipientPhones);
             itemSet.Bind(_recepientPhonesTextView).For(v => v.BindVisible()).To(vm => vm.IsRecipientPhoneFilled);

@@ -42,14 +42,14 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
 
         protected override void InitView(View itemView)
         {
-            _titleTextView = itemView.FindViewById<TextView>(2131297252);
-            _deliveryTypeTextView = itemView.FindViewById<TextView>(2131296569);
-            _addressTitleTextView = itemView.FindViewById<TextView>(2131296344);
-            _addressTextView = itemView.FindViewById<TextView>(2131296343);
-            _liftTitleTextView = itemView.FindViewById<TextView>(2131296800);
-            _liftTextView = itemView.FindViewById<TextView>(2131296799);
-            _deliveryDetailsTextView = itemView.FindViewById<TextView>(2131296566);
-            _categoryContainer = itemView.FindViewById<ViewGroup>(2131296455);
+            _titleTextView = itemView.FindViewById<TextView>(Resource.Id.titleTextView);
+            _deliveryTypeTextView = itemView.FindViewById<TextView>(Resource.Id.deliveryTypeTextView);
+            _addressTitleTextView = itemView.FindViewById<TextView>(Resource.Id.addressTitleTextView);
+            _addressTextView = itemView.FindViewById<TextView>(Resource.Id.addressTextView);
+            _liftTitleTextView = itemView.FindViewById<TextView>(Resource.Id.liftTitleTextView);
+            _liftTextView = itemView.FindViewById<TextView>(Resource.Id.liftTextView);
+            _deliveryDetailsTextView = itemView.FindViewById<TextView>(Resource.Id.deliveryDetailsTextView);
+            _categoryContainer = itemView.FindViewById<ViewGroup>(Resource.Id.categoryContainer);
             InitResources();
         }
 
@@ -63,8 +63,8 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
             itemSet.Bind(_addressTitleTextView).ToLocalizationId("TransportAddressTitle");
             itemSet.Bind(_addressTitleTextView).For(v => v.BindTextColor())
                 .To(vm => vm.IsAddressFilled)
-                .WithBoolConversion(2131034246.GetColor(),
-                    2131034187.GetColor());
+                .WithBoolConversion(Resource.Color.tertiary.GetColor(),
+                    Resource.Color.secondary.GetColor());
             itemSet.Bind(_addressTextView).To(vm => vm.DeliveryAddress);
             itemSet.Bind(_addressTextView).For(v => v.BindVisible()).To(vm => vm.IsAddressFilled);
             // lift
@@ -72,8 +72,8 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
             itemSet.Bind(_liftTitleTextView).For(v => v.BindVisible()).To(vm => vm.HasLift);
             itemSet.Bind(_liftTitleTextView).For(v => v.BindTextColor())
                 .To(vm => vm.IsLiftFilled)
-                .WithBoolConversion(2131034246.GetColor(),
-                    2131034187.GetColor());
+                .WithBoolConversion(Resource.Color.tertiary.GetColor(),
+                    Resource.Color.secondary.GetColor());
             itemSet.Bind(_liftTextView).To(vm => vm.LiftInfo);
             itemSet.Bind(_liftTextView).For(v => v.BindVisible()).To(vm => vm.IsLiftFilled);
             // groups
@@ -84,11 +84,11 @@ namespace Assistant.Droid.ViewHolders.TransportDocuments.Creating.FilledSections
 
         private void InitResources()
         {
-            int deliveryGroupTextSize = (int)Application.Context.Resources.GetDimension(2131100562);
+            int deliveryGroupTextSize = (int)Application.Context.Resources.GetDimension(Resource.Dimension.delivery_group_text_size);
             _deliveryDetailsTextAppearanceSpan =
                 new TextAppearanceSpan("@font/roboto", TypefaceStyle.Normal,
                     deliveryGroupTextSize,
-                    ColorStateList.ValueOf(2131034187.GetColor()), null);
+                    ColorStateList.ValueOf(Resource.Color.secondary.GetColor()), null);
         }
     }
 }

@@ -79,9 +79,9 @@ namespace Assistant.Droid.Views.Fragments.Cart
 
 			bindingSet.Bind(RecyclerView).For(v => v.ItemClick).To(vm => vm.SelectItemCommand);
 			bindingSet.Bind(((MvxRecyclerView)RecyclerView)
-					.BindMultiItems<SwipeableSingleSelectionRecyclerAdapter<QuantityDimensCartItemBaseViewModel>, OneQuantityDimensCartItemViewModel, OneQuantityDimensCartViewHolder>(BindingContext, 2131492987)
-					.BindItem<TwoQuantityDimensCartItemViewModel, TwoQuantityDimensCartViewHolder>(2131492989)
-					.BindItem<ThreeQuantityDimensCartItemViewModel, ThreeQuantityDimensCartViewHolder>(2131492988))
+					.BindMultiItems<SwipeableSingleSelectionRecyclerAdapter<QuantityDimensCartItemBaseViewModel>, OneQuantityDimensCartItemViewModel, OneQuantityDimensCartViewHolder>(BindingContext, Resource.Layout.item_cart_one_quantity_dimens)
+					.BindItem<TwoQuantityDimensCartItemViewModel, TwoQuantityDimensCartViewHolder>(Resource.Layout.item_cart_two_quantity_dimens)
+					.BindItem<ThreeQuantityDimensCartItemViewModel, ThreeQuantityDimensCartViewHolder>(Resource.Layout.item_cart_three_quantity_dimens))
 				.For(v => v.ItemsSource).To(vm => vm.ItemsCollection);
 			bindingSet.Bind(_swipeRefreshLayout).For(v => v.RefreshCommand).To(vm => vm.RefreshCommand);
 			bindingSet.Bind(_swipeRefreshLayout).For(v => v.Refreshing).To(vm => vm.RefreshCommand.IsExecuting);
