@@ -31,7 +31,7 @@ public sealed class Store
         // stay as recent (today's, this week's) as they were written.
         var shift = DateTime.Today - ((DateTime?)Settings["seededOn"] ?? DateTime.Today).Date;
         foreach (var date in Db.Descendants().OfType<JValue>().Where(v => v.Type == JTokenType.Date).ToList())
-            date.Value = date.Value is DateTimeOffset offset ? offset + shift : (DateTime)date.Value! + shift;
+            date.Value = (DateTime)date.Value! + shift;
     }
 
     public JObject Settings => (JObject)Db["settings"]!;
